@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace RenmeTra.Modules.Core.Events
+{
+    /// <summary>
+    /// The payload is the message text itself, with no wrapper model.
+    /// </summary>
+    public class MessageSentEvent : PubSubEvent<string>
+    {
+    }
+}

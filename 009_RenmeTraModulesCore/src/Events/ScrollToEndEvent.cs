@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace RenmeTra.Modules.Core.Events
+{
+    /// <summary>
+    /// Carries no payload; subscribers scroll their view to the end.
+    /// </summary>
+    public class ScrollToEndEvent : PubSubEvent
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using CommunityToolkit.Mvvm.ComponentModel;
+
+namespace RenmeTra.Modules.Core.ViewModels
+{
+    public partial class ViewModelBase:ObservableObject
+    {
+    }
+}

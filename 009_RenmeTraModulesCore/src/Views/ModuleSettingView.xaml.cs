@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+
+namespace RenmeTra.Modules.Core.Views
+{
+    /// <summary>
+    /// ModuleSettingView.xaml 的交互逻辑
+    /// </summary>
+    public partial class ModuleSettingView : UserControl
+    {
+        /// <summary>
+        /// Code-behind only loads the XAML for the module settings view.
+        /// </summary>
+        public ModuleSettingView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace RenmeTra.Bizlogic.Common
+{
+  public class Base64Helper
+  {
+  }
+}

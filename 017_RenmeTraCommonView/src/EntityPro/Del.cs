@@ -1,0 +1,7 @@
+namespace RenmeTra.CommonView.EntityPro
+{
+    public class Del
+    {
+        public delegate string DelGetConfig();
+    }
+}

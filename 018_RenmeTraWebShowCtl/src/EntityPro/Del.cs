@@ -1,0 +1,7 @@
+namespace RenmeTra.WebShow.Ctl.EntityPro
+{
+    public class Del
+    {
+        public delegate string DelGetConfig();
+    }
+}

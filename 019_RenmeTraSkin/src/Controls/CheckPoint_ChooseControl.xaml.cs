@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+
+namespace RenmeTra.Skin.Controls
+{
+    /// <summary>
+    /// CheckPoint_ChooseControl.xaml 的交互逻辑
+    /// </summary>
+    public partial class CheckPoint_ChooseControl : UserControl
+    {
+        /// <summary>
+        /// Layout and behaviour come entirely from the XAML.
+        /// </summary>
+        public CheckPoint_ChooseControl()
+        {
+            InitializeComponent();
+        }
+    }
+}
