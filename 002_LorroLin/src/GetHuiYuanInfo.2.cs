@@ -7,7 +7,8 @@ using AlvorioTBTool.Bizlogic;
 using Alvorio.Data;
 using System.Collections;
 using System.Xml;
-using AlvorioTBTool.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
+using RenmeTra.Bizlogic.Common;
 using DSkin;
 using AlvorioTBTool.Bizlogic.Entities;
 using System.Globalization;
@@ -204,7 +205,7 @@ namespace LorroLin
                     GetExtProjectInfor(strVolidata);
                 }
                 //删除已上传报名文件数据
-                var rows = base.TBContext.ProjectFileInfo.ExecuteDataView("SELECT TOP 1000 SectionGuid ,FileID FROM Clt_ProjectFile WHERE (UploadFlag=1 or UploadFlag=-1)  AND FileState=1", null);
+                var rows = base.TBContext.ProjectFileInfo.ExecuteDataView("SELECT SectionGuid ,FileID FROM Clt_ProjectFile WHERE (UploadFlag=1 or UploadFlag=-1)  AND FileState=1", null);
                 foreach (System.Data.DataRowView dr in rows)
                 {
                     base.TBContext.ProjectFileInfo.DeletePDF(dr["SectionGuid"].ToString(), dr["FileID"].ToString());
@@ -213,7 +214,7 @@ namespace LorroLin
 
                 TBContext_DoProcess("", 0, 100, 100);
                 //更新左侧菜单项状态
-                base.TBContext.ProjectFileInfo.ExecuteNonQuery("update Fs_File SET FileSate=0 WHERE FileGuid in (SELECT TOP 1000 SectionGuid FROM Clt_ProjectFile WHERE (UploadFlag=1 or UploadFlag=-1) AND FileState=1)", null);
+                base.TBContext.ProjectFileInfo.ExecuteNonQuery("update Fs_File SET FileSate=0 WHERE FileGuid in (SELECT SectionGuid FROM Clt_ProjectFile WHERE (UploadFlag=1 or UploadFlag=-1) AND FileState=1)", null);
                 // Marks the PDF registration step in the workflow menu after the uploaded files
                 // are removed.
                 base.TBContext.ProjectFileInfo.UpdateStepMenuState("绘制PDF报名文件", false, true);

@@ -1,5 +1,3 @@
-using CefSharp;
-using CefSharp.WinForms;
 using AlvorioTBTool.Bizlogic;
 using System;
 using System.Collections;
@@ -30,7 +28,7 @@ namespace LorroLin
 
             //重信用数据
             DataView dvZxy = db.ExecuteDataView(@"SELECT LXS,ZXYDJCODE,ZXYINFOGUID_COUNT,ZXYXG_COUNT,ZXYXGJZSJ,
-(CASE WHEN ZXYXG_COUNT>= ZXYINFOGUID_COUNT THEN1 ELSE 0 END) RATE,
+(CASE WHEN ZXYXG_COUNT>= ZXYINFOGUID_COUNT THEN 1 ELSE 0 END) RATE,
 (CASE WHEN ZXYXG_COUNT>= ZXYINFOGUID_COUNT THEN'已整治' ELSE'待整治' END) RATE_CN
 FROM TB_SCXM_QYZXY WHERE QYGUID=@qyguid AND DANWEIGUID=@danweiguid", new { qyguid = strCurrDWGuid, danweiguid = strCurrDWGuid.Split('★')[0] });
 
@@ -41,7 +39,7 @@ FROM TB_SCXM_QYZXY WHERE QYGUID=@qyguid AND DANWEIGUID=@danweiguid", new { qygui
 
             // The WHERE 1=2 query returns no rows; it only gives an empty table with the column
             // layout that new rows are built on.
-            DataTable tbGet = db.ExecuteDataView(@"select QYGUID,DWGUID,DANWEIGUID,ZHZZBMGUID,LXS,ZXYDJCODE,ZXYINFOGUID_COUNT,ZXYXG_COUNT,ZXYXGJZSJ,RATE,RATE_CN,LXR,LXRPHONE,JSGCLB,JSGCLB_CN,SJDWMC,SJDWSYS,SGDWDM,SGDWMC,SGDWSYS,SGDWCH,SGDWCH_CN,JLDWDM,JLDWMC,JLDWSYS,JLDWZZ,JLDWCH,JLDWCH_CN,SGDWBAH,SGDWBAH_CN,SGSGXKZBAH,SGSGXKZBAH_CN,PD,PD_CN,CREATEUSER,CREATETIME,CX,UPDATEUSER,UPDATETIME,BZ,ISDELETE,GXSJ from TB_SCXM_QYZXY WHERE 1=2", null).Table;
+            DataTable tbGet = db.ExecuteDataView(@"select QYGUID,DWGUID,DANWEIGUID,ZHZZBMGUID,LXS,ZXYDJCODE,ZXYINFOGUID_COUNT,ZXYXG_COUNT,ZXYXGJZSJ,RATE,RATE_CN,LXR,LXRPHONE,JSGCLB,JSGCLB_CN,SJDWMC,SJDWSYS,SGDWDM,SGDWMC,SGDWSYS,SGDWCH,SGDWCH_CN,JLDWDM,JLDWMC,JLDWSYS,JLDWZZ,JLDWCH,JLDWCH_CN,SGDWBAH,SGDWBAH_CN,SGSGXKZBAH,SGSGXKZBAH_CN,PD,PD_CN,CREATEUSER,CREATETIME,CX,UPDATEUSER,UPDATETIME,BZ,ISDELETE,GXSJ,[SELECT],PJ_ISCOINCIDE,SJDWDM from TB_SCXM_QYZXY WHERE 1=2", null).Table;
 
             // Each child of the parent node yields one enterprise-level row, then one row per
             // 项目级别_重信用列表 child and one row per entry under that child.
@@ -137,7 +135,7 @@ FROM TB_SCXM_QYZXY WHERE QYGUID=@qyguid AND DANWEIGUID=@danweiguid", new { qygui
             // TB_SCXM_QYZXY.
             db.InsertBatch("TB_SCXM_QYXY", tbGet);
 
-            int sMyCreateDataType = base.TBContext.ProjectFileInfo.ExecuteToInt(@"select MYCREATEDATATYPE from tb_saveproject where danweiguid=@danweidata", null);
+            int sMyCreateDataType = base.TBContext.ProjectFileInfo.ExecuteToInt(@"select MYCREATEDATATYPE from tb_saveproject where danweiguid=@danweidata", new { danweidata = strCurrDWGuid.Split('★')[0] });
             // This runs only when MYCREATEDATATYPE is 1 for the saved project.
             if (sMyCreateDataType == 1)
             {
@@ -161,7 +159,7 @@ FROM TB_SCXM_QYZXY WHERE QYGUID=@qyguid AND DANWEIGUID=@danweiguid", new { qygui
 
             // The earlier rows are read before the delete below so that chosen rows can take their
             // old values.
-            DataView dvGet = db.ExecuteDataView(@"SELECT DANWEIGUID,DANWEIQYGUID,QYMC,DWGUID,BH,BHZXQ,DBR,DJGCSX,ZXZKNR,ZXSJ,QYLX_CN,from TB_SCXM_QYPM WHERE DANWEIQYGUID=@qyguid AND DWGUID=@danweiguid",new { qyguid=strCurrDWGuid,danweiguid=strCurrDWGuid.Split('★')[0]});
+            DataView dvGet = db.ExecuteDataView(@"SELECT DANWEIGUID,DANWEIQYGUID,QYMC,DWGUID,BH,BHZXQ,DBR,DJGCSX,ZXZKNR,ZXSJ,QYLX_CN from TB_SCXM_QYPM WHERE DANWEIQYGUID=@qyguid AND DWGUID=@danweiguid",new { qyguid=strCurrDWGuid,danweiguid=strCurrDWGuid.Split('★')[0]});
 
             //清空原企业信用数据
             if (string.IsNullOrEmpty(myType))
@@ -177,7 +175,7 @@ FROM TB_SCXM_QYZXY WHERE QYGUID=@qyguid AND DANWEIGUID=@danweiguid", new { qygui
             }
             // The WHERE 1=2 query returns no rows; it only gives an empty table with the
             // TB_SCXM_QYPM column layout.
-            DataTable tb = db.ExecuteDataView(@"select DANWEIGUID,DANWEIQYGUID,QYMC,DWGUID,BH,BHZXQ,DBR,DJGCSX,ZXZKNR,ZXSJ,QYLX_CN,PMFL,PMFL_CN,SF_CN,XZQHGUID,QYLXFLGUID,QYLXFLGUID_CN,SFCJQ,SFCJHP,BHZXQDATE,ZXZKNRDATE,ZXZKNRBZ,ZXSJBZ,MYSTATE,LXDZ,ZYJYFW,JYQX,ZCZB,ZCZB_CN,PDLXR,PDLXR_PHONE,PDLXR_SFZJHM,MYCREATEUSERID,MYCREATETIME,MYMODIFYUSERID,MYMODIFYTIME,MYTYPE from TB_SCXM_QYPM where 1=2", null).Table;
+            DataTable tb = db.ExecuteDataView(@"select DANWEIGUID,DANWEIQYGUID,QYMC,DWGUID,BH,BHZXQ,DBR,DJGCSX,ZXZKNR,ZXSJ,QYLX_CN,PMFL,PMFL_CN,SF_CN,XZQHGUID,QYLXFLGUID,QYLXFLGUID_CN,SFCJQ,SFCJHP,BHZXQDATE,ZXZKNRDATE,ZXZKNRBZ,ZXSJBZ,MYSTATE,LXDZ,ZYJYFW,JYQX,ZCZB,ZCZB_CN,PDLXR,PDLXR_PHONE,PDLXR_SFZJHM,MYCREATEUSERID,MYCREATETIME,MYMODIFYUSERID,MYMODIFYTIME,MYTYPE,LXS,ZXYDJCODE,QYGUID,ZHZZBMGUID,[SELECT],PJ_ISCOINCIDE,SJDWDM,SJDWMC from TB_SCXM_QYPM where 1=2", null).Table;
 
             foreach (XmlNode xNode in nodeParent.ChildNodes) //企业级别
             {

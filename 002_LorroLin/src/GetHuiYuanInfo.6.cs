@@ -1,6 +1,5 @@
 using AlvorioCtlDSkin;
 using AlvorioTBTool;
-using LorroLin.Properties;
 using System;
 using System.Collections;
 using System.Data;

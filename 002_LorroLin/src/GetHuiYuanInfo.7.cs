@@ -24,7 +24,7 @@ namespace LorroLin
         {
             // When there is no list node the method returns before the delete below, so the
             // member's saved records stay as they are.
-            XmlNode xmlNode = xdoc.SelectSingleNode("http://root/list");
+            XmlNode xmlNode = xdoc.SelectSingleNode("/root/list");
 
             if (xmlNode==null)
             {
@@ -136,7 +136,7 @@ namespace LorroLin
         {
             // When there is no OtherList node the method returns before the delete, so the saved
             // records are kept.
-            XmlNode xmlNode = xdoc.SelectSingleNode("http://root/OtherList");
+            XmlNode xmlNode = xdoc.SelectSingleNode("/root/OtherList");
 
             if (xmlNode == null)
             {

@@ -9,6 +9,7 @@ using System.Xml;
 using Alvorio.Data;
 using AlvorioTBTool;
 using AlvorioTBTool.Bizlogic;
+using RenmeTra.Bizlogic;
 
 namespace LorroLin
 {

@@ -7,9 +7,12 @@ using System.Threading;
 
 using AlvorioTBTool;
 using AlvorioTBTool.Bizlogic;
-using AlvorioTBTool.Bizlogic.@global;
-using AlvorioTBTool.Bizlogic.Helper;
-using AlvorioTBTool.Bizlogic.Common;
+using BasicDB = RenmeTra.Bizlogic.global.BasicDB;
+using RenmeTra.Bizlogic;
+using RenmeTra.Bizlogic.Core.Entities;
+using RenmeTra.Bizlogic.Core.Entities.ProxyEntity;
+using RenmeTra.Bizlogic.Core.Enums;
+using RenmeTra.Bizlogic.Common;
 using AlvorioWinLib.Common;
 using AlvorioCtlDSkin.Controls;
 
@@ -49,7 +52,7 @@ namespace LorroLin
         {
             try
             {
-                if (TBContext.Instance.IsSelectedEntity == BasicDB.CAModeSelected.None)
+                if (TBContext.Instance.IsSelectedEntity == CAModeSelected.None)
                 {
                     MsgBox.ShowInformation("请选择驱动模式");
                     return false;
@@ -88,7 +91,7 @@ namespace LorroLin
                 else if (TBContext.BasicDB.IsNeedCADogNum == "2")
                 {
                     //Ukey
-                    CaCerInfo Cer = TBContext.ZtbCaExternalProxy.GetCertInfo("", null);
+                    CaCerInfo Cer = TBContext.ZtbCaExternalProxy.GetCertInfo("GetCertSN", null);
                     if (!string.IsNullOrEmpty(Cer.ErrorInfo))
                     {
                         MsgBox.ShowError(Cer.ErrorInfo);
@@ -97,7 +100,7 @@ namespace LorroLin
                     CertSN = Cer.CertSN;
                     if (string.IsNullOrEmpty(CertSN))
                     {
-                        if (BasicDB.Instance.CAModeType == BasicDB.EpCAModeType.alvoRioCA)
+                        if (BasicDB.Instance.CAModeType == EpCAModeType.alvoRioCA)
                         {
                             MsgBox.ShowWarning("未插入UKey或未输入Ukey口令,详细请查看CA驱动日志.");
                         }
@@ -110,7 +113,7 @@ namespace LorroLin
                 }
                 else if (TBContext.BasicDB.IsNeedCADogNum == "4")
                 {
-                    CaCerInfo caInfo = TBContext.ZtbCaExternalProxy.GetCertInfo("", null);
+                    CaCerInfo caInfo = TBContext.ZtbCaExternalProxy.GetCertInfo("GetCertSN", null);
                     CertSN = caInfo.CertSN;
                     if (string.IsNullOrEmpty(CertSN))
                     {
@@ -203,7 +206,7 @@ namespace LorroLin
                 try
                 {
                     Golobal.Log.Info("url:" + TBContext.BasicDB.WebServiceIP + "sDanweiName：" + sUnitName + "LoginID" + LoginID);
-                    InfoResult = ComFunction.InvokeWebService(TBContext.BasicDB.WebServiceIP, "getDanweiType", "", new string[] { sValidateCode, "", "", CertSN, sUnitName, LoginID, BiaoShuDogNum });
+                    InfoResult = ComFunction.InvokeWebService(TBContext.BasicDB.WebServiceIP, "", "getDanweiType", new string[] { sValidateCode, "", "", CertSN, sUnitName, LoginID, BiaoShuDogNum });
                     Success = true;
                 }
                 catch (Exception ex)
@@ -212,7 +215,7 @@ namespace LorroLin
                     // The fallback drops the unit name from both the MD5 input and the argument
                     // list, so the service gets six arguments instead of seven.
                     sValidateCode = ComFunction.GetMD5("" + CertSN + LoginID + BiaoShuDogNum + "");
-                    InfoResult = ComFunction.InvokeWebService(TBContext.BasicDB.WebServiceIP, "getDanweiType", "", new string[] { sValidateCode, "", "", CertSN, LoginID, BiaoShuDogNum });
+                    InfoResult = ComFunction.InvokeWebService(TBContext.BasicDB.WebServiceIP, "", "getDanweiType", new string[] { sValidateCode, "", "", CertSN, LoginID, BiaoShuDogNum });
                 }
                 returnstr = InfoResult.ToString();
 

@@ -1,8 +1,5 @@
 using DSkin;
-using DSkin.DirectUI;
-using DSkin.Forms;
 using AlvorioCtlDSkin;
-using AlvorioCtlDSkin.ListviewPanel;
 using AlvorioTBTool.BizLogic;
 using AlvorioWinLib.Common;
 using System;
@@ -14,7 +11,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.XPath;
 using Alvorio.Data;
-using AlvorioCtlDSkin.PerformHelper;
 
 namespace LorroLin
 {

@@ -60,7 +60,7 @@ namespace Alvorio.Minonor.Api
 
         public static void getIPAddress2()
         {
-            string url = "https://ai.platform.example/AlvorioDCWebServiceTest/rest/trader/common/v1/getipaddress";
+            string url = System.Configuration.ConfigurationManager.AppSettings["MinonorCloudUrl"] + "rest/trader/common/v1/getipaddress";
             Newtonsoft.Json.Linq.JObject param = new Newtonsoft.Json.Linq.JObject();
             param.Add("platformcode", "TPPingBiao");
 
@@ -831,7 +831,7 @@ namespace Alvorio.Minonor.Api
 
                 string parameters = "params=" + json.ToString();
 
-                string strURL = "http://localhost:8081/alvorio-gateway/trader/jyzj/v2/getasyncpdfresult";
+                string strURL = System.Configuration.ConfigurationManager.AppSettings["MinonorGatewayUrl"] + "trader/jyzj/v2/getasyncpdfresult";
                 string strResult = "";
                 System.Net.HttpWebRequest request;
                 request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(strURL);
@@ -901,7 +901,7 @@ namespace Alvorio.Minonor.Api
             // sent.
             string json4 = "client_id=<client-id>&client_secret=<client-secret>&grant_type=client_credentials";
 
-            string smsg4 = HttpClientUtil.postBodyToken("http://localhost:8080/AlvorioDCWebService/rest/oauth2/token", json4);
+            string smsg4 = HttpClientUtil.postBodyToken(System.Configuration.ConfigurationManager.AppSettings["MinonorCloudUrl"] + "rest/oauth2/token", json4);
 
             // The token reply must be JSON with a "custom" member whose string form parses again
             // as an object. If "custom" or "access_token" is missing, the indexer returns null and

@@ -5,7 +5,7 @@ using AlvorioCaDotNet.TBFile;
 using AlvorioCaDotNet.TBFile.Request;
 using AlvorioCaDotNet.TBFile.Responsed;
 using RenmeTra.Bizlogic.Core.Entities;
-using RenmeTra.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using RenmeTra.Bizlogic.@global;
 using RenmeTra.Bizlogic.Service;
 using RenmeTra.Login.Service.Helper;

@@ -73,8 +73,8 @@ namespace Alvorio.WebRequestClient.Utils
 
                     ms.Close();
 
-                    //取得串行化的数据，按UTF8编码转换为字符串
-                    return ConvertToString(data);
+                    //取得串行化的数据，按Base64转换为字符串（二进制不是UTF8文本，也没有BOM可去）
+                    return Convert.ToBase64String(data);
                 }
             }
             catch (Exception e)
@@ -133,8 +133,8 @@ namespace Alvorio.WebRequestClient.Utils
         {
             try
             {
-                //将字符串按UTF8编码转换为字节流
-                var bytes = ConvertToByte(data);
+                //将Base64字符串转换为字节流
+                var bytes = Convert.FromBase64String(data);
 
                 using (var ms = new MemoryStream())
                 {

@@ -1,6 +1,7 @@
 using Alvorio.Data;
 using Alvorio.QB.QingBiaoModel;
 using RenmeTra.AccurateBid.Core.Common;
+using AlvorioWinLib.Common;
 using RenmeTra.AccurateBid.Core.Contracts;
 using RenmeTra.AccurateBid.Core.Entities;
 using RenmeTra.AccurateBid.Core.Enums;

@@ -131,6 +131,7 @@ namespace RenmeTra.FileShow.Core.Helper
     }
     public static class NancyHelper
     {
+        static NancyHost host;
         public static void StartService()
         {
             Thread t = new Thread(ThreadProc);
@@ -141,16 +142,21 @@ namespace RenmeTra.FileShow.Core.Helper
         {
             try
             {
-                NancyHost host = new NancyHost(new Uri(FileShowContext.PDFBaseUrl));
+                host = new NancyHost(new Uri(FileShowContext.PDFBaseUrl));
                 host.Start();
             }
             catch
             {
                 FileShowContext.ClearPDFBaseUrl();
-                NancyHost host = new NancyHost(new Uri(FileShowContext.PDFBaseUrl));
+                host = new NancyHost(new Uri(FileShowContext.PDFBaseUrl));
                 host.Start();
             }
             InitIWebNet();
+        }
+        public static void StopService()
+        {
+            if (host != null)
+                host.Stop();
         }
         //初始化 iWebNet.exe
         static void InitIWebNet()

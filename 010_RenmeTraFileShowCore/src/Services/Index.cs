@@ -69,7 +69,7 @@ namespace RenmeTra.FileShow.Core.Services
                 catch (Exception e)
                 {
                     Console.WriteLine("Error!!!!!! {0}", e.Message);
-                    return System.Net.HttpStatusCode.InternalServerError;
+                    return Nancy.HttpStatusCode.InternalServerError;
                 }
 
 

@@ -2,7 +2,7 @@ using log4net;
 using Nancy;
 using System;
 using System.Net;
-using Epsoft.Json;
+using Newtonsoft.Json;
 using AlvorioCaDotNet.TBFile;
 using Nancy.Extensions;
 using Nancy.Helpers;

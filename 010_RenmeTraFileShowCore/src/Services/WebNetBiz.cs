@@ -12,7 +12,7 @@ using RenmeTra.FileShow.Core.Helper;
 
 using AlvorioCaDotNet;
 using AlvorioCaDotNet.TBFile;
-using Alvorio.ZTB.WebControls.EpDocShowCtl;
+using static Alvorio.ZTB.WebControls.EpDocShowCtl;
 using System.Reflection;
 using Nancy.Responses;
 using Nancy.Json;

@@ -1,5 +1,5 @@
 using RenmeTra.Bizlogic.Core.Entities;
-using RenmeTra.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using RenmeTra.Login.Service.Services;
 using AlvorioCaDotNet.TBFile;
 using RenmeTra.Skin.Contracts;

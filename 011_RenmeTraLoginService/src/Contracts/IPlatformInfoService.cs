@@ -1,7 +1,7 @@
 using RenmeTra.Bizlogic.Service;
 using RenmeTra.Bizlogic.Core.Entities;
 using RenmeTra.Skin.Contracts;
-using RenmeTra.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using RenmeTra.Bizlogic.@global;
 using RenmeTra.Login.Service.Services;
 

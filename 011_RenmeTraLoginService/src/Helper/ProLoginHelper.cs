@@ -3,7 +3,7 @@ using AlvorioWinLib.Common.Entity;
 using RenmeTra.Bizlogic.Core.Entities;
 using RenmeTra.Bizlogic.Core.Enums;
 using RenmeTra.Bizlogic.@global;
-using RenmeTra.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using RenmeTra.Bizlogic.Helper;
 using RenmeTra.Login.Service.Services;
 using System;
@@ -270,7 +270,7 @@ namespace RenmeTra.Login.Service.Helper
                 };
                 // The service is built through AssemblyHelper with the parameter dictionary; the
                 // other lookups below construct Service_LoginPro directly.
-                var Service_LoginPro = AssemblyHelper.GetExtType<Service_LoginPro>(dicParams);
+                var Service_LoginPro = AssemblyHelper.GetExtType<Service_LoginPro>(new object[] { dicParams });
                 // .Result blocks the calling thread until the request completes; a faulted task
                 // throws an AggregateException, which the catch below logs.
                 if (Service_LoginPro.GetTask().Result)
@@ -370,7 +370,7 @@ namespace RenmeTra.Login.Service.Helper
 
 
             };
-            var Service_LoginPro = AssemblyHelper.GetExtType<Service_LoginPro>(dicParams);
+            var Service_LoginPro = AssemblyHelper.GetExtType<Service_LoginPro>(new object[] { dicParams });
             if (Service_LoginPro.GetTask().Result)
             {
                 // On success the service's own entity is returned, so later changes to it are seen
@@ -470,7 +470,7 @@ namespace RenmeTra.Login.Service.Helper
                     { "userguid", UserGuid},
 
                 };
-                var Service_LoginPro = AssemblyHelper.GetExtType<Service_LoginPro>(dicParams);
+                var Service_LoginPro = AssemblyHelper.GetExtType<Service_LoginPro>(new object[] { dicParams });
                 if (Service_LoginPro.GetTask().Result)
                 {
                     gitem = Service_LoginPro.loginEntity;

@@ -37,7 +37,8 @@ namespace RenmeTra.Login.Service.Helper
         public static void WriteValue(string section, string key, string value, string sPath)
         {
             // The return value is ignored, so a failed write is silent.
-            RWIniHelper.WritePrivateProfileString(section, key, value, sPath);
+            try { RWIniHelper.WritePrivateProfileString(section, key, value, sPath); }
+            catch (System.DllNotFoundException) { new RenmeTra.Bizlogic.Profile.Ini(sPath).SetValue(section, key, value); } // 无 kernel32（Mono）时用托管 Ini
         }
 
         public static string ReadValue(string section, string key, string sPath)
@@ -46,7 +47,8 @@ namespace RenmeTra.Login.Service.Helper
             StringBuilder temp = new StringBuilder(255);
             // A missing file, section or key returns the empty default, which callers treat as
             // "not set".
-            RWIniHelper.GetPrivateProfileString(section, key, "", temp, 255, sPath);
+            try { RWIniHelper.GetPrivateProfileString(section, key, "", temp, 255, sPath); }
+            catch (System.DllNotFoundException) { return System.Convert.ToString(new RenmeTra.Bizlogic.Profile.Ini(sPath).GetValue(section, key)); }
             return temp.ToString();
         }
     }

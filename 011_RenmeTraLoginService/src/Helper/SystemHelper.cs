@@ -1,4 +1,4 @@
-using RenmeTra.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using RenmeTra.Login.Service.Services;
 using Microsoft.Win32;
 using System;
@@ -42,7 +42,7 @@ namespace RenmeTra.Login.Service.Helper
             try
             {
                 Ping pingSender = new Ping();
-                var result = pingSender.Send("www.baidu.com");
+                var result = pingSender.Send(RenmeTra.Bizlogic.Core.Entities.AdvanceTBGlobalInfo.gSet.tempInfoDetail.NetCheckHost);
                 if (result.Status != IPStatus.Success)
                 {
                     return false;
@@ -218,7 +218,7 @@ namespace RenmeTra.Login.Service.Helper
                 Service_GetCurrentTimeStamp service = new Service_GetCurrentTimeStamp(dic);
 
                 bool _getResponseResult = service.GetTask().Result;
-                if (!_getResponseResult)//返回结果
+                if (_getResponseResult)//返回结果
                 {
                     timeStamp = service.TimeStamp;
                 }

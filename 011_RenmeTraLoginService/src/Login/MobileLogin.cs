@@ -6,7 +6,6 @@ using RenmeTra.Bizlogic.Helper;
 using RenmeTra.Login.Service.Contracts;
 using RenmeTra.Login.Service.Helper;
 using RenmeTra.Skin;
-using RenmeTra.Skin.animations;
 using Alvorio.QB.QingBiaoCommon;
 using AlvorioWinLib.AdvanceControl;
 using AlvorioWinLib.Common;

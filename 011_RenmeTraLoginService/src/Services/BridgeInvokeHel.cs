@@ -1,8 +1,7 @@
 using AlvorioCaDotNet;
 using RenmeTra.Bizlogic.@global;
-using RenmeTra.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using RenmeTra.Login.Service.Contracts;
-using RenmeTra.Login.Service.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -10,7 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Alvorio.Ztb.ApiClient.Utils;
-using EpSignature.BouncyCastle.src.crypto.digests;
+using Org.BouncyCastle.Crypto.Digests;
 
 namespace RenmeTra.Login.Service.Services
 {
@@ -36,7 +35,7 @@ namespace RenmeTra.Login.Service.Services
             dicParam.Add("LoginType", loginType);
             dicParam.Add("MAC", MAC);
              
-            Login.Service.Services.Service_Login loginService = new Service.Services.Service_Login(dicParam);
+            Service_Login loginService = new Service_Login(dicParam);
             bool sucess = loginService.GetTask().Result;
             if (sucess)
             {

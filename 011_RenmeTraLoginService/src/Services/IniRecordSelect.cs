@@ -4,7 +4,6 @@ using RenmeTra.Bizlogic.@global;
 using RenmeTra.Login.Service.Contracts;
 using RenmeTra.Bizlogic.Profile;
 using RenmeTra.Bizlogic.Common;
-using RenmeTra.Login.Service.Utils;
 
 namespace RenmeTra.Login.Service.Services
 {

@@ -5,20 +5,18 @@ using RenmeTra.Bizlogic.Bussiness;
 using RenmeTra.Bizlogic.Common;
 using RenmeTra.Bizlogic.Core.Entities;
 using RenmeTra.Bizlogic.@global;
-using RenmeTra.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using RenmeTra.Bizlogic.Profile;
 using RenmeTra.Bizlogic.Security;
 using RenmeTra.Login.Service.Contracts;
 using RenmeTra.Login.Service.Helper;
 using RenmeTra.Skin.Contracts;
-using RenmeTra.Skin.Enum;
 using Newtonsoft.Json;
 
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using ThoughtWorks.QRCode.Codec;
-using RenmeTra.Bizlogic.Core.DB;
 using RenmeTra.Bizlogic.Util;
 
 namespace RenmeTra.Login.Service.Services

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using Alvorio;
-using RenmeTra.Bizlogic.Core.DB;
 using RenmeTra.Bizlogic.@global;
 using RenmeTra.Login.Service.Contracts;
 using RenmeTra.Bizlogic.Profile;
@@ -10,9 +9,7 @@ using AlvorioWinLib.Common;
 using RenmeTra.Bizlogic.Common;
 using RenmeTra.Bizlogic.Core.Entities;
 using RenmeTra.Skin.Contracts;
-using RenmeTra.Login.Service.Utils;
 using System.IO;
-using RenmeTra.Skin.Enum;
 using System.Threading;
 
 namespace RenmeTra.Login.Service.Services

@@ -5,14 +5,14 @@ using System.Text;
 using System.Threading.Tasks;
 using Alvorio.QB.QingBiaoCommon;
 using Newtonsoft.Json.Linq;
-using RenmeTra.Bizlogic.Golobal;
+using RenmeTra.Bizlogic;
 using System.Web;
 using Newtonsoft.Json;
 using RenmeTra.Bizlogic.Core.Entities;
 
 namespace RenmeTra.Login.Service.Services
 {
-    public class Service_BaseNew
+    public class Service_Base
     {
         protected WebClient _client;
         protected string _exceptionInfo;
@@ -33,7 +33,7 @@ namespace RenmeTra.Login.Service.Services
         /// <summary>
         /// 默认的私有化构造方法，防止在类外创建
         /// </summary>
-        private Service_BaseNew()
+        private Service_Base()
         {
             _client = new WebClient();
             _client.Headers["Content-Type"] = "application/x-www-form-urlencoded";
@@ -44,7 +44,7 @@ namespace RenmeTra.Login.Service.Services
         /// 构造方法，设置新的任务参数
         /// </summary>
         /// <param name="arguments">任务参数集合</param>
-        public Service_BaseNew(Dictionary<string, object> arguments)
+        public Service_Base(Dictionary<string, object> arguments)
         {
             _client = new WebClient();
             _client.Headers["Content-Type"] = "application/x-www-form-urlencoded";

@@ -10,7 +10,7 @@ using System.Security.Cryptography;
 namespace RenmeTra.Login.Service.Services
 {
     //--授权码信息
-    public class Service_GetAuthlic : Service_BaseNew
+    public class Service_GetAuthlic : Service_Base
     {
         public string lic { get; private set; }
 

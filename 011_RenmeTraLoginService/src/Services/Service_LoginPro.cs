@@ -2,7 +2,6 @@ using Alvorio.QB.ZLGLCommon;
 using AlvorioWinLib.Common.GMCryptoUti;
 using log4net;
 using Microsoft.Win32;
-using Microsoft.WindowsAPICodePack.Shell;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -23,11 +22,12 @@ namespace RenmeTra.Login.Service.Services
 {
     public class Service_LoginPro : Service_Base
     {
-        public LoginEntity loginEntity { get; private set; }
-        protected string AppKey = "<APP_KEY>";
-        protected string AppSecret = "<APP_SECRET>";
+        // 在基类构造方法启动 Do() 之前就建好，避免 Do() 写入时实体尚未创建
+        public LoginEntity loginEntity { get; private set; } = new LoginEntity();
+        protected string AppKey = AdvanceTBGlobalInfo.gSet.tempInfoDetail.AppKey;
+        protected string AppSecret = AdvanceTBGlobalInfo.gSet.tempInfoDetail.AppSecret;
         protected string PlatFormCode = "E01";
-        string pubk = "<SM2_PUBLIC_KEY>";
+        string pubk = AdvanceTBGlobalInfo.gSet.tempInfoDetail.SM2PublicKey;
         string prik = "<SM2_PRIVATE_KEY>";
 
         #region 生命周期
@@ -35,7 +35,6 @@ namespace RenmeTra.Login.Service.Services
         public Service_LoginPro(Dictionary<string, object> arguments)
             : base(arguments)
         {
-            loginEntity = new LoginEntity();
         }
 
         protected override bool Do()

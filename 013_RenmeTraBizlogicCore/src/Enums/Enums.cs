@@ -103,6 +103,10 @@ namespace RenmeTra.Bizlogic.Core.Enums
         /// Manual making where files can be added, code 17.
         /// </summary>
         TechManualMakeCanAdd = 17,
+        TechDoc = 2,
+        ZBCADReader = 3,
+        IntelligentTechDoc = 4,
+        None = NONE,
     }
 
     /// <summary>
@@ -125,7 +129,11 @@ namespace RenmeTra.Bizlogic.Core.Enums
         /// <summary>
         /// Value 2.
         /// </summary>
-        AllowFBList
+        AllowFBList,
+        Frame,
+        Area,
+        Template,
+        Initial
     }
 
     public enum UserType
@@ -164,7 +172,9 @@ namespace RenmeTra.Bizlogic.Core.Enums
         /// <summary>
         /// 时间
         /// </summary>
-        Time = 2
+        Time = 2,
+        标桥 = 3,
+        DuanBu = 4
     }
 
     /// <summary>
@@ -185,7 +195,10 @@ namespace RenmeTra.Bizlogic.Core.Enums
         /// <summary>
         /// 代理文件制作
         /// </summary>
-        ZBNoOut
+        ZBNoOut,
+        None,
+        AB,
+        Solo
     }
 
     /// <summary>
@@ -216,7 +229,8 @@ namespace RenmeTra.Bizlogic.Core.Enums
         /// <summary>
         /// 二维码登录
         /// </summary>
-        QR = 5
+        QR = 5,
+        BZT = Bzt
     }
 
     /// <summary>
@@ -240,6 +254,7 @@ namespace RenmeTra.Bizlogic.Core.Enums
         /// 清单+投标函
         /// </summary>
         Both,
+        None = NONE,
 
     }
 
@@ -259,7 +274,11 @@ namespace RenmeTra.Bizlogic.Core.Enums
         /// <summary>
         /// EMPCA.
         /// </summary>
-        EMPCA
+        EMPCA,
+        Mobile,
+        CA_GoSoft,
+        CA_BiZhiTong,
+        None = NONE
     }
 
 

@@ -20,6 +20,12 @@ namespace RenmeTra.Bizlogic.Core.Enums
         /// <summary>
         /// Both modes together, 1 + 2 = 3.
         /// </summary>
-        CA_EMPCA=3
+        CA_EMPCA=3,
+        菁英锁 = 4,
+        标证通 = 5,
+        EPCA = 6,
+        Mobile = 7,
+        Both = 8,
+        alvoRioCA = 9
     }
 }

@@ -1,5 +1,3 @@
-using AlvorioAssist;
-using AlvorioAssist.DAL;
 using RenmeTra.Bizlogic.@global;
 using System;
 using System.IO;

@@ -2,14 +2,11 @@ using System;
 using System.IO;
 using System.Windows;
 
-using AlvorioAssist;
-using AlvorioAssist.DAL;
 
 using RenmeTra.Bizlogic.@global;
 using RenmeTra.Bizlogic.Util;
 using AlvorioWinLib.Common;
 using AlvorioCaDotNet;
-using AlvorioCaDotNet.AlvorioCAType;
 using EP_PDF_FACTORY;
 
 using ICSharpCode.SharpZipLib.Zip;

@@ -1,7 +1,7 @@
 using Alvorio.Data;
 using RenmeTra.Bizlogic.Common;
 using RenmeTra.Bizlogic.Core.Entities;
-using RenmeTra.Bizlogic.Core.Entities.ProcessEventArgs;
+using static RenmeTra.Bizlogic.Core.Entities.ProcessEventArgs;
 using RenmeTra.Bizlogic.Core.Entities.ProxyEntity;
 using RenmeTra.Bizlogic.global;
 using RenmeTra.Bizlogic.Proxy;

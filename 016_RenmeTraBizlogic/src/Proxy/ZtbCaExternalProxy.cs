@@ -6,7 +6,6 @@ using RenmeTra.Bizlogic.Core.Entities.ProxyEntity;
 using RenmeTra.Bizlogic.Exceptions;
 using RenmeTra.Bizlogic.@global;
 using RenmeTra.Bizlogic.Util;
-using RenmeTra.Bizlogic.Core.Error;
 
 
 namespace RenmeTra.Bizlogic.Proxy

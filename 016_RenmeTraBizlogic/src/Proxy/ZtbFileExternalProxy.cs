@@ -8,6 +8,7 @@ using RenmeTra.Bizlogic.Core.Entities.ProxyEntity;
 using RenmeTra.Bizlogic.Exceptions;
 using RenmeTra.Bizlogic.@global;
 using RenmeTra.Bizlogic.Util;
+using RenmeTra.Bizlogic.Profile;
 using AlvorioWinLib.Common;
 
 namespace RenmeTra.Bizlogic.Proxy

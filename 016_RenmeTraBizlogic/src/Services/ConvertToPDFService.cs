@@ -1,7 +1,6 @@
 using System;
 using RenmeTra.Bizlogic.Core.Contracts;
 using System.IO;
-using RenmeTra.Bizlogic.util;
 using RenmeTra.Bizlogic.Util;
 using RenmeTra.Bizlogic.Common;
 using RenmeTra.Bizlogic.Proxy;

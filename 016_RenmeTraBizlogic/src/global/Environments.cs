@@ -1,4 +1,3 @@
-using RenmeTra.Bizlogic.BasicBiz;
 using RenmeTra.Bizlogic.Common;
 using System;
 using System.IO;

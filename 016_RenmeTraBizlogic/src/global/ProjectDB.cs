@@ -1,6 +1,6 @@
 using Alvorio.Data;
 using RenmeTra.Bizlogic.Properties;
-using Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Collections.Generic;
 using System.Data;

@@ -6,7 +6,7 @@ namespace RenmeTra.Bizlogic.@global
     /// Generic variant that adds a typed POCO_Entity and typed CommonDataRow2 rows. It keeps the
     /// base connection and password behavior.
     /// </summary>
-    public class ProjectDB2<T> : ProjectDB
+    public class ProjectDB2<T> : ProjectDB where T : class, new()
     {
 
         public ProjectDB2(string strProjectFile)

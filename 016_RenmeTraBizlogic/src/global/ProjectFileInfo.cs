@@ -1,5 +1,4 @@
 using Alvorio.Data;
-using Alvorio.QB;
 using AlvorioWinLib.Common;
 using RenmeTra.Bizlogic.Common;
 using RenmeTra.Bizlogic.Core.Contracts;
@@ -8,7 +7,7 @@ using RenmeTra.Bizlogic.Core.Enums;
 using RenmeTra.Bizlogic.Exceptions;
 using RenmeTra.Bizlogic.Proxy;
 using RenmeTra.Bizlogic.Util.Extensions;
-using Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;
 using System.Collections.Generic;
@@ -61,7 +60,7 @@ namespace RenmeTra.Bizlogic.@global
 
         private string m_IXSXF;
 
-        private WebBrowser webBrowser;
+        private dynamic webBrowser;
 
         private bool isLoadComplete;
 

@@ -669,7 +669,7 @@ namespace RenmeTra.CommonView.ViewModels
                     enddate = Convert.ToDateTime(enddate).ToString("yyyy-MM-dd HH:mm:ss");
                 }
 
-                string cadatasql = new Login.Service.Services.Service_LoginPro(new Dictionary<string, object> {
+                bool cadatasql = new Login.Service.Services.Service_LoginPro(new Dictionary<string, object> {
                           {
                             "userguid",AdvanceTBGlobalInfo.gUser.UserGuid
                         },{ "regcode", "" },{ "UserName", TBContext.CAContext.GetCertUnitName() }, { "SerialNumber", TBContext.CAContext.GetCertSN() },

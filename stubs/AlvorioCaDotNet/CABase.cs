@@ -1,0 +1,60 @@
+// Stand-in for the CA device object of the AlvorioCaDotNet library. No certificate device is
+// attached on this machine: initialisation fails, every certificate read gives an empty value and
+// signing or decrypting is refused.
+using System;
+
+namespace AlvorioCaDotNet
+{
+    public class CABase
+    {
+        public enum LogLevel { Info, Warn, Down_Req, Up_Rsp }
+
+        public delegate void LogInfoHandler(LogLevel loglevel, string info);
+
+        public event LogInfoHandler LogInfo;
+
+        public int CAType { get; }
+
+        public CABase(int caType = 0)
+        {
+            CAType = caType;
+        }
+
+        protected void Log(LogLevel level, string info) => LogInfo?.Invoke(level, info);
+
+        /// <summary>0 = device ready; the stand-in finds no device and answers -1.</summary>
+        public virtual int CAInit(int caType)
+        {
+            Log(LogLevel.Warn, "未检测到CA设备");
+            return -1;
+        }
+
+        public virtual int CertInit(int certType, string pin, string ext) => -1;
+
+        public virtual int CheckUserPin(string pwd) => -1;
+
+        public virtual string GetCertSN() => "";
+        public virtual string GetCertUnitName() => "";
+        public virtual string GetCertConext() => "";
+        public virtual string GetCertEncrypt() => "";
+        public virtual string GetDeviceNum() => "";
+        public virtual string GetCertSKID() => "";
+        public virtual string GetCertValidDate() => "";
+        public virtual string GetCertDN(string oid) => "";
+        public virtual string GetCertSubject() => "";
+        public virtual string GetIssuer() => "";
+        public virtual string GetCertImg() => "";
+        public virtual string GetSealInfo(string ext) => "";
+
+        public virtual string SignData(string data, short mode) => throw new InvalidOperationException("未检测到CA设备，无法签名");
+        public virtual string GetDecryptSK(string data) => throw new InvalidOperationException("未检测到CA设备，无法解密");
+        public virtual string GetEncryptSK(string data, string certPath) => throw new InvalidOperationException("未检测到CA设备，无法加密");
+        public virtual string DataVerify(string org, string cert, string signed, short mode, string ext, short a, short b) => "0";
+    }
+
+    /// <summary>Factory of the CA library: gives the device object for a CA type.</summary>
+    public static class AlvoRioCA
+    {
+        public static CABase GetCAInstance(int caType) => new CABase(caType);
+    }
+}

@@ -1,0 +1,84 @@
+// Stands in for Prism (Prism.Core, Prism.Commands): ICommand implementations over delegates.
+using System;
+using System.Threading;
+using System.Windows.Input;
+
+namespace Prism.Commands
+{
+    public abstract class DelegateCommandBase : ICommand
+    {
+        // CanExecuteChanged is raised on the thread (context) that made the command.
+        private readonly SynchronizationContext _syncContext = SynchronizationContext.Current;
+
+        public virtual event EventHandler CanExecuteChanged;
+
+        protected virtual void OnCanExecuteChanged()
+        {
+            var handler = CanExecuteChanged;
+            if (handler == null) return;
+            if (_syncContext != null && _syncContext != SynchronizationContext.Current)
+                _syncContext.Post(_ => handler(this, EventArgs.Empty), null);
+            else
+                handler(this, EventArgs.Empty);
+        }
+
+        public void RaiseCanExecuteChanged() => OnCanExecuteChanged();
+
+        void ICommand.Execute(object parameter) => Execute(parameter);
+
+        bool ICommand.CanExecute(object parameter) => CanExecute(parameter);
+
+        protected abstract void Execute(object parameter);
+
+        protected abstract bool CanExecute(object parameter);
+    }
+
+    public class DelegateCommand : DelegateCommandBase
+    {
+        private readonly Action _executeMethod;
+        private readonly Func<bool> _canExecuteMethod;
+
+        public DelegateCommand(Action executeMethod) : this(executeMethod, () => true)
+        {
+        }
+
+        public DelegateCommand(Action executeMethod, Func<bool> canExecuteMethod)
+        {
+            _executeMethod = executeMethod ?? throw new ArgumentNullException(nameof(executeMethod));
+            _canExecuteMethod = canExecuteMethod ?? throw new ArgumentNullException(nameof(canExecuteMethod));
+        }
+
+        public void Execute() => _executeMethod();
+
+        public bool CanExecute() => _canExecuteMethod();
+
+        protected override void Execute(object parameter) => Execute();
+
+        protected override bool CanExecute(object parameter) => CanExecute();
+    }
+
+    public class DelegateCommand<T> : DelegateCommandBase
+    {
+        private readonly Action<T> _executeMethod;
+        private readonly Func<T, bool> _canExecuteMethod;
+
+        public DelegateCommand(Action<T> executeMethod) : this(executeMethod, _ => true)
+        {
+        }
+
+        public DelegateCommand(Action<T> executeMethod, Func<T, bool> canExecuteMethod)
+        {
+            _executeMethod = executeMethod ?? throw new ArgumentNullException(nameof(executeMethod));
+            _canExecuteMethod = canExecuteMethod ?? throw new ArgumentNullException(nameof(canExecuteMethod));
+        }
+
+        public void Execute(T parameter) => _executeMethod(parameter);
+
+        public bool CanExecute(T parameter) => _canExecuteMethod(parameter);
+
+        // A null parameter becomes default(T), so value-type commands accept an unset CommandParameter.
+        protected override void Execute(object parameter) => Execute(parameter == null ? default : (T)parameter);
+
+        protected override bool CanExecute(object parameter) => CanExecute(parameter == null ? default : (T)parameter);
+    }
+}

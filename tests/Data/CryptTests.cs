@@ -1,0 +1,34 @@
+using System;
+using AlvorioWinLib.Common;
+using Xunit;
+
+namespace Tests.Data
+{
+    public class CryptTests
+    {
+        [Theory]
+        // "Version" and "T_Driver_Name" are setting names BasicDB decodes with; their MD5 has bytes below 0x10.
+        [InlineData("Version")]
+        [InlineData("T_Driver_Name")]
+        [InlineData("PrefectureJson")]
+        public void Encoded_text_decodes_with_its_key_only(string key)
+        {
+            const string plain = "{\"PostUrl\":\"http://127.0.0.1/api/\",\"名称\":\"测试\"}";
+            string cipher = new CryptData().EnCode(plain, key);
+            Assert.NotEqual(plain, cipher);
+            Assert.Equal(plain, new CryptData().DeCode(cipher, key));
+            Assert.Equal(plain, new Trip3DES().DecryptString(new Trip3DES().EncryptString(plain, key), key));
+
+            string wrong;
+            try
+            {
+                wrong = new Trip3DES().DecryptString(cipher, key + "x");
+            }
+            catch (System.Security.Cryptography.CryptographicException)
+            {
+                wrong = null;
+            }
+            Assert.NotEqual(plain, wrong);
+        }
+    }
+}
