@@ -450,6 +450,12 @@ namespace LorroLin
 
         protected void SetViewStatus(bool enabled)
         {
+            // The import calls this from its worker thread; the controls belong to the UI thread.
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new Action<bool>(SetViewStatus), enabled);
+                return;
+            }
             this.btnOk.Enabled = enabled;
             this.btnCancel.Enabled = enabled;
             this.panUserList.Enabled = enabled;

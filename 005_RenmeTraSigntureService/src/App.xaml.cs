@@ -2,6 +2,8 @@ using DryIoc;
 using RenmeTra.Bizlogic.@global;
 using RenmeTra.Bizlogic.Helper;
 using RenmeTra.FileShow.Core.Helper;
+using RenmeTra.Skin.Contracts;
+using RenmeTra.Skin.Services;
 using RenmeTra.SigntureService.Views;
 using log4net.Config;
 using Prism.DryIoc;
@@ -22,12 +24,19 @@ namespace RenmeTra.SigntureService
             return Container.Resolve<MainWindow>();
         }
 
+        protected override void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterInstance(TBContext.Instance);
+            containerRegistry.Register<IMsgBoxService, MsgBoxService>();
+        }
+
         protected override void OnStartup(StartupEventArgs e)
         {
 
             AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
 
             FileShowCtlHelper.GenControlHtml();
+            NancyHelper.StartService();
             XmlConfigurator.Configure();
             base.OnStartup(e);
             if (e.Args.Length > 0)
@@ -44,6 +53,12 @@ namespace RenmeTra.SigntureService
                     }
                 }
             }
+        }
+
+        protected override void OnExit(ExitEventArgs e)
+        {
+            NancyHelper.StopService();
+            base.OnExit(e);
         }
 
         private Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)

@@ -1,13 +1,9 @@
 using Alvorio.QB;
 using AlvorioCaDotNet;
-using AlvorioCaDotNet.Enum;
 using AlvorioCaDotNet.TBFile;
-using AlvorioCaDotNet.TBFile.Request;
-using AlvorioCaDotNet.TBFile.Responsed;
 using RenmeTra.Bizlogic.Core.Entities;
 using static RenmeTra.Bizlogic.Golobal;
 using RenmeTra.Bizlogic.@global;
-using RenmeTra.Bizlogic.Service;
 using RenmeTra.Login.Service.Helper;
 using RenmeTra.Login.Service.Models;
 using RenmeTra.Login.Service.Services;

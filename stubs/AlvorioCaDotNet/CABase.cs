@@ -13,11 +13,14 @@ namespace AlvorioCaDotNet
 
         public event LogInfoHandler LogInfo;
 
-        public int CAType { get; }
+        private readonly int m_CAType;
+
+        /// <summary>The CA type this device object was made for.</summary>
+        public int CAType() => m_CAType;
 
         public CABase(int caType = 0)
         {
-            CAType = caType;
+            m_CAType = caType;
         }
 
         protected void Log(LogLevel level, string info) => LogInfo?.Invoke(level, info);

@@ -1,5 +1,5 @@
 using RenmeTra.Bizlogic.@global;
-using RenmeTra.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using RenmeTra.FileShow.Core.Models;
 using RenmeTra.FileShow.Ctl.Common;
 using RenmeTra.FileShow.Ctl.Event;
@@ -24,7 +24,6 @@ using System.Windows.Controls;
 using System.Windows.Navigation;
 using System.Xml.Linq;
 using System.Xml.XPath;
-using RenmeTra.FileShow.Ctl.CadControl;
 using CefSharp;
 using CefSharp.Wpf;
 using Alvorio.ZTB.WebControls;
@@ -36,6 +35,7 @@ namespace RenmeTra.FileShow.Ctl.ViewModels
     /// page or through a Chromium viewer (the "H5" path), and it exposes itself to page script so
     /// the viewer can call back into the onSignDown, onDelDown and onInit members.
     /// </summary>
+    [ComVisible(true)]
     public class FileShowControlViewModel : BindableBase
     {
         private IEventAggregator _eventAggregator;

@@ -1,27 +1,24 @@
 using EpSignature;
 using RenmeTra.Bizlogic.@global;
-using RenmeTra.Login.Service.PDF;
 using RenmeTra.Sign.Core.Contracts;
 using RenmeTra.Sign.Core.Help;
 using RenmeTra.Sign.Core.Support;
-using RenmeTra.Sign.Core.Helper;
 using RenmeTra.Sign.Core.Models;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
-using RenmeTra.Bizlogic.Enums;
-using RenmeTra.Sign.Core.Common;
+using RenmeTra.Bizlogic.Core.Enums;
 using System.Windows.Forms;
 using System.Data;
 using System.Drawing.Imaging;
 using RenmeTra.FileShow.Core.Contracts;
 using RenmeTra.Skin.Contracts;
-using RenmeTra.Bizlogic.EntitiesPro.PopplerPDFSignEntity;
+using RenmeTra.Bizlogic.EntitiesPro;
+using static RenmeTra.Bizlogic.EntitiesPro.PopplerPDFSignEntity;
 using RenmeTra.Bizlogic.Common;
 using System.Text;
 using System.Threading;
-using RenmeTra.Sign.Core.Models.StaticClass;
 
 
 namespace RenmeTra.Sign.Core.Services
@@ -52,13 +49,13 @@ namespace RenmeTra.Sign.Core.Services
         /// unparsable. The PDFFiles and dataView arguments are not used as given: dataView is
         /// always replaced from the project file list.
         /// </summary>
-        public bool loadPopplerPdfViewer(Bizlogic.Enums.CAModeSelected CAType,TBContext context, RenmeTra.Skin.Contracts.IMsgBoxService msgBoxService,
+        public bool loadPopplerPdfViewer(Bizlogic.Core.Enums.CAModeSelected CAType,TBContext context, RenmeTra.Skin.Contracts.IMsgBoxService msgBoxService,
             List<PDFFileLModel> PDFFiles = null, DataView dataView = null)
         {
             //处理目录
             ListPDFAndCatalogs = new List<PopplerPDFSignEntity.PDFAndCatalog>();
             string strSealInfo = "";
-            if (CAType == Bizlogic.Enums.CAModeSelected.CA_GoSoft)
+            if (CAType == Bizlogic.Core.Enums.CAModeSelected.CA_GoSoft)
             {
                 //获取印章信息
                 strSealInfo = H5SmartPDFSignHelper.GetSealInfoByCA(BasicDB.Instance.PdfDisplayCode, BasicDB.Instance.OrgPdfOpenType);
@@ -119,7 +116,7 @@ namespace RenmeTra.Sign.Core.Services
                     return false;
                 }
             }
-            else if(CAType == Bizlogic.Enums.CAModeSelected.CA_BiZhiTong)
+            else if(CAType == Bizlogic.Core.Enums.CAModeSelected.CA_BiZhiTong)
             {
                 strSealInfo = H5SmartPDFSignHelper.GetSealInfoByBZT(context);
                 if (!string.IsNullOrEmpty(strSealInfo))

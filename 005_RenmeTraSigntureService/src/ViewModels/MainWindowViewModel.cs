@@ -1,6 +1,6 @@
-using Calletro.Json;
+using Newtonsoft.Json;
 using RenmeTra.Bizlogic.@global;
-using RenmeTra.Bizlogic.Golobal;
+using Golobal = RenmeTra.Bizlogic.Golobal;
 using RenmeTra.FileShow.Ctl.Event;
 using RenmeTra.Skin.Contracts;
 using RenmeTra.SigntureService.Model;

@@ -10,7 +10,7 @@ using RenmeTra.AccurateBid.Core.Models;
 using RenmeTra.Bizlogic;
 using RenmeTra.Bizlogic.@global;
 using RenmeTra.Bizlogic.Common;
-using RenmeTra.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using RenmeTra.Modules.Core.Events;
 using Prism.Events;
 using System;

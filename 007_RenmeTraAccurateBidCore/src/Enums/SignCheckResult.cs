@@ -19,6 +19,14 @@ namespace RenmeTra.AccurateBid.Core.Enums
 		ContainNoFRAndGZSignPage,
 		ContainNoFRSignPageAndDWErrSign,
 		ContainNoGZSignPageAndDWErrSign,
-		ContainNoFRGZSignPageAndDWErrSign
+		ContainNoFRGZSignPageAndDWErrSign,
+		AllChecksPassed,
+		DocumentSignatureCheckPassed,
+		DocumentSignatureCheckFailed,
+		DocumentIntegrityCheckFailed,
+		DocumentIntegrityCheckPassedButDocumentSignatureCheckFailed,
+		DocumentIntegrityCheckFailedButDocumentSignatureCheckPassed,
+		DocumentSignatureCheckPassedButNotLocatedOnCompatibleCA,
+		DocumentSignatureCheckFailedButLocatedOnCompatibleCA
 	}
 }

@@ -861,10 +861,10 @@ namespace RenmeTra.AccurateBid.Core.Helpers
             DataTable dt = CheckBSResult.GetTBTZ(this._checkBSManage, CheckBSResult.CheckParam.TBXMLPath);
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                if (!String.IsNullOrEmpty(dt.Rows[i]["value"].ToString()) && Convert.ToString(dt.Rows[i]["keyname"]).Contains("错误"))
+                if (!String.IsNullOrEmpty(dt.Rows[i]["value"].ToString()) && Convert.ToString(dt.Rows[i]["Name"]).Contains("错误"))
                 {
                     dr = excelTable.NewRow();
-                    dr[0] = Convert.ToString(dt.Rows[i]["keyname"]);
+                    dr[0] = Convert.ToString(dt.Rows[i]["Name"]);
                     dr[1] = Convert.ToString(dt.Rows[i]["value"]);
                     excelTable.Rows.Add(dr);
                 }

@@ -1,7 +1,7 @@
 using Alvorio.QB.QingBiaoModel;
 using RenmeTra.Bizlogic.Common;
 using RenmeTra.Bizlogic.Core.Entities.ProxyEntity;
-using RenmeTra.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using RenmeTra.Bizlogic.Proxy;
 using RenmeTra.Bizlogic.@global;
 using Microsoft.Practices.EnterpriseLibrary.Data;

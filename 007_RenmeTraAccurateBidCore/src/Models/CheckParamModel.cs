@@ -153,9 +153,9 @@ namespace RenmeTra.AccurateBid.Core.Models
         }
 
         /// <summary>
-        /// Public field rather than a property, and null unless the caller assigns it.
+        /// Public field rather than a property; LoginParams is a struct, so it starts with empty values.
         /// </summary>
-        public LoginParams loginParams = null;
+        public LoginParams loginParams = default;
 
         private string _TBXMLPath;
 

@@ -11,11 +11,8 @@ using RenmeTra.AccurateBid.Core.Models;
 using RenmeTra.Bizlogic.Common;
 using RenmeTra.Bizlogic.@global;
 using RenmeTra.Skin.Contracts;
-using RenmeTra.Skin.ToolWindow;
 using Alvorio.Data;
-using Alvorio.ZTBIntelligentEvaluation;
-using Alvorio.ZTBIntelligentEvaluation.Model;
-using RenmeTra.AccurateBid.Core.Models.CheckBSResult;
+using static RenmeTra.AccurateBid.Core.Models.CheckBSResult;
 using Prism.Ioc;
 
 namespace RenmeTra.AccurateBid.Core.Services
@@ -341,7 +338,7 @@ namespace RenmeTra.AccurateBid.Core.Services
         /// <returns></returns>
         public List<BSCheckFile> ParseZBFile()
         {
-            return null;
+            return new List<BSCheckFile>();
         }
 
         /// <summary>

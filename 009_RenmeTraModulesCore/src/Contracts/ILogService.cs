@@ -13,6 +13,7 @@ namespace RenmeTra.Modules.Core.Contracts
         /// Writes the formatted contents of the file at filePath into the given TextBox.
         /// </summary>
         void PrintOutFormattedLogToTextBox(TextBox textBox, string filePath);
+        void Error(object message);
       
 
     }

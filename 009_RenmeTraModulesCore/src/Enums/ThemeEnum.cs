@@ -10,6 +10,8 @@ namespace RenmeTra.Modules.Core.Enums
     public enum ThemeEnum
     {
         None = 0,
+        /// <summary>未选择主题（同 None）</summary>
+        Default = None,
         Classic = 1,
         White = 2,
         LightGreen = 3,

@@ -1,7 +1,7 @@
 using RenmeTra.Bizlogic.@global;
 using RenmeTra.Bizlogic.Core.Entities;
 using RenmeTra.Bizlogic.Core.Models;
-using RenmeTra.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using RenmeTra.Login.Service.Helper;
 using System;
 using System.Linq;
@@ -51,7 +51,7 @@ namespace RenmeTra.Modules.Core.Services
             // stand-alone (any non-empty IsStandAlone).
             if (string.IsNullOrWhiteSpace(encryptArg) && string.IsNullOrEmpty(ModuleInfo.IsStandAlone))
             {
-                System.Windows.Application.Current.Shutdown();
+                Shutdown();
                 return;
             }
             string applicationNo = ModuleInfo.ApplicationNo;
@@ -72,6 +72,10 @@ namespace RenmeTra.Modules.Core.Services
             //初始化一个公共类
             AdvanceTBGlobalInfo.InitAdvTBGlobalInfo();
         }
+        /// <summary>
+        /// 关闭程序（启动鉴权不通过时）
+        /// </summary>
+        protected virtual void Shutdown() => System.Windows.Application.Current.Shutdown();
         /// <summary>
         /// Fills AuthenticationItem from the encrypted argument, or from uiset.ini when the
         /// argument is empty; any failure is logged and shuts the app down.
@@ -121,7 +125,7 @@ namespace RenmeTra.Modules.Core.Services
             catch (Exception ex)
             {
                 Log.Error("鉴权参数解析失败。", ex);
-                System.Windows.Application.Current.Shutdown();
+                Shutdown();
             }
         }
         /// <summary>

@@ -1,5 +1,5 @@
 using AlvorioWinLib.Common;
-using RenmeTra.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using log4net;
 using System;
 using System.Windows;

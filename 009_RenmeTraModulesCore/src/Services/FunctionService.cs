@@ -33,10 +33,7 @@ namespace RenmeTra.Modules.Core.Services
                 else
                 {
                     //使用xwtbtool的配置文件
-                    using (var reader = new StreamReader(Application.GetResourceStream(new Uri("pack://application:,,,/assets/Module.json")).Stream))
-                    {
-                        json = reader.ReadToEnd();
-                    }
+                    json = ReadResourceModuleJson();
                 }
                
                
@@ -47,6 +44,16 @@ namespace RenmeTra.Modules.Core.Services
             }
             // Decryption or JSON errors are not caught here and reach the caller.
             return JsonConvert.DeserializeObject<ModuleFunctionItem>(json);
+        }
+        /// <summary>
+        /// 程序内嵌的配置文件（主程序的 WPF 资源 assets/Module.json）
+        /// </summary>
+        private static string ReadResourceModuleJson()
+        {
+            using (var reader = new StreamReader(Application.GetResourceStream(new Uri("pack://application:,,,/assets/Module.json")).Stream))
+            {
+                return reader.ReadToEnd();
+            }
         }
         [Obsolete("Use GetModuleFunctionItems instead.")]
         public ObservableCollection<FunctionItem> GetFunctionItems()

@@ -1,5 +1,6 @@
 using RenmeTra.Bizlogic.@global;
 using RenmeTra.Bizlogic.Core.Entities;
+using RenmeTra.Bizlogic.Core.Models;
 using RenmeTra.Modules.Core.Contracts;
 using RenmeTra.Login.Service.Helper;
 using AlvorioWinLib.Common;

@@ -5,7 +5,7 @@ using RenmeTra.Bizlogic.@global;
 using RenmeTra.Bizlogic.Core.Contracts;
 using RenmeTra.Bizlogic.Core.Entities;
 using RenmeTra.Bizlogic.Core.Models;
-using RenmeTra.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using RenmeTra.Bizlogic.Profile;
 using RenmeTra.Login.Service.Contracts;
 using RenmeTra.Login.Service.Event;

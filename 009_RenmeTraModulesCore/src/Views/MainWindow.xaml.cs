@@ -48,6 +48,9 @@ namespace RenmeTra.Modules.Core.Views
             Top = screen.Top + (screen.Height - Height) / 2;
         }
 
+        private void FunctionList_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e) =>
+            (DataContext as ViewModels.MainWindowViewModel)?.SelectionChangedCommand.Execute(e);
+
         private void Window_Closing(object sender, CancelEventArgs e)
         {
             Settings.Default.Maximized = WindowState == WindowState.Maximized;

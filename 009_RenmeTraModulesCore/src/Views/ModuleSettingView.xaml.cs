@@ -14,5 +14,11 @@ namespace RenmeTra.Modules.Core.Views
         {
             InitializeComponent();
         }
+
+        private void UserControl_Loaded(object sender, System.Windows.RoutedEventArgs e) =>
+            (DataContext as ViewModels.ModuleSettingViewModel)?.LoadedCommand.Execute(null);
+
+        private void SettingList_SelectionChanged(object sender, SelectionChangedEventArgs e) =>
+            (DataContext as ViewModels.ModuleSettingViewModel)?.SelectionChangedCommand.Execute(e);
     }
 }

@@ -1,6 +1,5 @@
 using RenmeTra.Bizlogic.Core.Entities;
 using static RenmeTra.Bizlogic.Golobal;
-using RenmeTra.Bizlogic.Service;
 using RenmeTra.Login.Service.Models;
 using RenmeTra.Login.Service.Services;
 

@@ -1,5 +1,4 @@
 using RenmeTra.Bizlogic.Core.Entities;
-using RenmeTra.Bizlogic.Service;
 
 namespace RenmeTra.Login.Service.Contracts
 {

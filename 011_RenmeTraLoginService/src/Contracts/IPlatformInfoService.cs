@@ -1,4 +1,3 @@
-using RenmeTra.Bizlogic.Service;
 using RenmeTra.Bizlogic.Core.Entities;
 using RenmeTra.Skin.Contracts;
 using static RenmeTra.Bizlogic.Golobal;

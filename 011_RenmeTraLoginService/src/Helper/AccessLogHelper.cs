@@ -1,5 +1,4 @@
 using RenmeTra.Bizlogic.Core.Entities;
-using RenmeTra.Bizlogic.Domain.Encrypt;
 using System;
 using System.Collections.Generic;
 using System.IO;

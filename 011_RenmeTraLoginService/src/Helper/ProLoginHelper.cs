@@ -1,4 +1,3 @@
-using AlvorioWinLib.Common.CommonClass;
 using AlvorioWinLib.Common.Entity;
 using RenmeTra.Bizlogic.Core.Entities;
 using RenmeTra.Bizlogic.Core.Enums;

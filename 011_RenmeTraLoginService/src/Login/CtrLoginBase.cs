@@ -1,8 +1,6 @@
 using RenmeTra.Bizlogic;
 using RenmeTra.Bizlogic.Core.Entities;
-using RenmeTra.Bizlogic.Core.Interfaces;
 using RenmeTra.Bizlogic.Core.Models;
-using RenmeTra.Bizlogic.Extension.Descriptor;
 using RenmeTra.Bizlogic.@global;
 using RenmeTra.Bizlogic.Helper;
 using RenmeTra.Bizlogic.Services;
@@ -12,7 +10,6 @@ using RenmeTra.Login.Service.Models;
 using RenmeTra.Skin;
 using Alvorio.QB.QingBiaoCommon;
 using AlvorioCaDotNet;
-using AlvorioWinLib.AdvanceControl;
 using AlvorioWinLib.Common;
 using log4net;
 using Newtonsoft.Json;

@@ -7,7 +7,6 @@ using RenmeTra.Login.Service.Contracts;
 using RenmeTra.Login.Service.Helper;
 using RenmeTra.Skin;
 using Alvorio.QB.QingBiaoCommon;
-using AlvorioWinLib.AdvanceControl;
 using AlvorioWinLib.Common;
 using System;
 using System.Security.Policy;

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Alvorio.Ztb.ApiClient.Utils;
-using Org.BouncyCastle.Crypto.Digests;
+using AlvorioWinLib.Common.GMCryptoUti;
 
 namespace RenmeTra.Login.Service.Services
 {

@@ -1,13 +1,11 @@
 using AlvorioCaDotNet.TBFile;
 using AlvorioWinLib.Common;
 using EpSignature;
-using RenmeTra.Bizlogic.Bussiness;
 using RenmeTra.Bizlogic.Common;
 using RenmeTra.Bizlogic.Core.Entities;
 using RenmeTra.Bizlogic.@global;
 using static RenmeTra.Bizlogic.Golobal;
 using RenmeTra.Bizlogic.Profile;
-using RenmeTra.Bizlogic.Security;
 using RenmeTra.Login.Service.Contracts;
 using RenmeTra.Login.Service.Helper;
 using RenmeTra.Skin.Contracts;

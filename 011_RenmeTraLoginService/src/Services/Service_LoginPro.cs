@@ -1,4 +1,4 @@
-using Alvorio.QB.ZLGLCommon;
+using AlvorioWinLib.Common;
 using AlvorioWinLib.Common.GMCryptoUti;
 using log4net;
 using Microsoft.Win32;
@@ -13,8 +13,6 @@ using System.Runtime.InteropServices;
 using RenmeTra.Bizlogic;
 using RenmeTra.Bizlogic.@global;
 using RenmeTra.Bizlogic.Core.Entities;
-using RenmeTra.Bizlogic.Core.DataBase;
-using RenmeTra.Bizlogic.BLL;
 using RenmeTra.Bizlogic.Common;
 using RenmeTra.Login.Service.Helper;
 

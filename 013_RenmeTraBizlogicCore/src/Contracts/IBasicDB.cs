@@ -206,6 +206,8 @@ namespace RenmeTra.Bizlogic.Core.Contracts
         bool IsLocalHuiYuan { get; set; }
         bool IsMustOffice { get; }
         string IsNeedAttachment { get; set; }
+        bool IsDraveTroProject { get; }
+
         string IsNeedCADogNum { get; }
         string IsNeedCheckAB { get; set; }
         bool IsNeedCheckBS { get; }

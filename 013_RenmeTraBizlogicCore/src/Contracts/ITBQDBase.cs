@@ -34,6 +34,16 @@ namespace RenmeTra.Bizlogic.Core.Contracts
         /// </summary>
         Alvorio.ZTB.QingBiao.Common.ProjectInfor ProjectInfor { get; set; }
 
+        /// <summary>
+        /// QDInit 字典中招标清单文件路径的键
+        /// </summary>
+        string QDFileName { get; }
+
+        /// <summary>
+        /// QDInit 字典中招标文件临时目录的键
+        /// </summary>
+        string TempFileName { get; }
+
         #endregion 属性
 
         #region 方法声明

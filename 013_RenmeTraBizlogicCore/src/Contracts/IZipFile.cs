@@ -17,7 +17,7 @@ namespace RenmeTra.Bizlogic.Core.Contracts
         /// <param name="IsNeedRar">是否需要加密</param>
         /// <param name="IsUnicodeText">备注编码保存方式</param>
         /// <returns>压缩包 的MD5码</returns>
-        string MakeZipFile(string routePath, string[] filenameToZip, string Zipedfiledname, int CompressionLevel, string password, string comment, bool IsNeedRar = true, bool IsUnicodeText = false);
+        string MakeZipFile(string routePath, string[] filenameToZip, string Zipedfiledname, int CompressionLevel, string password = "", string comment = "", bool IsNeedRar = true, bool IsUnicodeText = false);
 
         /// <summary>
         /// Packs the files in filenameToZip into Zipedfiledname under routePath, protected by

@@ -15,7 +15,7 @@ namespace RenmeTra.Bizlogic.Core.Entities
         public static AdvTBGlobalSet gSet { get; set; } = AdvTBGlobalSet.FromAppConfig();
 
         /// <summary>
-        /// 初始化：重新读取平台设置，并由鉴权参数（启动参数或记住的登录）建立当前用户。
+        /// 初始化：重新读取平台设置，并由鉴权参数（启动参数或记住的登录）建立当前用户；是否已登录由平台确认（如 GetUserDetail）后再置。
         /// </summary>
         public static void InitAdvTBGlobalInfo()
         {
@@ -28,7 +28,6 @@ namespace RenmeTra.Bizlogic.Core.Entities
                 Phone = auth.Phone,
                 HeadPicUrl = auth.HeadPicUrl,
                 DanWeiGuid = auth.DanWeiGuid,
-                IsLogin = !string.IsNullOrEmpty(auth.UserGuid),
             };
         }
     }

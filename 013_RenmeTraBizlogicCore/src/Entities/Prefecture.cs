@@ -20,6 +20,9 @@ namespace RenmeTra.Bizlogic.Core.Entities
         public string prefecturename { get; set; }
         public string bztdownloadurl { get; set; }
         public string bztname { get; set; }
+        public string prefecturequyu { get; set; }
+        public string prefecturearea { get; set; }
+        public string prefectureno { get; set; }
         public List<PrefectureXiaQu> xiaqulist { get; set; }
     }
 
@@ -55,6 +58,19 @@ namespace RenmeTra.Bizlogic.Core.Entities
         public string applicationguid { get; set; }
         public string applicationno { get; set; }
         public string applicationname { get; set; }
+        public string isneededvip { get; set; }
+        public string isneededbeta { get; set; }
+        public List<PrefectureAppAd> appadlist { get; set; }
+    }
+
+    /// <summary>
+    /// 应用的广告
+    /// </summary>
+    public class PrefectureAppAd
+    {
+        public int orderno { get; set; }
+        public string isuse { get; set; }
+        public string logocdnurl { get; set; }
     }
 
     /// <summary>

@@ -306,13 +306,19 @@ namespace RenmeTra.Bizlogic.Common
         /// </summary>
         public static T AwaitByPushFrame<T>(Task<T> task)
         {
+            if (!task.IsCompleted)
+                PushFrameUntil(task);
+            return task.GetAwaiter().GetResult();
+        }
+
+        private static void PushFrameUntil(Task task)
+        {
             if (System.Windows.Application.Current != null && System.Windows.Application.Current.Dispatcher.CheckAccess())
             {
                 var frame = new System.Windows.Threading.DispatcherFrame();
                 task.ContinueWith(t => frame.Continue = false);
                 System.Windows.Threading.Dispatcher.PushFrame(frame);
             }
-            return task.GetAwaiter().GetResult();
         }
 
         /// <summary>

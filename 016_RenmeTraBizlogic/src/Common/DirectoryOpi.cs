@@ -12,7 +12,7 @@ namespace RenmeTra.Bizlogic.Common
         /// Returns false only when the folder is missing and isCreate is false; with isCreate it
         /// creates the folder and reports true.
         /// </summary>
-        public static bool Exists(string TmpPath, bool isCreate = false)
+        public static bool Exists(string TmpPath, bool isCreate = true)
         {
             if (Directory.Exists(TmpPath)) return true;
 

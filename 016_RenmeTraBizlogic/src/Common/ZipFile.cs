@@ -59,7 +59,7 @@ namespace RenmeTra.Bizlogic.Common
         /// <param name="IsUnicodeText">支持中文</param>
         /// <returns>压缩结果</returns>
         public string MakeZipFile(string routePath, string[] filenameToZip,
-                                string Zipedfiledname, int CompressionLevel, string password, string comment, bool IsNeedRar = true, bool IsUnicodeText = false)
+                                string Zipedfiledname, int CompressionLevel, string password = "", string comment = "", bool IsNeedRar = true, bool IsUnicodeText = false)
         {
             FileStream fls = null;
             ZipOutputStream zipStream = null;
@@ -69,7 +69,7 @@ namespace RenmeTra.Bizlogic.Common
                 // The target must be an absolute path: either a drive letter such as C:\ or a UNC
                 // share such as \\server\share\. If it fails this test, the method deletes the
                 // file and returns a message instead of throwing.
-                Regex reg = new Regex(@"^(([a-zA-Z]:)|(\\{2}\w+)\$?)(\\(\w[\w ]*.*))");
+                Regex reg = new Regex(@"^(([a-zA-Z]:)|(\\{2}\w+)\$?)(\\(\w[\w ]*.*))|^/");
                 if (!reg.Match(Zipedfiledname).Success)
                 {
                     File.Delete(Zipedfiledname);
@@ -176,13 +176,12 @@ namespace RenmeTra.Bizlogic.Common
             catch (Exception ex)
             {
                 // On any failure the partial archive is deleted and, if IsNeedRar is set, WinRAR
-                // is tried. The method returns "" either way, so a caller cannot tell this path
-                // from a success.
+                // is tried. "" is returned only when an archive was made.
                 Golobal.Log.Error("压缩文件失败：", ex);
                 File.Delete(Zipedfiledname);
                 if (IsNeedRar)
                     Rar(routePath, filenameToZip, Zipedfiledname, password);
-                return "";
+                return File.Exists(Zipedfiledname) ? "" : "压缩文件失败：" + ex.Message;
             }
             finally
             {
@@ -277,7 +276,7 @@ namespace RenmeTra.Bizlogic.Common
             try
             {
                 //解决winrar生成的zip只能解压前2个文件的BUG
-                ZipConstants.DefaultCodePage = System.Text.Encoding.GetEncoding("gbk").CodePage;
+                ZipStrings.CodePage = System.Text.Encoding.GetEncoding("gbk").CodePage;
                 fls = new FileStream(zipFile, FileMode.Open, FileAccess.Read);
                 zipStream = new ZipInputStream(fls);
                 if (!string.IsNullOrEmpty(password))

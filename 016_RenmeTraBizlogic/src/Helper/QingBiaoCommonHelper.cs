@@ -1,6 +1,4 @@
 using Alvorio.QB.QingBiaoModel;
-using RenmeTra.Bizlogic.Util.Log;
-using RenmeTra.Bizlogic.Util.MetaDataTableHelper.MetaDataTableEdit;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;
 using System.Data;

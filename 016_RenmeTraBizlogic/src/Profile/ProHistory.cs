@@ -82,13 +82,15 @@ namespace RenmeTra.Bizlogic.Profile
                     if (item == filepath)
                     {
                         ini.RemoveEntry("OpenHistory", filepath);
+                        sectionList = ini.GetEntryNames("OpenHistory");
                         break;
                     }
                 }
 
                 ini.SetValue("OpenHistory", filepath, "");
-                // The count is taken before the insert. With 9 names read, the new entry makes 10,
-                // and removing the first name read leaves 9.
+                // The count is taken before the insert, after a repeat of the path was removed.
+                // With 9 names read, the new entry makes 10, and removing the first name read
+                // leaves 9.
                 if (sectionList.Length > 8)
                     ini.RemoveEntry("OpenHistory", sectionList[0]);
             }

@@ -19,7 +19,7 @@ namespace RenmeTra.Bizlogic.Proxy
         /// <param name="ProjectName">工程文件（.etbp）</param>
         /// <param name="ProjectFile">当前工程库（TemplatePath\Project.db3）</param>
         /// <param name="tempDir">临时目录，结束时删除</param>
-        /// <param name="templatePath">工程工作目录（含 saveData）</param>
+        /// <param name="templatePath">工程工作目录</param>
         public SaveInfo SaveProject(string ProjectName, string ProjectFile, string tempDir, string templatePath)
         {
             var info = new SaveInfo { ErrorInfo = "" };
@@ -30,7 +30,9 @@ namespace RenmeTra.Bizlogic.Proxy
                 File.Copy(ProjectFile, db, true);
                 var files = new System.Collections.Generic.List<string> { db };
 
-                string saveData = Path.Combine(templatePath, "saveData");
+                // saveData lies beside the project database: in WorkSpace right after a project is
+                // created, in the project's own workspace once it has been opened.
+                string saveData = Path.Combine(Path.GetDirectoryName(ProjectFile), "saveData");
                 if (Directory.Exists(saveData) && Directory.EnumerateFileSystemEntries(saveData).Any())
                 {
                     string dataZip = Path.Combine(tempDir, "saveData.zip");

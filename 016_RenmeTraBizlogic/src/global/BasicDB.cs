@@ -156,6 +156,18 @@ public class BasicDB: IBasicDB
   /// Created on first access; creation opens the base database and loads Frame_Config, so the first
   /// call can throw if the file is missing or a value does not parse.
   /// </summary>
+  /// <summary>
+  /// 文件扩展名（小写，不含点）：公告、压缩包、投标、清单、价格、招标、电子标、暗标
+  /// </summary>
+  public const string GGEXT = "gf";
+  public const string ZIPEXT = "zip";
+  public const string TBEXT = "tf";
+  public const string QDEXT = "qd";
+  public const string JGEXT = "jf";
+  public const string ZBEXT = "zf";
+  public const string EBEXT = "ef";
+  public static readonly string[] AN_BIAO_FILE_EXTS = { "abf" };
+
   public static BasicDB Instance
   {
     get
@@ -193,6 +205,9 @@ public class BasicDB: IBasicDB
   public BasicDB()
   {
     FilePath = Environments.BasicDBPath;
+    // With no basic database installed, one is made from the shipped schema (BasicDB.sql).
+    if ( !System.IO.File.Exists( FilePath ) )
+      ProjectTemplate.CreateBasicDB( FilePath );
     if ( !System.IO.File.Exists( FilePath ) )
     {
       throw new Exception( "安装目录下数据库不存在" );
@@ -204,7 +219,8 @@ public class BasicDB: IBasicDB
   {
     get
     {
-      return Alvorio.Data.ProviderType.OleDb;
+      // ZJOpenGC.db3 is a SQLite file.
+      return Alvorio.Data.ProviderType.Sqlite;
     }
   }
 
@@ -3198,6 +3214,14 @@ public class BasicDB: IBasicDB
     get; set;
   }
 
+  /// <summary>
+  /// 是否为 DraveTro 项目（否时 CA 页面隐藏 332 类 CA）
+  /// </summary>
+  public bool IsDraveTroProject
+  {
+    get; set;
+  }
+
   private bool m_NeedShowLastLoginTime = false;
   /// <summary>
   /// 首页在框内是否展示上次登录时间
@@ -4207,6 +4231,7 @@ public class BasicDB: IBasicDB
         case "IsNeedErrorCompare": IsNeedErrorCompare = configValue == "1"; break;
         case "WeakenedFunctionType": WeakenedFunctionType = configValue; break;
         case "IsNeedRelate": IsNeedRelate = configValue == "1"; break;
+        case "IsDraveTroProject": IsDraveTroProject = configValue == "1"; break;
         case "NeedShowLastLoginTime": NeedShowLastLoginTime = configValue == "1"; break;
         case "SmartSignPageRange": SmartSignPageRange = configValue; break;
         case "H5HideLogo": H5HideLogo = configValue == "1"; break;

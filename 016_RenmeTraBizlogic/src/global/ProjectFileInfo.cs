@@ -546,6 +546,7 @@ namespace RenmeTra.Bizlogic.@global
 
                 if (ekeyHash != null && ekeyHash.Length > 0)
                 {
+                    DirectoryOpi.Exists(Environments.TemplatePath);
                     File.WriteAllBytes(Environments.TemplatePath + "\\招标工程量清单.xml", ekeyHash);
                 }
                 context.CanExpQD = true;
@@ -3327,7 +3328,6 @@ namespace RenmeTra.Bizlogic.@global
             {
                 return true;
             }
-            webBrowser = new WebBrowser();
 
             DataView netDv = ExecuteDataView("select * from NetZiLiao where CLMC order by ClBM");
             foreach (DataRowView dr in dv)
@@ -3347,8 +3347,7 @@ namespace RenmeTra.Bizlogic.@global
                 {
                     continue;
                 }
-                webBrowser.Navigate(new Uri(path));
-                webBrowser.LoadCompleted += new System.Windows.Navigation.LoadCompletedEventHandler(webBrowser_DocumentCompleted);
+                NavigateBrowser(path);
                 while (!isLoadComplete)
                 {
                     await Task.Delay(100);
@@ -3357,6 +3356,18 @@ namespace RenmeTra.Bizlogic.@global
             }
             return true;
 
+        }
+
+        /// <summary>
+        /// The WPF browser is made and used here, outside the async method, so that opening a
+        /// project without HTML material never loads WPF.
+        /// </summary>
+        private void NavigateBrowser(string path)
+        {
+            if (webBrowser == null)
+                webBrowser = new WebBrowser();
+            webBrowser.Navigate(new Uri(path));
+            webBrowser.LoadCompleted += new System.Windows.Navigation.LoadCompletedEventHandler(webBrowser_DocumentCompleted);
         }
 
         public void UpdateNetZiLiaoState(string tableName, string tblWhere, string fileName, string fileCatalog)

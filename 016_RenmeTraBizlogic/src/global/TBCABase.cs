@@ -43,7 +43,7 @@ namespace RenmeTra.Bizlogic.@global
         /// </summary>
         public bool CAInit()
         {
-            if (cbase == null || IsReload || cbase.CAType != CAType)
+            if (cbase == null || IsReload || cbase.CAType() != CAType)
             {
                 cbase = AlvoRioCA.GetCAInstance(CAType);
                 IsReload = false;

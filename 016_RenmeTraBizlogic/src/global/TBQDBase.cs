@@ -49,6 +49,10 @@ namespace RenmeTra.Bizlogic.@global
         /// </summary>
         public Alvorio.ZTB.QingBiao.Common.QDBase qdBase { get; set; }
 
+        public string QDFileName => "ZBQDPath";
+
+        public string TempFileName => "ZBTmpPath";
+
         public Alvorio.ZTB.QingBiao.Common.ProjectInfor ProjectInfor
         {
             get; set;

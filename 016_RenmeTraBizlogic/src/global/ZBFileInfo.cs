@@ -50,7 +50,7 @@ namespace RenmeTra.Bizlogic.@global
         public static ZBFileInfo CreateInstance(String Area, string TmpPath)
         {
             // Area is not passed on; only TmpPath reaches the created type.
-            return AssemblyHelper.GetExtType<ZBFileInfo>(TmpPath);
+            return AssemblyHelper.GetExtType<ZBFileInfo>(new object[] { TmpPath });
         }
         /// <summary>
         /// 批准制作简化包路径

@@ -12,7 +12,7 @@ using System.Windows.Threading;
 using RenmeTra.Bizlogic.@global;
 using IoPath = System.IO.Path;
 using RenmeTra.Bizlogic.Core.Entities;
-using RenmeTra.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using RenmeTra.Bizlogic.Profile;
 using RenmeTra.Bizlogic.Common;
 using RenmeTra.Login.Service.Services;
@@ -642,7 +642,7 @@ namespace RenmeTra.CommonView.ViewModels
             {
                 IoFile.WriteAllText(filePath, "[doginfo]");
             }
-            Profile profile = new Ini(filePath);
+            IProfile profile = new Ini(filePath);
             string[] files = profile.GetEntryNames("doginfo");
 
             lock (this)

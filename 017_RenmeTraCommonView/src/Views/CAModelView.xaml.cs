@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using RenmeTra.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using RenmeTra.CommonView.ViewModels;
 using RenmeTra.Bizlogic.Common;
 using RenmeTra.Bizlogic.Core.Enums;

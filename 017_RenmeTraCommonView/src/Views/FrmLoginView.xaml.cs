@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using RenmeTra.Bizlogic.Common;
 using RenmeTra.Bizlogic.@global;
-using RenmeTra.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 
 namespace RenmeTra.CommonView.Views
 {

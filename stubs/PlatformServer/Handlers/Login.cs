@@ -153,6 +153,18 @@ namespace PlatformServer
             }
         }
 
+        /// <summary>017 CAModelViewModel sends the user's CA certificate: bound to the user, so a CA login (mode 11) finds it.</summary>
+        [Route("tbfwmessage/sendusercadata")]
+        public static string SendUserCaData(Request r)
+        {
+            var paras = OpenSigned(r, out var error);
+            if (paras == null) return Bq(false, error);
+            var u = r.State.FindUser("userguid", P(paras, "userguid"));
+            if (u == null || string.IsNullOrEmpty(P(paras, "serialnumber"))) return Bq(false, "用户或证书号为空");
+            u["certdognum"] = P(paras, "serialnumber");
+            return Bq(true, "", new { status = "true" });
+        }
+
         static bool SmsOk(Request r, string phone, string code) =>
             !string.IsNullOrEmpty(code) && r.State.SmsCodes.TryGetValue(phone ?? "", out var sent) && sent == code;
 
