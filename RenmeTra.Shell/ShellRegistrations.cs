@@ -7,6 +7,8 @@ using RenmeTra.Login.Service.Contracts;
 using RenmeTra.Login.Service.Login;
 using RenmeTra.Login.Service.Services;
 using RenmeTra.Modules.Core.Extensions;
+using RenmeTra.Sign.Core.Contracts;
+using RenmeTra.Sign.Core.Services;
 using RenmeTra.WebShow.Ctl.ViewModels;
 using RenmeTra.WebShow.Ctl.Views;
 
@@ -29,6 +31,9 @@ namespace RenmeTra.Shell
             containerRegistry.Register<IScanLoginService, ScanCodeLogin>();
             containerRegistry.Register<ICtrLoginBase, CtrLoginBase>();
             containerRegistry.Register<IPlatformInfoService, PlatformInfoService>();
+
+            // 签章（004）：单例，启动了阅读器的实例才能关闭它
+            containerRegistry.RegisterSingleton<IPopplerSignService, PopplerSignService>();
         }
 
         public static void RegisterAreaServices(IContainerRegistry containerRegistry)

@@ -120,14 +120,14 @@ namespace LorroLin
             ArrayList IsChooseGuidlst = GetIsChooseGuidlst("KeHu_YeJi_XinXi", "ZunShouZheGuiDingGuid", "HuiYuanDanWeiGuid" + strDB, new { guid = strCurrDWGuid, MyType = MyType }, db);
 
             //先删除会员单位的数据
-            db.ExecuteDataView(@"delete from KeHu_YeJi_XinXi where HuiYuanDanWeiGuid=@guid and (ShangJiaYuanTableName = 'QYXXK' or ShangJiaYuanTableName is null) and (YeJiFenLeiType=default or YeJiFenLeiType = '' or YeJiFenLeiType='2' or YeJiFenLeiType is null or YeJiFenLeiType = 'YeJiFenLei_0000000052')" + strDB, new { guid = strCurrDWGuid });
+            db.ExecuteDataView(@"delete from KeHu_YeJi_XinXi where HuiYuanDanWeiGuid=@guid and (ShangJiaYuanTableName = 'QYXXK' or ShangJiaYuanTableName is null) and (YeJiFenLeiType='default' or YeJiFenLeiType = '' or YeJiFenLeiType='2' or YeJiFenLeiType is null or YeJiFenLeiType = 'YeJiFenLei_0000000052')" + strDB, new { guid = strCurrDWGuid });
             var dt = db.ExecuteDataView(@" select * from KuHu where Rtrim(MingCheng)+'★'+weiyibianma  = @guid " + strDB, new { guid = strCurrDWGuid, DWGuid = (strCurrDWGuid.Split('★')[0]) });
             // Link rows are removed before their parent performance rows, because the subquery
             // that finds them reads the parent rows. Only rows of the current performance type are
             // cleared, matched by member guid, by the land transfer id, or by the part of the guid
             // before the first ★.
             db.ExecuteNonQuery(@"
-delete From KeHu_YeJiXinXi_JiaoJie where YeJiXinXiGuid in ( select Guid from KeHu_YeJi_XinXi Where (DIYuanHuoTuDiChuRangId=@guid or HuiYuanDanWeiGuid=@guid or ZunShouZheGuiDingGuid=@DWGuid ) and YeJiFenLeiType=@MyType) 
+delete From KeHu_YeJiXinXi_JiaoJie where YeJiXinXiGuid in ( select Guid from KeHu_YeJi_XinXi Where (DIYuanHuoTuDiChuRangId=@guid or HuiYuanDanWeiGuid=@guid or ZunShouZheGuiDingGuid=@DWGuid ) and YeJiFenLeiType=@MyType);
 delete From KeHu_YeJi_XinXi Where (DIYuanHuoTuDiChuRangId=@guid or HuiYuanDanWeiGuid=@guid or ZunShouZheGuiDingGuid=@DWGuid ) and YeJiFenLeiType=@MyType" + strDB, new { guid = strCurrDWGuid, DWGuid = (strCurrDWGuid.Split('★')[0]), MyType = MyType });
 
             foreach (System.Xml.XmlNode node in target.ChildNodes)

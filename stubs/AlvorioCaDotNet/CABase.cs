@@ -59,5 +59,39 @@ namespace AlvorioCaDotNet
     public static class AlvoRioCA
     {
         public static CABase GetCAInstance(int caType) => new CABase(caType);
+
+        /// <summary>Opens the certificate of the default device: none is attached (-1).</summary>
+        public static int EpCertInit(int certType, string pin, string ext) => -1;
+
+        public static string GetCertSN() => "";
+
+        /// <summary>MAC address of this machine (the mode only changes the format on the device library).</summary>
+        public static string GetiWebOAMac(object macMode) => ComFunction.GetMRMac();
+
+        public static string GetMac(object macMode) => ComFunction.GetMRMac();
+
+        public static string GetiWebOAIp() => GetActiveIp();
+
+        /// <summary>First IPv4 address of a working network card.</summary>
+        public static string GetActiveIp()
+        {
+            foreach (var nic in System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces())
+            {
+                if (nic.OperationalStatus != System.Net.NetworkInformation.OperationalStatus.Up || nic.NetworkInterfaceType == System.Net.NetworkInformation.NetworkInterfaceType.Loopback)
+                    continue;
+                foreach (var addr in nic.GetIPProperties().UnicastAddresses)
+                    if (addr.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
+                        return addr.Address.ToString();
+            }
+            return "";
+        }
+
+        /// <summary>Hard disk serial read by the device driver: no driver here, so empty.</summary>
+        public static string EpGetHardDiskID() => "";
+
+        public static string GetHostName() => Environment.MachineName;
+
+        /// <summary>Version of the installed CA driver of an area: none is installed.</summary>
+        public static string GetDriverVersion(object dqCode) => "";
     }
 }

@@ -8,6 +8,9 @@ namespace EpSignature.epsignature.bean.req
             public int page { get; set; }
             public float x { get; set; }
             public float y { get; set; }
+            public string signimg { get; set; }
+            public float imgwidth { get; set; }
+            public float imgheight { get; set; }
         }
     }
 }

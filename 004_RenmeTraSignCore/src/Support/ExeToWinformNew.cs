@@ -22,7 +22,7 @@ namespace RenmeTra.Sign.Core.Support
                 RedirectStandardOutput = true,
                 RedirectStandardError = true
             };
-            m_Process = new Process { StartInfo = info };
+            Process process = new Process { StartInfo = info };
             DataReceivedEventHandler toLog = (s, e) =>
             {
                 if (e.Data != null)
@@ -30,11 +30,12 @@ namespace RenmeTra.Sign.Core.Support
                     lock (info) File.AppendAllText(logPath, e.Data + "\r\n");
                 }
             };
-            m_Process.OutputDataReceived += toLog;
-            m_Process.ErrorDataReceived += toLog;
-            m_Process.Start();
-            m_Process.BeginOutputReadLine();
-            m_Process.BeginErrorReadLine();
+            process.OutputDataReceived += toLog;
+            process.ErrorDataReceived += toLog;
+            process.Start();
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
+            m_Process = process;
         }
 
         public void Stop()

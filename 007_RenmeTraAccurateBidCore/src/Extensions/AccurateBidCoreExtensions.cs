@@ -24,13 +24,28 @@ namespace RenmeTra.AccurateBid.Core.Extensions
             containerRegistry.Register<IImportExcel, ImportExcel>();
             // Each check module under its CheckBS name + "BS"; one instance per module, since a module keeps what
             // DoCheck found for the later GetResult/GetDetailData calls.
-            foreach (Type type in typeof(AccurateBidCoreExtensions).Assembly.GetTypes().Where(t => !t.IsAbstract && typeof(ICheckBSBase).IsAssignableFrom(t)))
+            foreach (Type type in GetTypes().Where(t => !t.IsAbstract && typeof(ICheckBSBase).IsAssignableFrom(t)))
             {
                 CheckBSAttribute attribute = type.GetCustomAttribute<CheckBSAttribute>();
                 if (attribute != null)
                 {
                     containerRegistry.RegisterSingleton(typeof(ICheckBSBase), type, attribute.Name + "BS");
                 }
+            }
+        }
+
+        /// <summary>
+        /// The assembly's types; where the WPF converter cannot load (no WPF on the machine) the others still count.
+        /// </summary>
+        private static Type[] GetTypes()
+        {
+            try
+            {
+                return typeof(AccurateBidCoreExtensions).Assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                return ex.Types.Where(t => t != null).ToArray();
             }
         }
     }

@@ -40,6 +40,8 @@ namespace RenmeTra.AccurateBid.Core.Services
             set
             {
                 this._checkInfo = value;
+                // The check modules and the export read the run's parameters through CheckBSResult.CheckParam.
+                CheckParam = value;
             }
         }
 

@@ -1,4 +1,3 @@
-using RenmeTra.AccurateBid.Core.MessageModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Input;

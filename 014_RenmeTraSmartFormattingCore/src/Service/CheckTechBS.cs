@@ -1,9 +1,8 @@
-using com.alvorio.zlgl;
 using EpSignature;
 using RenmeTra.AccurateBid.Core.Models;
 using RenmeTra.Bizlogic;
 using RenmeTra.Bizlogic.Common;
-using RenmeTra.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using RenmeTra.Bizlogic.Helper;
 using RenmeTra.Bizlogic.Proxy;
 using RenmeTra.Bizlogic.@global;
@@ -12,6 +11,7 @@ using RenmeTra.SmartFormatting.Core.Models;
 using Alvorio.Data;
 using Alvorio.QB;
 using Alvorio.QB.ZLGLCommon;
+using AlvorioWinLib.Common;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -21,7 +21,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using static RenmeTra.Bizlogic.@global.Enum;
 
 namespace RenmeTra.SmartFormatting.Core.Service
 {

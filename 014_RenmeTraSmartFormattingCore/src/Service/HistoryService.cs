@@ -17,7 +17,7 @@ namespace RenmeTra.SmartFormatting.Core.Service
         {
             // The file name is joined to the startup folder with a backslash, so it is always
             // written beside the executable.
-            Profile iniPath = new Ini($"{RenmeTra.Bizlogic.@global.Environments.StartupPath}\\{RenmeTra.Bizlogic.Constant.ApplicationConstant.INIFILENAME}");
+            IProfile iniPath = new Ini($"{RenmeTra.Bizlogic.@global.Environments.StartupPath}\\{RenmeTra.Bizlogic.Constant.ApplicationConstant.INIFILENAME}");
             iniPath.SetValue("AreaSelected", "AreaInfos", AreaInfos);
         }
         /// <summary>
@@ -27,7 +27,7 @@ namespace RenmeTra.SmartFormatting.Core.Service
         /// <returns>系统设置区域范围选项</returns>
         public string ReadIniRecordSelect(string Path)
         {
-            Profile iniPath = new Ini(Path);
+            IProfile iniPath = new Ini(Path);
             // Convert.ToString yields an empty string when the key is absent.
             return Convert.ToString(iniPath.GetValue("AreaSelected", "AreaInfos"));
         }
@@ -40,7 +40,7 @@ namespace RenmeTra.SmartFormatting.Core.Service
         {
             // The history file path is formed by plain concatenation, so the constant must supply
             // its own leading separator.
-            Profile prr = new Ini($"{RenmeTra.Bizlogic.@global.Environments.StartupPath + Constant.ApplicationConstant.HISTORYINIFUlLNAME}");
+            IProfile prr = new Ini($"{RenmeTra.Bizlogic.@global.Environments.StartupPath + RenmeTra.Bizlogic.Constant.ApplicationConstant.HISTORYINIFUlLNAME}");
             // Each user's list is stored as one JSON string keyed by the user GUID, replacing that
             // user's earlier entry.
             prr.SetValue("HistoryRecord", UserGuid, JSONHelper.JsonSerializer(listResultHistory));
@@ -52,7 +52,7 @@ namespace RenmeTra.SmartFormatting.Core.Service
         /// <returns>历史记录</returns>
         public List<ResultHistoryModel> ReadIniViewHistoryRecord(string Path, string UserGuid)
         {
-            Profile prr = new Ini($"{Path}");
+            IProfile prr = new Ini($"{Path}");
             string str = Convert.ToString(prr.GetValue("HistoryRecord", UserGuid));
             List<ResultHistoryModel> listResultHistory = new List<ResultHistoryModel>();
             // A missing or empty entry gives an empty list rather than null.

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using RenmeTra.Bizlogic.Interface;
 using Newtonsoft.Json;
 using RenmeTra.Bizlogic.@global;
 

@@ -1,8 +1,7 @@
 using RenmeTra.AccurateBid.Core.Models;
-using RenmeTra.AccurateBid.Core.Service;
 using RenmeTra.Bizlogic.@global;
 using RenmeTra.Bizlogic.Common;
-using RenmeTra.Bizlogic.Golobal;
+using static RenmeTra.Bizlogic.Golobal;
 using RenmeTra.Bizlogic.Helper;
 using RenmeTra.Bizlogic.Proxy;
 using RenmeTra.SmartFormatting.Core.Contracts;

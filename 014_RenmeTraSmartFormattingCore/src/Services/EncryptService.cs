@@ -15,7 +15,7 @@ namespace RenmeTra.SmartFormatting.Core.Services
         {
             
             Trip3DES trip3DES = new Trip3DES();
-            string res = trip3DES.EncryptString(EncryptInfo, "YOUR_ENCRYPTION_KEY");
+            string res = trip3DES.EncryptString(EncryptInfo, Alvorio.TbSettingNsp.CommonFuncs.DESKey);
             return res;
         }
 
@@ -29,7 +29,7 @@ namespace RenmeTra.SmartFormatting.Core.Services
         public string ABDecryptStr(string DecryptInfo)
         {
             Trip3DES trip3DES = new Trip3DES();
-            string res = trip3DES.DecryptString(DecryptInfo, "YOUR_ENCRYPTION_KEY");
+            string res = trip3DES.DecryptString(DecryptInfo, Alvorio.TbSettingNsp.CommonFuncs.DESKey);
             return res;
         }
 

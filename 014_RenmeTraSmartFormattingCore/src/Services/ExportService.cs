@@ -387,7 +387,7 @@ namespace RenmeTra.SmartFormatting.Core.Services
                 // Otherwise an empty FormatInfoNew is returned.
                 if (content.Contains("anbiaoformat") && content.Contains("sites"))
                 {
-                    return Calletro.Json.JsonConvert.DeserializeObject<FormatInfoNew>(content);
+                    return Newtonsoft.Json.JsonConvert.DeserializeObject<FormatInfoNew>(content);
                 }
                 else
                 {

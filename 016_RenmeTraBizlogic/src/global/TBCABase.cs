@@ -61,6 +61,7 @@ namespace RenmeTra.Bizlogic.@global
             {
                 { "CAType", CAType.ToString() },
                 { "KeyType", context?.BasicDB.Bid_KeyType ?? "" },
+                { "MP_ActiveCodeURL", context?.BasicDB.MP_ActiveCodeURL ?? "" },
             };
         }
 

@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.IO.Pipes;
+using System.Text;
+using System.Threading.Tasks;
+using AlvorioCaDotNet;
+using Alvorio.Data;
+using Newtonsoft.Json.Linq;
+using Prism.Events;
+using RenmeTra.Bizlogic.Core.Entities;
+using RenmeTra.Bizlogic.Core.Enums;
+using RenmeTra.Bizlogic.global;
+using RenmeTra.FileShow.Ctl.Event;
+using RenmeTra.Sign.Core.Services;
+using RenmeTra.SigntureService.ViewModels;
+using Xunit;
+
+namespace Tests.Sign
+{
+    /// <summary>The smart-sign launcher (004) on a project made here, and the signature service's pipe (005).</summary>
+    [Collection("Bizlogic")]
+    public class SignTests
+    {
+        /// <summary>The CA device of the test: ready, and holding the seals the test gives it.</summary>
+        class SealDevice : CABase
+        {
+            readonly string _seals;
+            public string Ext;
+            public SealDevice(int caType, string seals) : base(caType) { _seals = seals; }
+            public override int CAInit(int caType) => 0;
+            public override string GetSealInfo(string ext) { Ext = ext; return _seals; }
+        }
+
+        static string Seal(int width)
+        {
+            using (var bmp = new Bitmap(width, width / 2))
+            using (var g = Graphics.FromImage(bmp))
+            using (var ms = new MemoryStream())
+            {
+                g.Clear(Color.White);
+                g.FillEllipse(Brushes.Red, 5, 5, width - 10, width / 2 - 10);
+                bmp.Save(ms, ImageFormat.Png);
+                return Convert.ToBase64String(ms.ToArray());
+            }
+        }
+
+        static int Width(string base64)
+        {
+            using (var img = Image.FromStream(new MemoryStream(Convert.FromBase64String(base64))))
+                return img.Width;
+        }
+
+        [Fact]
+        public void LoadPopplerPdfViewer_WritesSealsAndPdfsToSign_ThenLaunchFailsWithoutViewer()
+        {
+            var ctx = TBContext.Instance;
+            // The seal source reads the global settings, the project list and the seal size those of the context.
+            var basic = BasicDB.Instance;
+            var settings = ctx.BasicDB;
+            var pfi = (ProjectFileInfo)ctx.ProjectFileInfo;
+            string oldFile = pfi.ProjectFile, oldPdfOpen = settings.PdfOpenType, oldOrg = settings.OrgPdfOpenType, oldCode = basic.PdfDisplayCode, oldWidth = settings.SignImgageResizeBaseWidth;
+            ProjectInfor oldProject = pfi.CurrentProject;
+            string dir = Path.Combine(Path.GetTempPath(), "sign-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string argsFile = Environments.StartupPath + "\\EpPdfviewer-pkg\\qtArgumentsFile\\qtArgumentsFile.txt";
+            try
+            {
+                // A project: two files marked as PDF (one still to seal, one needing none) and one not yet converted.
+                string db = Path.Combine(dir, "p.etbp");
+                var pdb = new DB(db, "", ProviderType.Sqlite);
+                pdb.ExecuteNonQuery("create table TBFileForm (FileName varchar(200), FileCatalog varchar(50), DisplayType int, IsNeedQianZhang int, FileLX int)");
+                pdb.ExecuteNonQuery("create table TBFiles (FileName varchar(200), RealName varchar(200), FileCatalog varchar(50), FileType int, SignatureType varchar(20), isPDFMarked int, IsQianZhang int, FirstPDFFile varchar(200))");
+                foreach (var f in new[] { new { Name = "投标函", Cat = "1", Need = 1, Marked = 1 }, new { Name = "授权书", Cat = "2", Need = 0, Marked = 1 }, new { Name = "报价表", Cat = "3", Need = 1, Marked = 0 } })
+                {
+                    pdb.ExecuteNonQuery("insert into TBFileForm values (@Name, @Cat, 0, @Need, 1)", f);
+                    pdb.ExecuteNonQuery("insert into TBFiles values (@Name, @Name, @Cat, 0, '', @Marked, 0, '')", f);
+                }
+                pdb.CloseConn();
+                pfi.ProjectFile = db;
+                pfi.CurrentProject = new ProjectInfor { CreateGuid = Guid.NewGuid().ToString("N"), UseZBTempCode = "T01" };
+                string saved = Environments.TemplateSavaPath + "1\\投标函.pdf";
+                Directory.CreateDirectory(Path.GetDirectoryName(saved));
+                File.WriteAllText(saved, "%PDF-1.4 letter");
+                Directory.CreateDirectory(Environments.TemplateTmpPath);
+
+                settings.PdfOpenType = settings.OrgPdfOpenType = "38";
+                basic.PdfDisplayCode = "display-code";
+                settings.SignImgageResizeBaseWidth = "100";
+                string seals = new JArray(
+                    new JObject { ["index"] = "7", ["sealtype"] = "1", ["sealimg"] = Seal(200) },
+                    new JObject { ["index"] = "8", ["sealtype"] = "2", ["sealimg"] = Seal(80) }).ToString();
+                var device = new SealDevice(ctx.CAContext.CAType, seals);
+                ctx.CAContext.cbase = device;
+                ctx.CAContext.IsCAInit = 0;
+
+                var service = new PopplerSignService();
+                Assert.ThrowsAny<Exception>(() => service.loadPopplerPdfViewer(CAModeSelected.CA_GoSoft, ctx, null));
+
+                Assert.Equal("display-code", JObject.Parse(device.Ext)["LicenseKey"]);
+                string[] parts = File.ReadAllText(argsFile).Split(';');
+                Assert.Equal(6, parts.Length);
+                Assert.Equal(new[] { "智能签章", "on", "pt" }, new[] { parts[1], parts[2], parts[3] });
+                Assert.Equal("%PDF-1.4 letter", File.ReadAllText(parts[0]));
+
+                var catalog = JObject.Parse(Encoding.UTF8.GetString(Convert.FromBase64String(parts[4])));
+                Assert.Equal("目录", catalog["name"]);
+                Assert.Null(catalog["url"]);
+                var child = Assert.Single(catalog["children"]);
+                Assert.Equal("投标函", child["name"]);
+                Assert.Equal(parts[0], child["url"]);
+                Assert.Equal("0", child["signstatus"]);
+
+                var sealList = JObject.Parse(Encoding.UTF8.GetString(Convert.FromBase64String(parts[5])))["sealinfo"];
+                Assert.Equal(new[] { "faren", "danwei" }, new[] { (string)sealList[0]["sealtype"], (string)sealList[1]["sealtype"] });
+                Assert.Equal(80, Width((string)sealList[0]["sealimg"]));
+                Assert.Equal(100, Width((string)sealList[1]["sealimg"]));
+                Assert.Equal("7", service.danweiindex);
+                Assert.Equal("8", service.farenindex);
+                Assert.True(service.LocationStep);
+            }
+            finally
+            {
+                pfi.ProjectFile = oldFile;
+                pfi.CurrentProject = oldProject;
+                settings.PdfOpenType = oldPdfOpen; settings.OrgPdfOpenType = oldOrg; basic.PdfDisplayCode = oldCode; settings.SignImgageResizeBaseWidth = oldWidth;
+                ctx.CAContext.cbase = null;
+                ctx.CAContext.IsCAInit = 0;
+                File.Delete(argsFile);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void LoadPopplerPdfViewer_WithoutSeals_ShowsMessageAndWritesNothing()
+        {
+            var ctx = TBContext.Instance;
+            var msg = new List<string>();
+            ctx.CAContext.cbase = new SealDevice(ctx.CAContext.CAType, "");
+            ctx.CAContext.IsCAInit = 0;
+            try
+            {
+                Assert.False(new PopplerSignService().loadPopplerPdfViewer(CAModeSelected.CA_GoSoft, ctx, new MsgBox(msg)));
+                Assert.False(new PopplerSignService().loadPopplerPdfViewer(CAModeSelected.None, ctx, new MsgBox(msg)));
+                Assert.Equal(new[] { "未获取签章信息！", "请先选择证书认证方式！" }, msg);
+            }
+            finally
+            {
+                ctx.CAContext.cbase = null;
+                ctx.CAContext.IsCAInit = 0;
+            }
+        }
+
+        class MsgBox : RenmeTra.Skin.Contracts.IMsgBoxService
+        {
+            readonly List<string> _shown;
+            public MsgBox(List<string> shown) { _shown = shown; }
+            public void ShowInfo(string msg) => _shown.Add(msg);
+            public void ShowError(string msg) => _shown.Add(msg);
+            public void ShowSuccess(string msg) => _shown.Add(msg);
+            public bool ShowQuestion(string msg) { _shown.Add(msg); return false; }
+            public void ShowWarning(string msg) => _shown.Add(msg);
+            public void ShowInfoDialog(string msg) => _shown.Add(msg);
+            public void ShowToast(string msg, int durationMs = 3000) => _shown.Add(msg);
+            public void ShowNotice(string msg) => _shown.Add(msg);
+        }
+
+        [Fact]
+        public void SignaturePipe_MissingJobFile_EndsWithoutAnswerOrEvents()
+        {
+            var events = new EventAggregator();
+            int published = 0;
+            events.GetEvent<OpenFileInfoEvent>().Subscribe(a => published++);
+            events.GetEvent<SignByPosWithPWDEvent>().Subscribe(a => published++);
+            // The view model's constructor waits for the first client.
+            var server = Task.Run(() => new MainWindowViewModel(events, TBContext.Instance, null, null, null));
+            using (var client = new NamedPipeClientStream(".", "SigntureServicePipe"))
+            {
+                client.Connect(10000);
+                var writer = new StreamWriter(client);
+                writer.WriteLine(Path.Combine(Path.GetTempPath(), "sign-missing-" + Guid.NewGuid().ToString("N") + ".json"));
+                writer.Flush();
+                Assert.Null(new StreamReader(client).ReadLine());
+            }
+            Assert.True(server.Wait(10000));
+            Assert.Equal(0, published);
+        }
+    }
+}
