@@ -119,6 +119,8 @@ namespace Alvorio.Minonor.Api.MinonorSaas.model
     [JsonObject(MemberSerialization.Fields)]
     public class TBFileCheckResultInfoObject
     {
+        JToken checkpointname;
+        public string getCheckpointname() => Text(checkpointname);
         JToken abnormalcontentlist;
         public string getAbnormalcontentlist() => Text(abnormalcontentlist);
     }

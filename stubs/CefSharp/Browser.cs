@@ -1,6 +1,6 @@
 // Stand-in for CefSharp's browser interfaces (IWebBrowser, IBrowser, IFrame, JavascriptResponse,
 // FrameLoadEndEventArgs, the ExecuteScriptAsync extension). Without the Chromium engine no page runs:
-// scripts are not evaluated (the response says so) and frames have no source.
+// scripts are not run (an evaluation's response says so) and frames have no source.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -28,7 +28,6 @@ namespace CefSharp
     {
         long Identifier { get; }
         string Url { get; }
-        void ExecuteJavaScriptAsync(string code);
         Task<JavascriptResponse> EvaluateScriptAsync(string script, string scriptUrl = "about:blank", int startLine = 1, TimeSpan? timeout = null);
         Task<string> GetSourceAsync();
     }
@@ -58,25 +57,9 @@ namespace CefSharp
 
     public static class WebBrowserExtensions
     {
-        /// <summary>Calls the page function <paramref name="methodName"/> with the arguments as JavaScript literals.</summary>
+        /// <summary>Would call the page function <paramref name="methodName"/>; there is no engine, so the call is dropped.</summary>
         public static void ExecuteScriptAsync(this IWebBrowser browser, string methodName, params object[] args)
         {
-            var literals = new List<string>();
-            foreach (var arg in args ?? new object[0])
-                literals.Add(ToLiteral(arg));
-            browser.GetBrowser().MainFrame.ExecuteJavaScriptAsync(methodName + "(" + string.Join(", ", literals) + ");");
-        }
-
-        private static string ToLiteral(object value)
-        {
-            switch (value)
-            {
-                case null: return "null";
-                case bool b: return b ? "true" : "false";
-                case string s: return "\"" + s.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n") + "\"";
-                case IFormattable f: return f.ToString(null, System.Globalization.CultureInfo.InvariantCulture);
-                default: return ToLiteral(value.ToString());
-            }
         }
     }
 
@@ -111,9 +94,6 @@ namespace CefSharp
         public long Identifier => 1;
 
         public string Url => _owner.Address;
-
-        // There is no engine: scripts handed to the page are dropped.
-        public void ExecuteJavaScriptAsync(string code) { }
 
         public Task<JavascriptResponse> EvaluateScriptAsync(string script, string scriptUrl = "about:blank", int startLine = 1, TimeSpan? timeout = null)
         {

@@ -1,28 +1,13 @@
 // Stands in for Prism (Prism.Core, Prism.Commands): ICommand implementations over delegates.
 using System;
-using System.Threading;
 using System.Windows.Input;
 
 namespace Prism.Commands
 {
     public abstract class DelegateCommandBase : ICommand
     {
-        // CanExecuteChanged is raised on the thread (context) that made the command.
-        private readonly SynchronizationContext _syncContext = SynchronizationContext.Current;
-
-        public virtual event EventHandler CanExecuteChanged;
-
-        protected virtual void OnCanExecuteChanged()
-        {
-            var handler = CanExecuteChanged;
-            if (handler == null) return;
-            if (_syncContext != null && _syncContext != SynchronizationContext.Current)
-                _syncContext.Post(_ => handler(this, EventArgs.Empty), null);
-            else
-                handler(this, EventArgs.Empty);
-        }
-
-        public void RaiseCanExecuteChanged() => OnCanExecuteChanged();
+        // Nothing raises it: callers never ask a command to re-query CanExecute.
+        public event EventHandler CanExecuteChanged { add { } remove { } }
 
         void ICommand.Execute(object parameter) => Execute(parameter);
 

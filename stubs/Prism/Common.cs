@@ -15,10 +15,6 @@ namespace Prism.Common
 
         public object this[string key] => _entries.FirstOrDefault(e => e.Key == key).Value;
 
-        public int Count => _entries.Count;
-
-        public IEnumerable<string> Keys => _entries.Select(e => e.Key);
-
         public void Add(string key, object value) => _entries.Add(new KeyValuePair<string, object>(key, value));
 
         public bool ContainsKey(string key) => _entries.Any(e => e.Key == key);
@@ -32,12 +28,6 @@ namespace Prism.Common
                 throw new InvalidCastException($"Unable to convert the value of type {entry.Value.GetType().FullName} to {typeof(T).FullName} for the key '{key}'.");
             }
             return default;
-        }
-
-        public IEnumerable<T> GetValues<T>(string key)
-        {
-            foreach (var entry in _entries.Where(e => e.Key == key))
-                if (TryConvert(entry.Value, typeof(T), out var value)) yield return (T)value;
         }
 
         public bool TryGetValue<T>(string key, out T value)

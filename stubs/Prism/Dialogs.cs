@@ -28,13 +28,7 @@ namespace Prism.Services.Dialogs
 
         bool ContainsKey(string key);
 
-        int Count { get; }
-
-        System.Collections.Generic.IEnumerable<string> Keys { get; }
-
         T GetValue<T>(string key);
-
-        System.Collections.Generic.IEnumerable<T> GetValues<T>(string key);
 
         bool TryGetValue<T>(string key, out T value);
     }

@@ -70,9 +70,6 @@ namespace Prism.Ioc
         public static IContainerRegistry Register<TFrom, TTo>(this IContainerRegistry registry) where TTo : TFrom
             => registry.Register(typeof(TFrom), typeof(TTo));
 
-        public static IContainerRegistry Register<TFrom, TTo>(this IContainerRegistry registry, string name) where TTo : TFrom
-            => registry.Register(typeof(TFrom), typeof(TTo), name);
-
         public static IContainerRegistry RegisterSingleton<T>(this IContainerRegistry registry) => registry.RegisterSingleton(typeof(T), typeof(T));
 
         public static IContainerRegistry RegisterSingleton<TFrom, TTo>(this IContainerRegistry registry) where TTo : TFrom
@@ -80,10 +77,5 @@ namespace Prism.Ioc
 
         public static IContainerRegistry RegisterInstance<TInterface>(this IContainerRegistry registry, TInterface instance)
             => registry.RegisterInstance(typeof(TInterface), instance);
-
-        public static IContainerRegistry RegisterInstance<TInterface>(this IContainerRegistry registry, TInterface instance, string name)
-            => registry.RegisterInstance(typeof(TInterface), instance, name);
-
-        public static bool IsRegistered<T>(this IContainerRegistry registry) => registry.IsRegistered(typeof(T));
     }
 }

@@ -47,8 +47,6 @@ namespace Prism.Mvvm
 
         public static void SetDefaultViewModelFactory(Func<Type, object> viewModelFactory) => _defaultViewModelFactory = viewModelFactory;
 
-        public static void SetDefaultViewTypeToViewModelTypeResolver(Func<Type, Type> resolver) => _defaultViewTypeToViewModelTypeResolver = resolver;
-
         public static void Register<TView, TViewModel>() => Register(typeof(TView).ToString(), typeof(TViewModel));
 
         public static void Register(string viewTypeName, Type viewModelType)

@@ -153,8 +153,6 @@ namespace Prism.Regions
 
         void Add(IRegion region);
 
-        bool Remove(string regionName);
-
         bool ContainsRegionWithName(string regionName);
     }
 
@@ -295,13 +293,6 @@ namespace Prism.Regions
                 _regions.Add(region.Name, region);
                 region.RegionManager = _owner;
                 _owner.Populate(region);
-            }
-
-            public bool Remove(string regionName)
-            {
-                if (!_regions.TryGetValue(regionName, out var region)) return false;
-                region.RegionManager = null;
-                return _regions.Remove(regionName);
             }
 
             public bool ContainsRegionWithName(string regionName) => _regions.ContainsKey(regionName);

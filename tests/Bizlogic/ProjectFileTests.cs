@@ -72,6 +72,9 @@ namespace Tests.Bizlogic
         {
             string dir = NewDir();
             var ctx = TBContext.Instance;
+            // Start from the basic database the program makes at first run (other tests edit it).
+            File.Delete(Environments.BasicDBPath);
+            ctx.BasicDB = BasicDB.CreateNewInstance();
             var zb = ZBFileInfo.CreateInstance(ctx.Area, Path.Combine(dir, "zb"));
             zb.InitFormFile(MakeTenderFile(dir));
             zb.SeparateZBFile();

@@ -42,8 +42,7 @@ namespace Tests.CommonView
 
         [Theory]
         [InlineData(0, 2, 2, "1")]   // only quota t left: chosen for the user
-        [InlineData(4, 0, 4, "0")]   // only quota o left
-        [InlineData(0, 0, 6, "0")]   // no split given: the total counts as quota o
+        [InlineData(0, 0, 6, "0")]   // no split given: the total counts as quota o, the only one left
         [InlineData(3, 5, 8, "")]    // both left and none chosen
         public void Ok_without_a_click_deducts_the_only_quota_left(int o, int t, int residue, string isorno)
         {

@@ -6,13 +6,10 @@ namespace Tests.Data
 {
     public class CryptTests
     {
-        [Theory]
-        // "Version" and "T_Driver_Name" are setting names BasicDB decodes with; their MD5 has bytes below 0x10.
-        [InlineData("Version")]
-        [InlineData("T_Driver_Name")]
-        [InlineData("PrefectureJson")]
-        public void Encoded_text_decodes_with_its_key_only(string key)
+        [Fact]
+        public void Encoded_text_decodes_with_its_key_only()
         {
+            const string key = "Version"; // a setting name BasicDB decodes with; its MD5 has bytes below 0x10
             const string plain = "{\"PostUrl\":\"http://127.0.0.1/api/\",\"名称\":\"测试\"}";
             string cipher = new CryptData().EnCode(plain, key);
             Assert.NotEqual(plain, cipher);

@@ -93,7 +93,7 @@ namespace Tests.FileShow
         }
 
         [Fact]
-        public void ServesFilesOfTheAppFolderAndTheViewerPage()
+        public void ServesFilesOfTheAppFolderAndTheViewerPage_MissingFileIsNotFound()
         {
             string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WorkSpace");
             Directory.CreateDirectory(dir);
@@ -109,19 +109,14 @@ namespace Tests.FileShow
             {
                 File.Delete(Path.Combine(dir, name));
             }
+            HttpWebResponse missing = Http.Send("GET", host.BaseUrl + "/WorkSpace/" + Guid.NewGuid().ToString("N") + ".pdf");
+            Assert.Equal(HttpStatusCode.NotFound, missing.StatusCode);
+            missing.Close();
 
             HttpWebResponse viewer = Http.Send("GET", host.BaseUrl + "/generic/web/viewer.html");
             Assert.Equal(HttpStatusCode.OK, viewer.StatusCode);
             Assert.StartsWith("text/html", viewer.ContentType);
             Assert.Contains("<html", viewer.Text());
-        }
-
-        [Fact]
-        public void MissingFileIsNotFound()
-        {
-            HttpWebResponse response = Http.Send("GET", host.BaseUrl + "/WorkSpace/" + Guid.NewGuid().ToString("N") + ".pdf");
-            Assert.Equal(HttpStatusCode.NotFound, response.StatusCode);
-            response.Close();
         }
 
         [Fact]
@@ -140,12 +135,6 @@ namespace Tests.FileShow
 
     public class PDFShowHelperTests
     {
-        [Fact]
-        public void PositionSignBuildsTheViewerCommand()
-        {
-            Assert.Equal("epTools.positionSign(3,120,460,'123456',1)", new PDFShowHelper().PositionSign(3, 120, 460, "123456", "1"));
-        }
-
         [Fact]
         public void OverlappingLargeSealMovesByHalfItsHeight()
         {

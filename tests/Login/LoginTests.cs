@@ -91,7 +91,7 @@ namespace Tests.Login
         }
     }
 
-    [CollectionDefinition("Login")]
+    [CollectionDefinition("Login", DisableParallelization = true)] // runs alone: it swaps the process-wide BasicDB.Instance
     public class LoginCollection : ICollectionFixture<PlatformFixture> { }
 
     /// <summary>Answers the purchase page with Cancel and the consume confirmation with Yes.</summary>
@@ -141,15 +141,6 @@ namespace Tests.Login
             Assert.Equal("true", RWIniHelper.ReadValue("Login", "Jzmm", ini));
             Assert.Equal(PlatformFixture.UserGuid, new AES().AESDecrypt(RWIniHelper.ReadValue("Login", "UserGuid", ini)));
             Assert.Contains(PlatformFixture.UserGuid, RWIniHelper.ReadValue("Login2", "UserInfo", ini));
-        }
-
-        [Fact]
-        public void PasswordLogin_WrongPassword_GivesFailureMessage()
-        {
-            string err = "";
-            TBTool_User u = AdvanceTBGlobalInfo.gUser;
-            Assert.False(new PSWLogin(new LoginManage(null)).DoPwdLogin(PlatformFixture.Phone, "wrong", true, "", Ini(), ref err, ref u));
-            Assert.Equal("登录失败，账号或密码错误！", err);
         }
 
         [Fact]

@@ -65,7 +65,7 @@ namespace Tests.Sign
             ProjectInfor oldProject = pfi.CurrentProject;
             string dir = Path.Combine(Path.GetTempPath(), "sign-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            string argsFile = Environments.StartupPath + "\\EpPdfviewer-pkg\\qtArgumentsFile\\qtArgumentsFile.txt";
+            string pkgDir = Environments.StartupPath + "\\EpPdfviewer-pkg", argsDir = pkgDir + "\\qtArgumentsFile", argsFile = argsDir + "\\qtArgumentsFile.txt";
             try
             {
                 // A project: two files marked as PDF (one still to seal, one needing none) and one not yet converted.
@@ -123,12 +123,15 @@ namespace Tests.Sign
             }
             finally
             {
+                // The paths are the program's own strings ('\\' is a plain character here unless MONO_IOMAP maps it).
+                if (pfi.CurrentProject != oldProject && Directory.Exists(Environments.TemplatePath)) Directory.Delete(Environments.TemplatePath, true);
+                if (Directory.Exists(pkgDir)) Directory.Delete(pkgDir, true);
+                else if (Directory.Exists(argsDir)) Directory.Delete(argsDir, true);
                 pfi.ProjectFile = oldFile;
                 pfi.CurrentProject = oldProject;
                 settings.PdfOpenType = oldPdfOpen; settings.OrgPdfOpenType = oldOrg; basic.PdfDisplayCode = oldCode; settings.SignImgageResizeBaseWidth = oldWidth;
                 ctx.CAContext.cbase = null;
                 ctx.CAContext.IsCAInit = 0;
-                File.Delete(argsFile);
                 Directory.Delete(dir, true);
             }
         }

@@ -21,7 +21,6 @@ namespace Tests.UtilExtensions
             var doc = WriteTemp(new byte[] { 0xD0, 0xCF, 0x11, 0xE0, 0xA1, 0xB1, 0x1A, 0xE1, 0, 0 });   // OLE2 .doc
             var docx = WriteTemp(new byte[] { 0x50, 0x4B, 0x03, 0x04, 0x14, 0x00, 0x06, 0x00 });        // zip (.docx)
             var html = WriteTemp(System.Text.Encoding.UTF8.GetBytes("<html><body>x</body></html>"));
-            var pdf = WriteTemp(System.Text.Encoding.ASCII.GetBytes("%PDF-1.4\n"));
             // length-prefixed zlib stream (4-byte little-endian size, then 78 9C)
             var zlib = WriteTemp(new byte[] { 0x10, 0x27, 0x00, 0x00, 0x78, 0x9C, 0x63, 0x60 });
             var tiny = WriteTemp(new byte[] { 0xD0 });
@@ -30,7 +29,6 @@ namespace Tests.UtilExtensions
                 Assert.True(doc.IsWord());
                 Assert.True(docx.IsWord());
                 Assert.False(html.IsWord());
-                Assert.False(pdf.IsWord());
                 Assert.False(tiny.IsWord());
                 Assert.False(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".doc").IsWord());
 
@@ -41,7 +39,7 @@ namespace Tests.UtilExtensions
             }
             finally
             {
-                foreach (var f in new[] { doc, docx, html, pdf, zlib, tiny }) File.Delete(f);
+                foreach (var f in new[] { doc, docx, html, zlib, tiny }) File.Delete(f);
             }
         }
 

@@ -44,10 +44,10 @@ namespace RenmeTra.AccurateBid.Core.Models
     /// </summary>
     public class QBCheckResult
     {
-        public QBCheckResultFormat anbiaoformat { get; set; }
+        public Anbiaoformat anbiaoformat { get; set; }
     }
 
-    public class QBCheckResultFormat
+    public class Anbiaoformat
     {
         public List<QBCheckResultSite> sites { get; set; } = new List<QBCheckResultSite>();
     }

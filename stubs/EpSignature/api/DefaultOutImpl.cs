@@ -9,12 +9,7 @@ namespace EpSignature.epsignature.api
     {
         public DefaultOutImpl(string appKey, string appSecret)
         {
-            AppKey = appKey;
-            AppSecret = appSecret;
         }
-
-        public string AppKey { get; private set; }
-        public string AppSecret { get; private set; }
 
         public virtual byte[] getPDF(Pdf pdf)
         {

@@ -12,19 +12,11 @@ namespace EpSignature.epsignature.api
     public class EpSignatureApi
     {
         private const string NoEngine = "签章SDK不可用：未安装签章引擎";
-        private static string platformAppKey, platformAppSecret;
-        private static bool preSignValid;
 
+        // Without the engine the server, key and document access are not used.
         public EpSignatureApi(string serverUrl, string appKey, DefaultOutImpl outImpl)
         {
-            ServerUrl = serverUrl;
-            AppKey = appKey;
-            OutImpl = outImpl;
         }
-
-        public string ServerUrl { get; private set; }
-        public string AppKey { get; private set; }
-        public DefaultOutImpl OutImpl { get; private set; }
 
         /// <summary>An action of the viewer page (JSON); without the engine every action answers a failure.</summary>
         public string doAction(string action)
@@ -40,13 +32,10 @@ namespace EpSignature.epsignature.api
 
         public static void setPlatFormConfig(string appKey, string appSecret)
         {
-            platformAppKey = appKey;
-            platformAppSecret = appSecret;
         }
 
         public static void setIsPreSignValid(bool isPreSignValid)
         {
-            preSignValid = isPreSignValid;
         }
 
         public static FileStream pdfSignInfoByPosWithFileStream(string pdfPath, string signData, string sealInfo, List<MultiPageWithUnfxiedPosSignReq.Position> positions, Dictionary<string, object> config)

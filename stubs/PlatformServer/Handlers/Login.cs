@@ -241,7 +241,7 @@ namespace PlatformServer
         [Route("gateway/unityapplication/product/getproductinfo")]
         [Route("service/gateway/unityapplication/product/getproductinfo")]
         public static string ProductInfo(Request r) =>
-            Gateway(true, "", new { status = "1", msg = "", skulist = new[] { new { skuname = "standard", skuguid = "sku-" + ((string)r.Json?["applicationguid"] ?? ""), sellingprice = "0", marketprice = "0", expiredtime = "", extinfo = "" } } });
+            Gateway(true, "", new { skulist = new[] { new { skuguid = "sku-" + ((string)r.Json?["applicationguid"] ?? "") } } });
 
         // ---- mobile-certificate QR sign-in ----
 

@@ -84,15 +84,10 @@ namespace PlatformServer
                 error = "ClientAuthToken expired";
                 return null;
             }
-            using (var sha = SHA256.Create())
+            if ((string)claims["digest"] != Sha(paramsJson))
             {
-                var digest = new StringBuilder();
-                foreach (byte b in sha.ComputeHash(Encoding.UTF8.GetBytes(paramsJson))) digest.Append(b.ToString("x2"));
-                if ((string)claims["digest"] != digest.ToString())
-                {
-                    error = "params do not match the ClientAuthToken digest";
-                    return null;
-                }
+                error = "params do not match the ClientAuthToken digest";
+                return null;
             }
             return JObject.Parse(paramsJson);
         }

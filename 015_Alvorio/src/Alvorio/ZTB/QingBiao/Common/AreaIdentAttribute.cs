@@ -9,9 +9,6 @@ namespace Alvorio.ZTB.QingBiao.Common
     {
         public AreaIdentAttribute(string value1, string value2, string value3, string value4, string value5, string value6)
         {
-            Values = new[] { value1, value2, value3, value4, value5, value6 };
         }
-
-        public string[] Values { get; }
     }
 }
