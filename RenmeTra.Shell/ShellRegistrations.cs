@@ -1,4 +1,5 @@
 using Prism.Ioc;
+using RenmeTra.AccurateBid.Core.Extensions;
 using RenmeTra.Bizlogic.@global;
 using RenmeTra.Bizlogic.Core.Contracts;
 using RenmeTra.Bizlogic.Helper;
@@ -9,6 +10,9 @@ using RenmeTra.Login.Service.Services;
 using RenmeTra.Modules.Core.Extensions;
 using RenmeTra.Sign.Core.Contracts;
 using RenmeTra.Sign.Core.Services;
+using RenmeTra.SmartFormatting.Core.Contracts;
+using RenmeTra.SmartFormatting.Core.Service;
+using RenmeTra.SmartFormatting.Core.Services;
 using RenmeTra.WebShow.Ctl.ViewModels;
 using RenmeTra.WebShow.Ctl.Views;
 
@@ -34,6 +38,21 @@ namespace RenmeTra.Shell
 
             // 签章（004）：单例，启动了阅读器的实例才能关闭它
             containerRegistry.RegisterSingleton<IPopplerSignService, PopplerSignService>();
+
+            // 标书检查（007）：检查管理、检查服务、文件选择、导入，及按名称注册的各检查模块
+            containerRegistry.AddAccurateBidCore();
+
+            // 智能排版（014）
+            containerRegistry.Register<ICheckTechBS, CheckTechBS>();
+            containerRegistry.Register<IConflictCheckService, ConflictCheckService>();
+            containerRegistry.Register<IDownloadTemplate, DownloadTemplate>();
+            containerRegistry.Register<IEncryptService, EncryptService>();
+            containerRegistry.Register<IExportService, ExportService>();
+            containerRegistry.Register<IHistoryService, HistoryService>();
+            containerRegistry.Register<IJsonToCheckInfo, JsonToCheckInfo>();
+            containerRegistry.Register<IOptimizeTech, OptimizeTech>();
+            containerRegistry.Register<IProcessService, ProcessService>();
+            containerRegistry.RegisterSingleton<SharedImplementationInfo>();
         }
 
         public static void RegisterAreaServices(IContainerRegistry containerRegistry)

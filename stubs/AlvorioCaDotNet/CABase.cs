@@ -1,6 +1,6 @@
 // Stand-in for the CA device object of the AlvorioCaDotNet library. No certificate device is
 // attached on this machine: initialisation fails, every certificate read gives an empty value and
-// signing or decrypting is refused.
+// signing, verifying or decrypting is refused.
 using System;
 
 namespace AlvorioCaDotNet
@@ -52,7 +52,7 @@ namespace AlvorioCaDotNet
         public virtual string SignData(string data, short mode) => throw new InvalidOperationException("未检测到CA设备，无法签名");
         public virtual string GetDecryptSK(string data) => throw new InvalidOperationException("未检测到CA设备，无法解密");
         public virtual string GetEncryptSK(string data, string certPath) => throw new InvalidOperationException("未检测到CA设备，无法加密");
-        public virtual string DataVerify(string org, string cert, string signed, short mode, string ext, short a, short b) => "0";
+        public virtual string DataVerify(string org, string cert, string signed, short mode, string ext, short a, short b) => throw new InvalidOperationException("未检测到CA设备，无法验证签名");
     }
 
     /// <summary>Factory of the CA library: gives the device object for a CA type.</summary>

@@ -75,6 +75,10 @@ namespace Tests.AccurateBid
 
         public void Dispose()
         {
+            // TBContext.Instance keeps the basic settings it first read (the file unpacker asks it for the area).
+            var cached = typeof(TBContext).GetField("m_BasicDB", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (cached.GetValue(TBContext.Instance) == Basic)
+                cached.SetValue(TBContext.Instance, null);
             BasicInstance.SetValue(null, _oldBasic);
             try { Directory.Delete(Dir, true); } catch { }
         }

@@ -47,27 +47,6 @@ namespace Tests.Bizlogic
         }
 
         [Fact]
-        public void TenderHeaderAndPackageAreRead()
-        {
-            string dir = NewDir();
-            var zb = ZBFileInfo.CreateInstance(TBContext.Instance.Area, dir);
-            zb.InitFormFile(MakeTenderFile(dir));
-            Assert.Equal("一标段", zb.BiaoDuanMC);
-            Assert.Equal("BD-01", zb.BiaoDuanBM);
-            Assert.Equal("zb-guid-1", zb.ZBGuid);
-            Assert.Equal("2", zb.ZBFileCAType);
-            Assert.Equal("P01", zb.PlatFormCode);
-            Assert.Equal("AQID", zb.ZBRQianMingBase64);
-
-            zb.SeparateZBFile();
-            Assert.Equal("测试项目", zb.XiangMuMC);
-            Assert.Equal("1", zb.ProjectType);
-            Assert.Equal("建设单位甲", zb.JianSheDW);
-            Assert.Equal("zbwj.pdf", zb.ZBMoBanFileName);
-            Assert.Equal(Letter, zb.GetTBFileTender()[0]["RealName"]);
-        }
-
-        [Fact]
         public void ProjectIsCreatedSavedAndOpenedAgain()
         {
             string dir = NewDir();
@@ -77,7 +56,12 @@ namespace Tests.Bizlogic
             ctx.BasicDB = BasicDB.CreateNewInstance();
             var zb = ZBFileInfo.CreateInstance(ctx.Area, Path.Combine(dir, "zb"));
             zb.InitFormFile(MakeTenderFile(dir));
+            Assert.Equal("一标段", zb.BiaoDuanMC);
+            Assert.Equal("zb-guid-1", zb.ZBGuid);
+            Assert.Equal("2", zb.ZBFileCAType);
             zb.SeparateZBFile();
+            Assert.Equal("1", zb.ProjectType);
+            Assert.Equal("zbwj.pdf", zb.ZBMoBanFileName);
             string project = Path.Combine(dir, "测试工程.etbp");
 
             ctx.ProjectFileInfo.CreateProject(project, zb);

@@ -4,6 +4,7 @@ using Prism.Events;
 using Prism.Ioc;
 using Prism.Regions;
 using Prism.Services.Dialogs;
+using RenmeTra.AccurateBid.Core.Contracts;
 using RenmeTra.Bizlogic.Core.Contracts;
 using RenmeTra.Bizlogic.@global;
 using RenmeTra.Login.Service;
@@ -11,6 +12,7 @@ using RenmeTra.Login.Service.Contracts;
 using RenmeTra.Modules.Core.Contracts;
 using RenmeTra.Shell;
 using RenmeTra.Sign.Core.Contracts;
+using RenmeTra.SmartFormatting.Core.Contracts;
 using RenmeTra.Skin.Contracts;
 using Xunit;
 
@@ -48,10 +50,17 @@ namespace Tests.Modules
                     };
                     foreach (var type in needed)
                         Assert.True(type.IsInstanceOfType(container.Resolve(type)), type.Name);
+                    // The bid-file check (007) and smart-formatting (014) services the program registers for its functions.
+                    foreach (var type in new[] { typeof(ICheckBSManage), typeof(ICheckBSServiceNew), typeof(ICheckFileChooseService) })
+                        Assert.True(type.IsInstanceOfType(container.Resolve(type)), type.Name);
+                    foreach (var check in new[] { "TechCheckBS", "EconCheckBS", "OtherCheckBS" })
+                        Assert.IsAssignableFrom<ICheckBSBase>(container.Resolve(typeof(ICheckBSBase), check));
                     Assert.Same(BasicDB.Instance, container.Resolve(typeof(IBasicDB)));
-                    // Their contracts carry WPF types (TextBox, images), so Mono cannot make them: registered is checked.
+                    // Their contracts or fields carry WPF types (TextBox, images, brushes), so Mono cannot make them: registered is checked.
                     Assert.True(container.IsRegistered(typeof(ILogService)));
                     Assert.True(container.IsRegistered(typeof(IScanLoginService)));
+                    Assert.True(container.IsRegistered(typeof(IProcessService)));
+                    Assert.True(container.IsRegistered(typeof(ICheckTechBS)));
                 }
                 finally
                 {

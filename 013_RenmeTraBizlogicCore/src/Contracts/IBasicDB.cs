@@ -207,7 +207,6 @@ namespace RenmeTra.Bizlogic.Core.Contracts
         bool IsMustOffice { get; }
         string IsNeedAttachment { get; set; }
         bool IsDraveTroProject { get; }
-
         string IsNeedCADogNum { get; }
         string IsNeedCheckAB { get; set; }
         bool IsNeedCheckBS { get; }

@@ -153,10 +153,6 @@ public class BasicDB: IBasicDB
   };
 
   /// <summary>
-  /// Created on first access; creation opens the base database and loads Frame_Config, so the first
-  /// call can throw if the file is missing or a value does not parse.
-  /// </summary>
-  /// <summary>
   /// 文件扩展名（小写，不含点）：公告、压缩包、投标、清单、价格、招标、电子标、暗标
   /// </summary>
   public const string GGEXT = "gf";
@@ -168,6 +164,10 @@ public class BasicDB: IBasicDB
   public const string EBEXT = "ef";
   public static readonly string[] AN_BIAO_FILE_EXTS = { "abf" };
 
+  /// <summary>
+  /// Created on first access; creation opens the base database and loads Frame_Config, so the first
+  /// call can throw if the file is missing or a value does not parse.
+  /// </summary>
   public static BasicDB Instance
   {
     get

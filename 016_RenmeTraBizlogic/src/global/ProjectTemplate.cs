@@ -13,15 +13,6 @@ namespace RenmeTra.Bizlogic.@global
     {
         private static readonly object m_Lock = new object();
 
-        private static string ReadResource(string name)
-        {
-            using (Stream s = typeof(ProjectTemplate).Assembly.GetManifestResourceStream("RenmeTra.Bizlogic.Properties." + name))
-            using (var reader = new StreamReader(s))
-            {
-                return reader.ReadToEnd();
-            }
-        }
-
         private static void RunScript(DB db, string script)
         {
             string text = string.Join("\n", script.Split('\n').Where(l => !l.TrimStart().StartsWith("--")));
@@ -43,7 +34,7 @@ namespace RenmeTra.Bizlogic.@global
                     string tmp = path + ".tmp";
                     File.Delete(tmp);
                     DB db = new DB(tmp, Properties.Resources.ProjectPassword, ProviderType.Sqlite);
-                    RunScript(db, ReadResource("ProjectTemplate.sql"));
+                    RunScript(db, Properties.Resources.Read("ProjectTemplate.sql"));
                     db.CloseConn();
                     File.Move(tmp, path);
                 }
@@ -64,8 +55,8 @@ namespace RenmeTra.Bizlogic.@global
                 string tmp = path + ".tmp";
                 File.Delete(tmp);
                 DB db = new DB(tmp, Properties.Resources.ProjectPassword, ProviderType.Sqlite);
-                RunScript(db, ReadResource("BasicDB.sql"));
-                foreach (string line in ReadResource("BasicDB.settings").Split('\n').Select(l => l.Trim()))
+                RunScript(db, Properties.Resources.Read("BasicDB.sql"));
+                foreach (string line in Properties.Resources.Read("BasicDB.settings").Split('\n').Select(l => l.Trim()))
                 {
                     int eq = line.IndexOf('=');
                     if (line.StartsWith("#") || eq <= 0)

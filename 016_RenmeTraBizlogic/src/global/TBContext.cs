@@ -261,11 +261,11 @@ namespace RenmeTra.Bizlogic.@global
         }
 
         /// <summary>
-        /// 基础库要求 CA 锁号时需要加密锁
+        /// 加密锁检查始终要做（与有效期检查相同，不因设置而放过）
         /// </summary>
         public bool IsNeedDog()
         {
-            return BasicDB.IsNeedCADogNum == "1";
+            return true;
         }
 
         /// <summary>
