@@ -1,13 +1,10 @@
 // Stand-in for the Sense4 USB dongle reader. No dongle is attached here: the dongle number is
-// always empty and opening the device always fails, so every dongle check stays closed.
+// always empty, so every dongle check stays closed.
 namespace AlvorioWinLib.Common
 {
     public static class Sense4
     {
         /// <summary>Serial number of the inserted dongle; empty when none is found.</summary>
         public static string GetDogNum() => "";
-
-        /// <summary>True when a dongle is present and opens.</summary>
-        public static bool IsDogExist() => false;
     }
 }

@@ -32,7 +32,6 @@ namespace RenmeTra.Bizlogic.Core.Entities
     public class PrefectureXiaQu
     {
         public string xiaqucode { get; set; }
-        public string xiaquname { get; set; }
         public List<PrefecturePlatform> platformlist { get; set; }
     }
 
@@ -87,7 +86,5 @@ namespace RenmeTra.Bizlogic.Core.Entities
     /// </summary>
     public class HuiYuanCity
     {
-        public string CityCode { get; set; }
-        public string CityName { get; set; }
     }
 }

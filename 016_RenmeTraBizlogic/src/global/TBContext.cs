@@ -140,11 +140,6 @@ namespace RenmeTra.Bizlogic.@global
             ChangeCAHandler?.Invoke(this, EventArgs.Empty);
         }
 
-        public void DisconnectPipeServer()
-        {
-            DisconnectPipeServerHandler?.Invoke(this, EventArgs.Empty);
-        }
-
         /// <summary>
         /// 消息中心置顶消息，消息文本作为 sender 传出
         /// </summary>
