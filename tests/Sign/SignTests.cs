@@ -170,25 +170,63 @@ namespace Tests.Sign
             public void ShowNotice(string msg) => _shown.Add(msg);
         }
 
-        [Fact]
-        public void SignaturePipe_MissingJobFile_EndsWithoutAnswerOrEvents()
+        static string Ask(string jobFile)
         {
-            var events = new EventAggregator();
-            int published = 0;
-            events.GetEvent<OpenFileInfoEvent>().Subscribe(a => published++);
-            events.GetEvent<SignByPosWithPWDEvent>().Subscribe(a => published++);
-            // The view model's constructor waits for the first client.
-            var server = Task.Run(() => new MainWindowViewModel(events, TBContext.Instance, null, null, null));
-            using (var client = new NamedPipeClientStream(".", "SigntureServicePipe"))
+            for (int attempt = 1; ; attempt++)
             {
-                client.Connect(10000);
-                var writer = new StreamWriter(client);
-                writer.WriteLine(Path.Combine(Path.GetTempPath(), "sign-missing-" + Guid.NewGuid().ToString("N") + ".json"));
-                writer.Flush();
-                Assert.Null(new StreamReader(client).ReadLine());
+                try
+                {
+                    using (var client = new NamedPipeClientStream(".", "SigntureServicePipe"))
+                    {
+                        client.Connect(10000);
+                        var writer = new StreamWriter(client);
+                        writer.WriteLine(jobFile);
+                        writer.Flush();
+                        return new StreamReader(client).ReadLine();
+                    }
+                }
+                // Under Mono a pipe's listening socket closes just after the answer: a client that reaches it then is
+                // reset before the service reads it, and asks again.
+                catch (IOException) when (attempt < 3)
+                {
+                }
             }
-            Assert.True(server.Wait(10000));
-            Assert.Equal(0, published);
+        }
+
+        [Fact]
+        public void SignaturePipe_SignsEachMatchingSealBetweenOpenAndClose_AndAMissingJobEndsTheService()
+        {
+            if (System.Windows.Application.Current == null) new System.Windows.Application();
+            var events = new EventAggregator();
+            var published = new List<string>();
+            events.GetEvent<OpenFileInfoEvent>().Subscribe(a => published.Add("open " + a.OpenFilePath + "|" + a.CloseFilePath));
+            events.GetEvent<SignByPosWithPWDEvent>().Subscribe(a => published.Add($"sign {a.signatureIndex} p{a.NowPDFPage} {a.realX},{a.realY} {a.CAPwd} {a.NowPDFPath}"));
+            string job = Path.Combine(Path.GetTempPath(), "sign-job-" + Guid.NewGuid().ToString("N") + ".json");
+            File.WriteAllText(job, new JObject
+            {
+                ["pdfPath"] = "/tmp/bid.pdf", ["CAPwd"] = "111111", ["TotalSignNum"] = "2",
+                ["danweisign"] = "unit-seal", ["danweiindex"] = "7", ["farensign"] = "person-seal", ["farenindex"] = "8",
+                ["positions"] = new JArray(
+                    new JObject { ["page"] = 2, ["x"] = 10.5, ["y"] = 20, ["signimg"] = "unit-seal" },
+                    new JObject { ["page"] = 1, ["x"] = 3, ["y"] = 4, ["signimg"] = "other-seal" },
+                    new JObject { ["page"] = 5, ["x"] = 30, ["y"] = 40, ["signimg"] = "person-seal" })
+            }.ToString());
+            try
+            {
+                // The view model's constructor waits for the first client; the service then serves one client after another.
+                var server = Task.Run(() => new MainWindowViewModel(events, TBContext.Instance, null, null, null));
+                Assert.Equal("signover", Ask(job));
+                Assert.Equal(new[] { "open /tmp/bid.pdf|", "sign 7 p1 10.5,20 111111 /tmp/bid.pdf", "sign 8 p4 30,40 111111 /tmp/bid.pdf", "open |1" }, published);
+
+                // A job file that is not there ends the service without an answer or events.
+                Assert.Null(Ask(Path.Combine(Path.GetTempPath(), "sign-missing-" + Guid.NewGuid().ToString("N") + ".json")));
+                Assert.True(server.Wait(10000));
+                Assert.Equal(4, published.Count);
+            }
+            finally
+            {
+                File.Delete(job);
+            }
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -98,6 +99,52 @@ namespace Tests.SmartFormatting
                 File.Delete(menuFile);
                 File.Delete(formatFile);
                 File.Delete(formatFile + ".again");
+            }
+        }
+
+        [Fact]
+        public void ExportExcel_WritesResultRowsAsCsv_WithBackup()
+        {
+            // The review's result database, where the review's export (DoCheck, "标准格式审查") reads it.
+            string global = Environments.TemplateSavaPath + "global", db = global + @"\AcurateBid.db";
+            string xlsx = Path.Combine(Path.GetTempPath(), "sf-" + Guid.NewGuid().ToString("N") + ".xlsx"), csv = Path.ChangeExtension(xlsx, ".csv");
+            string backup = csv.Substring(0, csv.Length - 4) + "_backup.csv";
+            Directory.CreateDirectory(global);
+            try
+            {
+                using (var conn = new SQLiteConnection("Data Source=" + db))
+                {
+                    conn.Open();
+                    var cmd = conn.CreateCommand();
+                    cmd.CommandText = @"create table p_assess_category (code, itemName, md5, type);
+                        create table p_assess_checkpoint (cpReq, md5, cpkey);
+                        create table checkpoint_results_new (doc_name, err_msg, section, page, cp_start, cp_end, cp_type, checkResultStatus, cp_md5, checkKeyname, checkpoint_uuid);
+                        insert into p_assess_category values ('YB', '页边距', 'm1', 'cp'), ('ZH', '字号', 'm2', 'cp');
+                        insert into p_assess_checkpoint values ('上下2.5厘米', 'm1', 'k1');
+                        insert into checkpoint_results_new values ('报价表', '小四', 1, '3', '7', '2', 'ZN20', 0, 'm2', 'k2', 'u3'),
+                            ('投标函', '上边距 3,0 厘米', 1, '2', '5', '1', 'ZN01', 0, 'm1', 'k1', 'u1'),
+                            ('投标函', '无检查项', 1, '1', '1', '1', 'ZN99', 0, 'none', 'k9', 'u2');";
+                    cmd.ExecuteNonQuery();
+                }
+
+                new ExportService().ExportExcel(xlsx, "标准格式审查");
+
+                var rows = new[]
+                {
+                    "序号,检查项,要求,摘要,详情,文档,源文档,源段落,源页码",
+                    "1,页边距,上下2.5厘米,\"上边距 3,0 厘米\",\"上边距 3,0 厘米\",投标函,1,5,2",
+                    "2,字号,,小四,小四,报价表,2,7,3",
+                };
+                Assert.False(File.Exists(xlsx));
+                Assert.Equal(rows, File.ReadAllLines(csv));
+                Assert.Equal(rows, File.ReadAllLines(backup));
+            }
+            finally
+            {
+                SQLiteConnection.ClearAllPools();
+                Directory.Delete(global, true);
+                File.Delete(csv);
+                File.Delete(backup);
             }
         }
     }
