@@ -9,7 +9,6 @@ using RenmeTra.CommonView.ViewModels;
 using RenmeTra.Login.Service.Event;
 using RenmeTra.Login.Service.Services;
 using RenmeTra.Login.Service.Login;
-using RenmeTra.Skin.Contracts;
 using Tests.Login;
 using Xunit;
 
@@ -19,21 +18,8 @@ namespace Tests.CommonView
     [Collection("Login")]
     public class FrmLoginViewModelTests
     {
-        class Messages : IMsgBoxService
-        {
-            public readonly List<string> Shown = new List<string>();
-            public void ShowInfo(string msg) => Shown.Add("info:" + msg);
-            public void ShowError(string msg) => Shown.Add("error:" + msg);
-            public void ShowSuccess(string msg) => Shown.Add("success:" + msg);
-            public bool ShowQuestion(string msg) { Shown.Add("question:" + msg); return false; }
-            public void ShowWarning(string msg) => Shown.Add("warning:" + msg);
-            public void ShowInfoDialog(string msg) => Shown.Add("info:" + msg);
-            public void ShowToast(string msg, int durationMs = 3000) => Shown.Add("toast:" + msg);
-            public void ShowNotice(string msg) => Shown.Add("notice:" + msg);
-        }
-
         readonly PlatformFixture _f;
-        readonly Messages _messages = new Messages();
+        readonly RecordingMsgBox _messages = new RecordingMsgBox();
         readonly FrmLoginViewModel _vm;
         IDialogResult _closed;
         int _loginEvents;

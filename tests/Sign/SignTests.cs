@@ -140,34 +140,20 @@ namespace Tests.Sign
         public void LoadPopplerPdfViewer_WithoutSeals_ShowsMessageAndWritesNothing()
         {
             var ctx = TBContext.Instance;
-            var msg = new List<string>();
+            var msg = new RecordingMsgBox();
             ctx.CAContext.cbase = new SealDevice(ctx.CAContext.CAType, "");
             ctx.CAContext.IsCAInit = 0;
             try
             {
-                Assert.False(new PopplerSignService().loadPopplerPdfViewer(CAModeSelected.CA_GoSoft, ctx, new MsgBox(msg)));
-                Assert.False(new PopplerSignService().loadPopplerPdfViewer(CAModeSelected.None, ctx, new MsgBox(msg)));
-                Assert.Equal(new[] { "未获取签章信息！", "请先选择证书认证方式！" }, msg);
+                Assert.False(new PopplerSignService().loadPopplerPdfViewer(CAModeSelected.CA_GoSoft, ctx, msg));
+                Assert.False(new PopplerSignService().loadPopplerPdfViewer(CAModeSelected.None, ctx, msg));
+                Assert.Equal(new[] { "info:未获取签章信息！", "info:请先选择证书认证方式！" }, msg.Shown);
             }
             finally
             {
                 ctx.CAContext.cbase = null;
                 ctx.CAContext.IsCAInit = 0;
             }
-        }
-
-        class MsgBox : RenmeTra.Skin.Contracts.IMsgBoxService
-        {
-            readonly List<string> _shown;
-            public MsgBox(List<string> shown) { _shown = shown; }
-            public void ShowInfo(string msg) => _shown.Add(msg);
-            public void ShowError(string msg) => _shown.Add(msg);
-            public void ShowSuccess(string msg) => _shown.Add(msg);
-            public bool ShowQuestion(string msg) { _shown.Add(msg); return false; }
-            public void ShowWarning(string msg) => _shown.Add(msg);
-            public void ShowInfoDialog(string msg) => _shown.Add(msg);
-            public void ShowToast(string msg, int durationMs = 3000) => _shown.Add(msg);
-            public void ShowNotice(string msg) => _shown.Add(msg);
         }
 
         static string Ask(string jobFile)

@@ -9,7 +9,6 @@ using Newtonsoft.Json;
 using RenmeTra.Bizlogic.Core.Models;
 using RenmeTra.Bizlogic.global;
 using RenmeTra.Login.Service.Login;
-using RenmeTra.Skin.Contracts;
 using RenmeTra.SmartFormatting.Core.Models;
 using RenmeTra.SmartFormatting.Core.Service;
 using RenmeTra.SmartFormatting.Core.Services;
@@ -149,19 +148,6 @@ namespace Tests.SmartFormatting
         }
     }
 
-    class RecordingMsgBox : IMsgBoxService
-    {
-        public readonly List<string> Shown = new List<string>();
-        public void ShowInfo(string msg) => Shown.Add(msg);
-        public void ShowError(string msg) => Shown.Add(msg);
-        public void ShowSuccess(string msg) => Shown.Add(msg);
-        public bool ShowQuestion(string msg) { Shown.Add(msg); return false; }
-        public void ShowWarning(string msg) => Shown.Add(msg);
-        public void ShowInfoDialog(string msg) => Shown.Add(msg);
-        public void ShowToast(string msg, int durationMs = 3000) => Shown.Add(msg);
-        public void ShowNotice(string msg) => Shown.Add(msg);
-    }
-
     [Collection("Login")]
     public class SmartFormattingReviewTests
     {
@@ -177,7 +163,7 @@ namespace Tests.SmartFormatting
             bool ok = await new ProcessService().DoCheck(new ExportService(), new CheckTechBS(), null, new SharedImplementationInfo(), msg, new CtrLoginBase(), null, null);
 
             Assert.False(ok);
-            Assert.Equal(new[] { "您无使用权限，此次标准格式审查操作失败，如有疑问请联系技术服务人员进行操作！" }, msg.Shown);
+            Assert.Equal(new[] { "info:您无使用权限，此次标准格式审查操作失败，如有疑问请联系技术服务人员进行操作！" }, msg.Shown);
         }
     }
 }
