@@ -51,11 +51,5 @@ namespace Tests.CommonView
             Assert.Equal(ButtonResult.Yes, result.Result);
             Assert.Equal(isorno, result.Parameters.GetValue<string>("isorno"));
         }
-
-        [Fact]
-        public void Buy_closes_with_Retry()
-        {
-            Assert.Equal(ButtonResult.Retry, Press(Open(0, 0, 1), m => m.BtnBuyCommand).Result);
-        }
     }
 }

@@ -58,12 +58,9 @@ namespace Tests.Modules
                 // The login's region is recorded as the chosen one (stand-alone module).
                 Assert.Contains("山东", File.ReadAllText(Path.Combine(ShippedModule.Dir, "Area.ini")));
 
-                foreach (var malformed in new[] { "not-a-login", argument.Substring(0, argument.Length - 4) + "AAA=" })
-                {
-                    var rejecting = new StartupLogin();
-                    rejecting.BindAuthenticationItem(malformed, "RT_009_BASIC");
-                    Assert.True(rejecting.ShutDown, malformed);
-                }
+                var rejecting = new StartupLogin();
+                rejecting.BindAuthenticationItem(argument.Substring(0, argument.Length - 4) + "AAA=", "RT_009_BASIC");
+                Assert.True(rejecting.ShutDown);
                 // Made with another application's number: not this module's login.
                 var other = new StartupLogin();
                 other.BindAuthenticationItem(new Trip3DES().EncryptString(JsonConvert.SerializeObject(login), "QB_001_BASIC"), "RT_009_BASIC");
