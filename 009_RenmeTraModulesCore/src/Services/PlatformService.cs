@@ -21,7 +21,7 @@ namespace RenmeTra.Modules.Core.Services
             var basepath = getJsonPath();
             string? result = "";
             //接口改版，以后都用本地地址拼接
-            if (basepath.Contains("http://203.0.113.10:8808"))
+            if (!string.IsNullOrEmpty(basepath))
             {
                 result = getJsonInfo($"{basepath}/AttachStorage/prefecture/{PrefectureGuid}/prefectureallinfo.json");
             }

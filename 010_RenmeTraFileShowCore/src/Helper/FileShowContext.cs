@@ -105,6 +105,7 @@ namespace RenmeTra.FileShow.Core.Helper
             }
             string allHtml = sb.ToString();
             htmlTemplate = System.Text.RegularExpressions.Regex.Replace(htmlTemplate, "<script language=\"javascript\" for=\"PDFCtr_obj\" event[\\s\\S]*?</script>", allHtml, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            Directory.CreateDirectory(Path.GetDirectoryName(targetPath));
             File.WriteAllText(targetPath, htmlTemplate, Encoding.UTF8);
         }
         static string ReadResourceFile(string resourcePath)

@@ -198,6 +198,14 @@ namespace PlatformServer
             return info == null ? Gateway(false, "未找到分区信息") : Gateway(true, "", info);
         }
 
+        /// <summary>The purchase page (BQ_FunVipUrl): nothing can be bought here, every user stays unpaid.</summary>
+        [Route("buy")]
+        public static string Buy(Request r)
+        {
+            r.ContentType = "text/html; charset=utf-8";
+            return "<html><body><h3>购买/续费</h3><p>本地替身服务不提供购买。</p></body></html>";
+        }
+
         // ---- unity gateway (Alvorio.Ztb.ApiClient HttpUtil4Api posts JSON to <epaas-url>/<service>/<method>) ----
 
         static string UserOf(Request r) => (string)r.Json?["userguid"] ?? "";
