@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Text;
@@ -44,10 +43,7 @@ namespace Tests.Login
                 ["userguid"] = UserGuid, ["username"] = "Zhang San", ["phone"] = Phone, ["password"] = Password,
                 ["danweiguid"] = "unit-1", ["danweiname"] = "ACME", ["headpicurl"] = "http://127.0.0.1/head.png"
             }).ToString());
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = FreePort.Next();
             Server = new Server(port, new ServerOptions { UsersFile = users, Sm2PrivateKey = priv, AppSecret = "test-secret", LifetimeSeconds = 300 }).Start();
 
             AdvanceTBGlobalInfo.gSet = new AdvTBGlobalSet();

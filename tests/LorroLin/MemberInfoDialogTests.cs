@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using Alvorio.Data;
@@ -41,10 +39,7 @@ namespace Tests.LorroLin
         public MemberInfoDialogTests()
         {
             Directory.CreateDirectory(dir);
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = FreePort.Next();
             server = new PlatformServer.Server(port, new PlatformServer.ServerOptions { LifetimeSeconds = 120 }).Start();
             string memberFile = Path.Combine(dir, "members.json");
             File.WriteAllText(memberFile, new JObject

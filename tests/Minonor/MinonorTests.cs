@@ -1,8 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using PlatformServer;
 using Xunit;
@@ -57,10 +55,7 @@ namespace Tests.Minonor
         [Fact]
         public void MainSendsSignedExtractionWithFetchedToken_AndPrintsTheParsedReply()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = FreePort.Next();
             using (var server = new Server(port, new ServerOptions { AppSecret = "test-secret", LifetimeSeconds = 120 }).Start())
             {
                 string[] lines = RunMain(server.BaseUrl, "test-secret").Replace("\r", "").Split('\n');

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Newtonsoft.Json.Linq;
@@ -29,10 +27,7 @@ namespace Tests.Modules
             var app = XDocument.Load(Shipped("App.config")).Descendants("add").ToDictionary(a => (string)a.Attribute("key"), a => (string)a.Attribute("value"));
             Assert.Equal(start.Groups[2].Value, app["MinonorAppSecret"]);
             var user = (JObject)JObject.Parse(File.ReadAllText(Shipped("PlatformData.json")))["users"][0];
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = FreePort.Next();
             var oldSet = AdvanceTBGlobalInfo.gSet;
             var oldUser = AdvanceTBGlobalInfo.gUser;
             string apiClient = Path.Combine(ShippedModule.Dir, "api-client.xml"), oldApiClient = File.ReadAllText(apiClient);
