@@ -1,5 +1,5 @@
-// Replacement for DelSole.DotZLibCompressor.DotZLib (a zlib wrapper): decompresses a zlib stream
-// file into another file with SharpZipLib's inflater.
+// Replacement for DelSole.DotZLibCompressor.DotZLib (a zlib wrapper): decompresses a file holding a
+// 4-byte length and then a zlib stream (the layout IsZlibFile detects) with SharpZipLib's inflater.
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
 
@@ -9,7 +9,9 @@ namespace DelSole.DotZLibCompressor
     {
         public static void Decompress(string sourceFile, string destFile)
         {
-            using (var input = new InflaterInputStream(File.OpenRead(sourceFile)))
+            var source = File.OpenRead(sourceFile);
+            source.Position = 4;
+            using (var input = new InflaterInputStream(source))
             using (var output = File.Create(destFile))
             {
                 input.CopyTo(output);

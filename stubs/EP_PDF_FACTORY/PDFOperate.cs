@@ -99,7 +99,7 @@ namespace EP_PDF_FACTORY
             catch (Exception)
             {
             }
-            return BaseFont.CreateFont(BaseFont.HELVETICA, BaseFont.WINANSI, false);
+            return BaseFont.CreateFont("STSong-Light", "UniGB-UCS2-H", BaseFont.NOT_EMBEDDED);
         }
 
         static void ShowText(PdfContentByte cb, BaseFont bf, float size, string text, float x, float y, float rotation)

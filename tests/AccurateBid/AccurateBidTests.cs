@@ -1,13 +1,15 @@
+extern alias bcc;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Serialization;
 using System.Text;
 using System.Threading.Tasks;
 using Alvorio.QB.QingBiaoModel;
 using ICSharpCode.SharpZipLib.Zip;
+using iTextSharp.text;
+using iTextSharp.text.pdf;
 using Microsoft.Data.Sqlite;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using NPOI.XSSF.UserModel;
@@ -27,15 +29,15 @@ using Xunit;
 namespace Tests.AccurateBid
 {
     /// <summary>
-    /// A working folder, the container the program registers the check services in, and a basic-settings
-    /// object (the basic DB needs the Access config DB, not under Mono). Runs alone: it swaps process-wide state.
+    /// A working folder, the container the program registers the check services in, and the basic settings
+    /// read from the basic DB the program makes at first run. Runs alone: it swaps process-wide state.
     /// </summary>
     public sealed class AccurateBidFixture : IDisposable
     {
         static readonly FieldInfo BasicInstance = typeof(BasicDB).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static);
         readonly object _oldBasic = BasicInstance.GetValue(null);
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "accuratebid-" + Guid.NewGuid().ToString("N"));
-        public readonly BasicDB Basic = (BasicDB)FormatterServices.GetUninitializedObject(typeof(BasicDB));
+        public readonly BasicDB Basic = BasicDB.CreateNewInstance();
         public readonly TBContext Context = new TBContext();
         public readonly IContainerExtension Container = new Prism.DryIoc.DryIocContainerExtension();
 
@@ -50,8 +52,8 @@ namespace Tests.AccurateBid
             Container.AddAccurateBidCore();
         }
 
-        /// <summary>A sealed bid file: header (bidder, section) and the zipped package (bill, file catalogue).</summary>
-        public string MakeBidFile(string tbdw, string biaoDuanNo)
+        /// <summary>A sealed bid file: header (bidder, section) and the zipped package (bill, file catalogue with its files).</summary>
+        public string MakeBidFile(string tbdw, string biaoDuanNo, string catalogue = "")
         {
             var zip = new MemoryStream();
             using (var zs = new ZipOutputStream(zip))
@@ -59,7 +61,7 @@ namespace Tests.AccurateBid
                 foreach (var entry in new Dictionary<string, string>
                 {
                     ["org.qd"] = "<QD/>",
-                    ["tbobject.xml"] = "<TBObject><LimitPrice>1000</LimitPrice><TBTime>2026-12-01 09:00</TBTime></TBObject>"
+                    ["tbobject.xml"] = "<TBObject><LimitPrice>1000</LimitPrice><TBTime>2026-12-01 09:00</TBTime>" + catalogue + "</TBObject>"
                 })
                 {
                     zs.PutNextEntry(new ZipEntry(entry.Key));
@@ -206,6 +208,82 @@ namespace Tests.AccurateBid
                 Assert.Equal("土壤类别：三类", detail.GetRow(1).GetCell(6).StringCellValue);
                 Assert.NotNull(book.GetSheet("投标信息检查"));
             }
+        }
+
+        [Theory]
+        [InlineData("signed", 1, "通过")]
+        [InlineData("unsigned", 0, "文档签名检查不通过")]
+        [InlineData("damaged", 0, "文档完整性检查通过签章检查不通过")]
+        public async Task SealCheck_FailsABidWhoseLetterIsNotValidlySealed(string letter, int expected, string situation)
+        {
+            // The tender asks for a sealed 投标函 (catalogue 2); the bid carries it as a separate PDF.
+            byte[] pdf = letter == "unsigned" ? LetterPdf() : SignedLetterPdf();
+            if (letter == "damaged")
+            {
+                // One hex digit of the signature value (the end of the PKCS#7 blob, before the zero padding) is changed.
+                int start = Encoding.ASCII.GetString(pdf).IndexOf("/Contents <") + 11;
+                int end = Encoding.ASCII.GetString(pdf).IndexOf('>', start);
+                while (pdf[end - 1] == '0') end--;
+                pdf[end - 8] = (byte)(pdf[end - 8] == '1' ? '2' : '1');
+            }
+            var chooser = f.Container.Resolve<ICheckFileChooseService>();
+            var service = f.Container.Resolve<ICheckBSServiceNew>();
+            var (zbMessage, checkInfo) = await chooser.ParseAndCheckFileAsync(ModuleEnum.CommonFileType.ZBFile, Tests.Bizlogic.ProjectFileTests.MakeTenderFile(f.Dir, "2"), new CheckParamModel());
+            string bid = f.MakeBidFile("甲建设有限公司", "BD-01", "<TBFileTender><TBFileMx FILENAME=\"投标函\" FILECATALOG=\"2\" FILESONID=\"letter.pdf\" FileBase64=\"" + Convert.ToBase64String(pdf) + "\"/></TBFileTender>");
+            var (tbMessage, _) = await chooser.ParseAndCheckFileAsync(ModuleEnum.CommonFileType.BSFile, bid, checkInfo);
+            Assert.Equal("", zbMessage + tbMessage);
+            // The area's settings: seal details shown, an unchecked or failed seal fails the bid.
+            void Area(bool on) { foreach (var name in new[] { "ShowSignCheckDetail", "IsUseSignType" }) typeof(BasicDB).GetProperty(name).SetValue(f.Basic, on); }
+            Area(true);
+            try
+            {
+                checkInfo.UnJmTbFilePath = bid;
+                service.CheckInfo = checkInfo;
+                await service.CheckBSPrepare();
+                Assert.True(await service.DoCheckBS("Other"));
+
+                Assert.Equal(expected, (await service.GetResult("Other"))["PDFSign"]);
+                var row = (await service.GetDetailData("Other"))["PDFSign"].DetailDataTable.Rows.Cast<System.Data.DataRow>().Single();
+                Assert.Equal("投标函", row["ItemName"]);
+                Assert.Equal(situation, row["SignSituation"]);
+            }
+            finally
+            {
+                Area(false);
+            }
+        }
+
+        static byte[] LetterPdf()
+        {
+            var output = new MemoryStream();
+            var doc = new Document();
+            PdfWriter.GetInstance(doc, output);
+            doc.Open();
+            doc.Add(new Paragraph("Letter of bid"));
+            doc.Close();
+            return output.ToArray();
+        }
+
+        /// <summary>The letter signed with a new self-signed certificate.</summary>
+        static byte[] SignedLetterPdf()
+        {
+            var generator = new bcc::Org.BouncyCastle.Crypto.Generators.RsaKeyPairGenerator();
+            generator.Init(new bcc::Org.BouncyCastle.Crypto.KeyGenerationParameters(new bcc::Org.BouncyCastle.Security.SecureRandom(), 1024));
+            var keys = generator.GenerateKeyPair();
+            var name = new bcc::Org.BouncyCastle.Asn1.X509.X509Name("CN=Bidder");
+            var certificate = new bcc::Org.BouncyCastle.X509.X509V3CertificateGenerator();
+            certificate.SetSerialNumber(bcc::Org.BouncyCastle.Math.BigInteger.One);
+            certificate.SetIssuerDN(name);
+            certificate.SetSubjectDN(name);
+            certificate.SetNotBefore(DateTime.UtcNow.AddDays(-1));
+            certificate.SetNotAfter(DateTime.UtcNow.AddYears(1));
+            certificate.SetPublicKey(keys.Public);
+            var output = new MemoryStream();
+            var stamper = PdfStamper.CreateSignature(new PdfReader(LetterPdf()), output, '\0');
+            stamper.SignatureAppearance.SetCrypto(keys.Private,
+                new[] { certificate.Generate(new bcc::Org.BouncyCastle.Crypto.Operators.Asn1SignatureFactory("SHA256WITHRSA", keys.Private)) }, null, PdfSignatureAppearance.WincerSigned);
+            stamper.Close();
+            return output.ToArray();
         }
     }
 }

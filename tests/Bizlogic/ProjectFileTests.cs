@@ -20,17 +20,18 @@ namespace Tests.Bizlogic
             return dir;
         }
 
-        /// <summary>A small tender package: header fields and a Base64 zip holding PBZB.xml and one tender document.</summary>
-        static string MakeTenderFile(string dir)
+        /// <summary>A small tender package: header fields and a Base64 zip holding PBZB.xml, one tender document and the bill.</summary>
+        internal static string MakeTenderFile(string dir, string letterCatalog = "1")
         {
             string pbzb = "<XiangMuInfo JianSheDW=\"建设单位甲\" ZhaoBiaoDL=\"代理乙\" ProjectType=\"01\" BiaoDuanType=\"1\" UseZBTempName=\"施工招标\" UseZBTempCode=\"T01\" XiangMuMC=\"测试项目\" XiangMuBM=\"XM-001\" AreaName=\"测试\">"
-                + "<BiaoShu><ZBFileTender><ZBFile TenderName=\"zbwj.pdf\" FileName=\"招标文件\" TenderLx=\"1\" FileLx=\"1\"/></ZBFileTender>"
-                + "<TBFileTender><TBFileMx FileName=\"" + Letter + "\" FileLx=\"1\" FileCatalog=\"1\" DisplayType=\"0\" IsNeedQianZhang=\"1\" FileBase64=\"" + Convert.ToBase64String(Encoding.UTF8.GetBytes("first")) + "\"/></TBFileTender>"
+                + "<BiaoShu><ZBFileTender><ZBFile TenderName=\"zbwj.pdf\" FileName=\"招标文件\" TenderLx=\"1\" FileLx=\"1\"/>"
+                + "<ZBFile TenderName=\"zbqd.xml\" FileName=\"工程量清单\" TenderLx=\"2\" FileLx=\"2\"/></ZBFileTender>"
+                + "<TBFileTender><TBFileMx FileName=\"" + Letter + "\" FileLx=\"1\" FileCatalog=\"" + letterCatalog + "\" DisplayType=\"0\" IsNeedQianZhang=\"1\" FileBase64=\"" + Convert.ToBase64String(Encoding.UTF8.GetBytes("first")) + "\"/></TBFileTender>"
                 + "<ZBFileCAD/><NetFile/></BiaoShu><JingJiBiao><QingDan Name=\"清单\"/></JingJiBiao></XiangMuInfo>";
             var zip = new MemoryStream();
             using (var zs = new ZipOutputStream(zip) { IsStreamOwner = false })
             {
-                foreach (var (name, data) in new[] { ("PBZB.xml", Encoding.UTF8.GetBytes(pbzb)), ("zbwj.pdf", Encoding.ASCII.GetBytes("%PDF-1.4 tender")) })
+                foreach (var (name, data) in new[] { ("PBZB.xml", Encoding.UTF8.GetBytes(pbzb)), ("zbwj.pdf", Encoding.ASCII.GetBytes("%PDF-1.4 tender")), ("zbqd.xml", Encoding.UTF8.GetBytes("<QD/>")) })
                 {
                     zs.PutNextEntry(new ZipEntry(name));
                     zs.Write(data, 0, data.Length);

@@ -29,7 +29,7 @@ namespace Alvorio.WebRequestClient.Utils
         /// <summary>
         /// 日志线程
         /// </summary>
-        private static readonly Thread _writeLog = new Thread(Writes);
+        private static readonly Thread _writeLog = new Thread(Writes) { IsBackground = true };
 
         /// <summary>
         /// 日志队列

@@ -54,7 +54,7 @@ namespace RenmeTra.AccurateBid.Core.Services
 
         /// <summary>
         /// 按检查文件重排检查标题：标题的 Tag 改为检查模块标记，检查项按项目类型筛选；
-        /// 只检查清单时只留清单标题，控制价标题只在 ifShowKZJ 时给出
+        /// 只检查清单时只留清单标题；控制价标题随检查文件给出（预处理只在允许时给出控制价检查）
         /// </summary>
         public List<BSCheckTitle> ResetCheckTitles(List<BSCheckFile> listCheckFile, string XMType, bool IsCheckQD, bool ifShowKZJ = false)
         {
@@ -63,7 +63,7 @@ namespace RenmeTra.AccurateBid.Core.Services
             {
                 if (!Enum.TryParse(node.GetAttribute("FileType"), out BSCheckFile fileType) || !listCheckFile.Contains(fileType))
                     continue;
-                if ((IsCheckQD && fileType != BSCheckFile.Econ) || (fileType == BSCheckFile.KZJCheck && !ifShowKZJ))
+                if (IsCheckQD && fileType != BSCheckFile.Econ)
                     continue;
                 title.Tag = node.GetAttribute("Module");
                 foreach (BSCheckItem item in title.CheckItemList.Where(i => !string.IsNullOrEmpty(i.XMType) && !i.XMType.Split(',').Contains(XMType)).ToList())
@@ -175,9 +175,12 @@ namespace RenmeTra.AccurateBid.Core.Services
         /// </summary>
         public string SeparateZB(string ZBFilePath, out ZBFileInfo zbInfo)
         {
-            zbInfo = ZBFileInfo.CreateInstance(TBContext.Area, Environments.TempPath + "\\" + Guid.NewGuid().ToString());
+            // 临时目录以分隔符结尾，评标文件另存为其下的 pbzb.xml（检查类按 ZBTempPath + "pbzb.xml" 读取）
+            zbInfo = ZBFileInfo.CreateInstance(TBContext.Area, Environments.TempPath + "\\" + Guid.NewGuid().ToString() + "\\");
             zbInfo.InitFormFile(ZBFilePath);
             zbInfo.SeparateZBFile();
+            if (File.Exists(zbInfo.TmpPath + "ZB\\PBZB.xml"))
+                File.Copy(zbInfo.TmpPath + "ZB\\PBZB.xml", zbInfo.TmpPath + "pbzb.xml", true);
             if (string.IsNullOrEmpty(zbInfo.ZBQDFileName))
                 return "";
             string qdPath = zbInfo.TmpPath + "\\ZB\\" + zbInfo.ZBQDFileName;
@@ -268,7 +271,7 @@ namespace RenmeTra.AccurateBid.Core.Services
 
         /// <summary>
         /// 验证PDF中的签章（键为PDF文件名）：签名是否有效、最后一个签名是否覆盖整个文档。
-        /// Detail 为 "签章情况#完整性情况"。
+        /// Detail 为 "签章情况#完整性情况#"（读取方按三段读取，第三段为空）。
         /// </summary>
         public Dictionary<string, SealCheckDetail> CheckPDFSign(List<SignCheckPDFInfo> signCheckPDFInfos)
         {
@@ -296,7 +299,7 @@ namespace RenmeTra.AccurateBid.Core.Services
                             bool whole = fields.SignatureCoversWholeDocument((string)names[names.Count - 1]);
                             string sealInfo = invalid.Count == 0 ? "" : "签章无效：" + string.Join("、", invalid);
                             string integrityInfo = whole ? "" : "签章后文档被修改";
-                            detail.Detail = sealInfo + "#" + integrityInfo;
+                            detail.Detail = sealInfo + "#" + integrityInfo + "#";
                             detail.SignCheckResult = invalid.Count == 0
                                 ? (whole ? SignCheckResult.AllChecksPassed : SignCheckResult.DocumentIntegrityCheckFailedButDocumentSignatureCheckPassed)
                                 : (whole ? SignCheckResult.DocumentIntegrityCheckPassedButDocumentSignatureCheckFailed : SignCheckResult.DocumentSignatureCheckFailed);

@@ -153,8 +153,8 @@ namespace RenmeTra.AccurateBid.Core.Services
         {
             List<BSCheckFile> parseResult = new List<BSCheckFile>();
             // Each parse unpacks into a new GUID-named temp folder, so repeated runs never share
-            // files.
-            CheckInfo.TBTempPath = Environments.TempPath + "\\" + Guid.NewGuid().ToString();
+            // files; the readers append file names to it, so it ends with a separator.
+            CheckInfo.TBTempPath = Environments.TempPath + "\\" + Guid.NewGuid().ToString() + "\\";
             TBFileInfo tBInfo = TBFileInfo.CreateInstance(BasicDB.Instance.SoftWareArea, CheckInfo.TBTempPath);
             tBInfo.InitTBInfo(CheckInfo.UnJmTbFilePath);
             CheckInfo.TBInfo = tBInfo;

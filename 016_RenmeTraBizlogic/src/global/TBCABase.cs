@@ -62,6 +62,7 @@ namespace RenmeTra.Bizlogic.@global
                 { "CAType", CAType.ToString() },
                 { "KeyType", context?.BasicDB.Bid_KeyType ?? "" },
                 { "MP_ActiveCodeURL", context?.BasicDB.MP_ActiveCodeURL ?? "" },
+                { "PlatFormCode", (context as TBContext)?.PrefecturePlatformInfo?.platformcode ?? "" },
             };
         }
 
@@ -118,24 +119,17 @@ namespace RenmeTra.Bizlogic.@global
 
         public string EncryptStr(string pwd)
         {
-            CheckCert();
-            return Device().GetEncryptSK(pwd, "");
+            return CheckCert() ? cbase.GetEncryptSK(pwd, "") : "";
         }
 
         public string EpSignData(string strData, string CurrentAcion = "")
         {
-            CheckCert();
-            return Device().SignData(strData, 0);
+            return CheckCert() ? cbase.SignData(strData, 0) : "";
         }
 
         public string[] EpSignData(string[] strData, string CurrentAcion = "")
         {
             return strData.Select(s => EpSignData(s, CurrentAcion)).ToArray();
-        }
-
-        private CABase Device()
-        {
-            return cbase ?? (cbase = AlvoRioCA.GetCAInstance(CAType));
         }
 
         public string GetCertConext() => CheckCert() ? cbase.GetCertConext() : "";
@@ -153,8 +147,7 @@ namespace RenmeTra.Bizlogic.@global
 
         public string GetDecryptSK(string strData)
         {
-            CheckCert();
-            return Device().GetDecryptSK(strData);
+            return CheckCert() ? cbase.GetDecryptSK(strData) : "";
         }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace RenmeTra.Bizlogic.@global
         public TechFileInfo TechFileInfo { get; set; }
 
         /// <summary>
-        /// 读取文件头并解开文件内容到临时目录
+        /// 读取文件头并解开文件内容到临时目录，再分离其中的投标文件
         /// </summary>
         public virtual void InitTBInfo(string File)
         {
@@ -62,10 +62,13 @@ namespace RenmeTra.Bizlogic.@global
             string zipPath = TmpPath + "tb.zip";
             using (XmlReader oReader = XmlReader.Create(File))
             {
-                while (oReader.Read())
+                while (!oReader.EOF)
                 {
                     if (oReader.NodeType != XmlNodeType.Element)
+                    {
+                        oReader.Read();
                         continue;
+                    }
                     switch (oReader.Name)
                     {
                         case "TBDW": TBDW = oReader.ReadElementContentAsString(); break;
@@ -75,6 +78,7 @@ namespace RenmeTra.Bizlogic.@global
                         case "TBFileContent":
                             System.IO.File.WriteAllBytes(zipPath, Convert.FromBase64String(oReader.ReadElementContentAsString()));
                             break;
+                        default: oReader.Read(); break;
                     }
                 }
             }
@@ -83,6 +87,7 @@ namespace RenmeTra.Bizlogic.@global
                 new ZipFile().UnZipFile(zipPath, TmpPath.TrimEnd('\\', '/'), "");
                 System.IO.File.Delete(zipPath);
             }
+            SeparateTBFile();
         }
 
         /// <summary>

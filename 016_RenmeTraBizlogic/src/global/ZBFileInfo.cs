@@ -889,11 +889,14 @@ namespace RenmeTra.Bizlogic.@global
             dt.Columns.Add("FileCatalog");
             dt.Columns.Add("DisplayType");
             dt.Columns.Add("IsNeedQianZhang");
+            dt.Columns.Add("NeedQz");
             foreach (XmlNode xfile in fileList)
             {
                 DataRow dr = dt.NewRow();
-                // Each call makes a new GUID, so FileName differs between calls for the same file.
-                dr["FileName"] = System.Guid.NewGuid().ToString();
+                // Read from the evaluation file (CreateFormPBZB, the bid check), FileName is the file's
+                // name, which the bid's catalogue lists; otherwise each call makes a new GUID as the
+                // stored name.
+                dr["FileName"] = string.IsNullOrEmpty(PBZBPath) ? System.Guid.NewGuid().ToString() : ComFunction.ReplaceFileName(xfile.Attributes["FileName"].Value);
                 dr["RealName"] = ComFunction.ReplaceFileName(xfile.Attributes["FileName"].Value);
 
                 // FileBase64 may be missing, and then BinFile stays DBNull.
@@ -907,6 +910,7 @@ namespace RenmeTra.Bizlogic.@global
                 dr["FileCatalog"] = xfile.Attributes["FileCatalog"].Value;  //FileCatalog 和 FileLx 修改为备注字段关联
                 dr["DisplayType"] = xfile.Attributes["DisplayType"].Value;
                 dr["IsNeedQianZhang"] = xfile.Attributes["IsNeedQianZhang"].Value;
+                dr["NeedQz"] = dr["IsNeedQianZhang"];
 
                 dt.Rows.Add(dr);
             }
