@@ -221,8 +221,9 @@ namespace Tests.AccurateBid
             if (letter == "damaged")
             {
                 // One hex digit of the signature value (the end of the PKCS#7 blob, before the zero padding) is changed.
-                int start = Encoding.ASCII.GetString(pdf).IndexOf("/Contents <") + 11;
-                int end = Encoding.ASCII.GetString(pdf).IndexOf('>', start);
+                string text = Encoding.ASCII.GetString(pdf);
+                int start = text.IndexOf("/Contents <") + 11;
+                int end = text.IndexOf('>', start);
                 while (pdf[end - 1] == '0') end--;
                 pdf[end - 8] = (byte)(pdf[end - 8] == '1' ? '2' : '1');
             }

@@ -157,6 +157,7 @@ namespace RenmeTra.AccurateBid.Core.Services
             CheckInfo.TBTempPath = Environments.TempPath + "\\" + Guid.NewGuid().ToString() + "\\";
             TBFileInfo tBInfo = TBFileInfo.CreateInstance(BasicDB.Instance.SoftWareArea, CheckInfo.TBTempPath);
             tBInfo.InitTBInfo(CheckInfo.UnJmTbFilePath);
+            tBInfo.SeparateTBFile();
             CheckInfo.TBInfo = tBInfo;
             CheckInfo.TBDW = tBInfo.TBDW;
             //设置投标单位名称

@@ -54,7 +54,7 @@ namespace RenmeTra.Bizlogic.@global
         public TechFileInfo TechFileInfo { get; set; }
 
         /// <summary>
-        /// 读取文件头并解开文件内容到临时目录，再分离其中的投标文件
+        /// 读取文件头并解开文件内容到临时目录
         /// </summary>
         public virtual void InitTBInfo(string File)
         {
@@ -87,7 +87,6 @@ namespace RenmeTra.Bizlogic.@global
                 new ZipFile().UnZipFile(zipPath, TmpPath.TrimEnd('\\', '/'), "");
                 System.IO.File.Delete(zipPath);
             }
-            SeparateTBFile();
         }
 
         /// <summary>
