@@ -193,7 +193,7 @@ namespace Alvorio.WebRequestClient.Extensions
                     rpstr = rpstr.Replace("\"[\"", "[\"").Replace("\",\"", "\",\"");
                     foreach (Match item2 in Regex.Matches(rpstr, "((http[s]?|ftp)://)?(www.)?(\\w{3}.)*(([\\w\\-\\.]) +)+"))
                     {
-                        rpstr = rpstr.Replace(item2.Groups[0].Value, ("\\\"" + item2.Groups[1].Value + "\\\""));
+                        rpstr = rpstr.Replace(item2.Groups[0].Value, ("\\\"" + item2.Groups[0].Value + "\\\""));
                     }
                     // Replaces every occurrence of the matched text, not only this match.
                     respContent = respContent.Replace(tempStr, rpstr);
