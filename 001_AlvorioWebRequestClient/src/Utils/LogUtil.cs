@@ -271,6 +271,9 @@ namespace Alvorio.WebRequestClient.Utils
                 if (LogEnable)
                 {
                     _isSleep = false;
+                    StreamWriter writer = null;
+                    try
+                    {
                     //文件夹路径不存在，则创建文件夹
                     if (!Directory.Exists(LOG_PATH))
                     {
@@ -279,7 +282,7 @@ namespace Alvorio.WebRequestClient.Utils
 
                     //使用当天日期命名
                     string path = LOG_PATH + DateTime.Now.ToString("yyyy-MM-dd") + ".log";
-                    StreamWriter writer = new StreamWriter(path, true);
+                    writer = new StreamWriter(path, true);
 
                     while (_logInfoQueue.Count > 0)
                     {
@@ -303,6 +306,20 @@ namespace Alvorio.WebRequestClient.Utils
                     }
                     writer.Flush();
                     writer.Close();
+                    }
+                    catch (IOException)
+                    {
+                        try
+                        {
+                            if (writer != null)
+                            {
+                                writer.Dispose();
+                            }
+                        }
+                        catch (IOException)
+                        {
+                        }
+                    }
                     _isSleep = true;
                     _waitLogObj.WaitOne();
                 }
