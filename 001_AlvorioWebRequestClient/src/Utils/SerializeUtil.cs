@@ -19,7 +19,7 @@ namespace Alvorio.WebRequestClient.Utils
         /// <returns></returns>
         public static string ConvertToString(byte[] data)
         {
-            return Encoding.UTF8.GetString(data, 3, data.Length - 3);
+            return ConvertToString(data, Encoding.UTF8);
         }
 
         /// <summary>
@@ -30,7 +30,21 @@ namespace Alvorio.WebRequestClient.Utils
         /// <returns></returns>
         public static string ConvertToString(byte[] data, Encoding encoding)
         {
-            return encoding.GetString(data, 3, data.Length - 3);
+            var preamble = encoding.GetPreamble();
+            int offset = StartsWithPreamble(data, preamble) ? preamble.Length : 0;
+            return encoding.GetString(data, offset, data.Length - offset);
+        }
+
+        private static bool StartsWithPreamble(byte[] data, byte[] preamble)
+        {
+            if (preamble.Length == 0 || data.Length < preamble.Length)
+                return false;
+            for (int i = 0; i < preamble.Length; i++)
+            {
+                if (data[i] != preamble[i])
+                    return false;
+            }
+            return true;
         }
 
         /// <summary>
