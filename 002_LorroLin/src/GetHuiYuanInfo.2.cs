@@ -109,6 +109,7 @@ namespace LorroLin
                     else
                         new MsgTips("单位信息数据已经失效或者企业账号不存在，请联系后台技术人员。", new Dictionary<string, string>() { { "0", "duplicate-2" } }).ShowDialog();
                     TBContext_DoProcess("", 0, 100, 100);
+                    SetViewStatus(true);
                     return;
                 }
                 // This uses the same condition as the time fetch, so DownLoadDataTime is written
