@@ -171,7 +171,7 @@ namespace LorroLin
 
                 if (alIsChoose.Contains(newrow["V_DWNAME"]?.ToString() + "★" + newrow["BAOGAOYINHEBIEXINGSHI"]?.ToString()))
                 {
-                    GetDBValue(dvOld, "BAOGAOYINHEBIERIQI", newrow);
+                    GetDBValue(dvOld, "BAOGAOYINHEBIEXINGSHI", newrow);
                 }
 
 
