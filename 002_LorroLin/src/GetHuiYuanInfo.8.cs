@@ -78,7 +78,7 @@ namespace LorroLin
                         }
                     }
                 }
-                XmlNode xmnd = xdoc.SelectSingleNode("/data/" + HYName + "[@dwname=dwname]");
+                XmlNode xmnd = xdoc.SelectSingleNode("/data/" + HYName + "[@dwname='" + strCurrDWName + "']");
                 if (xmnd != null)
                 {
                     ArrayList removelst = new ArrayList();
