@@ -136,8 +136,8 @@ namespace LorroLin
                 dr["BEGINDATE"] = GetNodeValue(QtzmNode, "BEGINDATE");
                 dr["ENDDATE"] = GetNodeValue(QtzmNode, "ENDDATE");
                 dr["IsBindZJ"] = 0;
-                dr["IsChoose"] = isChooseGuidlst.Contains(dr["BUILDENTNAME"]?.ToString() + "★" + dr["ZGBM"]?.ToString());
-                if (isChooseGuidlst.Contains(dr["BUILDENTNAME"]?.ToString() + "★" + dr["ZGBM"]?.ToString()))
+                dr["IsChoose"] = isChooseGuidlst.Contains(dr["PERSONNAME"]?.ToString() + "★" + dr["ZGBM"]?.ToString());
+                if (isChooseGuidlst.Contains(dr["PERSONNAME"]?.ToString() + "★" + dr["ZGBM"]?.ToString()))
                 {
                     GetDBValue(BUILDENTQTZMdv, "PERSONNAME", dr);
                 }
@@ -191,9 +191,9 @@ namespace LorroLin
         /// </summary>
         public void GetDBValue(DataView dv, string ChooseColumns, DataRow oRow)
         {
-            // The value is placed into the filter expression without quotes. It leaves RowFilter
-            // set on the view for the caller.
-            dv.RowFilter = ChooseColumns + "=" + oRow[ChooseColumns]?.ToString() + "";
+            // The value is placed into the filter expression as a quoted string literal. It leaves
+            // RowFilter set on the view for the caller.
+            dv.RowFilter = ChooseColumns + "='" + (oRow[ChooseColumns]?.ToString() ?? "").Replace("'", "''") + "'";
             foreach (DataRowView dvlist in dv)
             {
                 for (var i = 0; i < dvlist.Row.ItemArray.Length; i++)
