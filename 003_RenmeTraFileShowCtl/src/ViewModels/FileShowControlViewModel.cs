@@ -22,6 +22,7 @@ using System.Web.UI.HtmlControls;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
+using System.Windows.Threading;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using CefSharp;
@@ -161,6 +162,7 @@ namespace RenmeTra.FileShow.Ctl.ViewModels
             //初始化Cef浏览器
             if (_cefwebBrowser == null || !string.IsNullOrEmpty(BasicDB.Instance.ViewHtmlURL))
             {
+                var oldBrowser = _cefwebBrowser;
                 _cefwebBrowser = new ChromiumWebBrowser();
 
                 if (string.IsNullOrEmpty(BasicDB.Instance.ViewHtmlURL))
@@ -178,6 +180,10 @@ namespace RenmeTra.FileShow.Ctl.ViewModels
                 // FileShowWebBrowser.
                 AddChromiumWebBrowser();
                 FileShowWebBrowser = _cefwebBrowser;
+                if (oldBrowser != null && !oldBrowser.IsDisposed)
+                {
+                    oldBrowser.Dispose();
+                }
 
             }
             else
@@ -656,7 +662,12 @@ namespace RenmeTra.FileShow.Ctl.ViewModels
         /// </summary>
         public void ReLoadControl()
         {
+            if (_webBrowser == null)
+            {
+                return;
+            }
             _webBrowser.Source = new Uri(Environments.EpHtmlPath + ("ControlPage.html"), UriKind.Absolute);
+            _webBrowser.LoadCompleted -= FileShowWebBrowser_LoadCompleted;
             _webBrowser.LoadCompleted += FileShowWebBrowser_LoadCompleted;
         }
         public void ReLoadControlByFileLX(string FileLX)
@@ -789,9 +800,13 @@ namespace RenmeTra.FileShow.Ctl.ViewModels
                     return m_PDFShowHelper.SignByPos(strNewFileName, signData, signInfoList, isSmartSign, needPageRange);
                 });
                 // This polls instead of awaiting. evalScript marshals to the dispatcher, so a
-                // caller on the UI thread can wait here a long time.
+                // caller on the UI thread keeps processing dispatcher work while it waits.
                 while (!t1.IsCompleted)
                 {
+                    if (Application.Current.Dispatcher.CheckAccess())
+                    {
+                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(() => { }));
+                    }
                     System.Threading.Thread.Sleep(200);
                 }
                 string result = t1.Result;
@@ -811,6 +826,10 @@ namespace RenmeTra.FileShow.Ctl.ViewModels
                     });
                     while (!t1.IsCompleted)
                     {
+                        if (Application.Current.Dispatcher.CheckAccess())
+                        {
+                            Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(() => { }));
+                        }
                         System.Threading.Thread.Sleep(200);
                     }
                 }
