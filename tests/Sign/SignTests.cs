@@ -180,7 +180,7 @@ namespace Tests.Sign
         }
 
         [Fact]
-        public void SignaturePipe_SignsEachMatchingSealBetweenOpenAndClose_AndAMissingJobEndsTheService()
+        public void SignaturePipe_SignsEachMatchingSealBetweenOpenAndClose_AndServesOnAfterAMissingJob()
         {
             if (System.Windows.Application.Current == null) new System.Windows.Application();
             var events = new EventAggregator();
@@ -199,15 +199,17 @@ namespace Tests.Sign
             }.ToString());
             try
             {
-                // The view model's constructor waits for the first client; the service then serves one client after another.
+                // The service serves one client after another.
                 var server = Task.Run(() => new MainWindowViewModel(events, TBContext.Instance, null, null, null));
                 Assert.Equal("signover", Ask(job));
                 Assert.Equal(new[] { "open /tmp/bid.pdf|", "sign 7 p1 10.5,20 111111 /tmp/bid.pdf", "sign 8 p4 30,40 111111 /tmp/bid.pdf", "open |1" }, published);
 
-                // A job file that is not there ends the service without an answer or events.
+                // A job file that is not there gets no answer and no events, and the next job is served.
                 Assert.Null(Ask(Path.Combine(Path.GetTempPath(), "sign-missing-" + Guid.NewGuid().ToString("N") + ".json")));
                 Assert.True(server.Wait(10000));
                 Assert.Equal(4, published.Count);
+                Assert.Equal("signover", Ask(job));
+                Assert.Equal(8, published.Count);
             }
             finally
             {

@@ -206,7 +206,7 @@ namespace RenmeTra.SigntureService.ViewModels
             {
                 using (NamedPipeServerStream pipe = new NamedPipeServerStream("SigntureServicePipe"))
                 {
-                    pipe.WaitForConnection();
+                    await pipe.WaitForConnectionAsync().ConfigureAwait(false);
                     //获取数据
                     using (StreamReader reader = new StreamReader(pipe))
                     {
@@ -214,10 +214,17 @@ namespace RenmeTra.SigntureService.ViewModels
                         {
                             string msg = await reader.ReadLineAsync().ConfigureAwait(false);
 
-                            if (StartSignByCA(msg))
+                            try
                             {
-                                pipeWriter.WriteLine("signover");
-                                pipeWriter.Flush();
+                                if (StartSignByCA(msg))
+                                {
+                                    pipeWriter.WriteLine("signover");
+                                    pipeWriter.Flush();
+                                }
+                            }
+                            catch (Exception ex)
+                            {
+                                Golobal.Log.Error($"Pipeing：Error={ex.ToString()}");
                             }
                         }
                     }
