@@ -185,6 +185,10 @@ namespace RenmeTra.AccurateBid.Core.CheckBS
             {
                 return true;
             }
+            if (dv == null)
+            {
+                return true;
+            }
             List<string> links = new List<string>();
             dv.RowFilter = "FileCatalog IN ('SpyjbSpys','PBCheckResult','Bzwj','FilePb','FileSj','Sbwj')";
             string err = "";
@@ -1004,7 +1008,10 @@ namespace RenmeTra.AccurateBid.Core.CheckBS
             tenderXml.Load(tenderInfoPath);
             XmlNode firstResult = tenderXml.SelectSingleNode("CreateDataGridViewDTO/DataGridViewBindList/SaveResult");
 
-            firstResult = tenderXml.SelectSingleNode("DataGridViewBindList/SaveResult");
+            if (firstResult == null)
+            {
+                firstResult = tenderXml.SelectSingleNode("DataGridViewBindList/SaveResult");
+            }
 
             string resultTBR = tenderXml.GetElementsByTagName("SaveResult")[0].Attributes["TYPE"].Value;
 
