@@ -119,6 +119,11 @@ namespace RenmeTra.AccurateBid.Core.CheckBS
             {
                 String path = checkParams.TBTempPath + "技术文件符合性返回结果.json";
                 var resultNew = RenmeTra.Bizlogic.Common.JSONHelper.DeserializeObject<QBCheckResult>(File.ReadAllText(path, Encoding.UTF8));
+                if (resultNew == null)
+                {
+                    GlobalQingBiao.gPro.DBPath = dbPath;
+                    return datas;
+                }
                 foreach (var item in resultNew.anbiaoformat.sites)
                 {
                     // A section passes (0) as soon as any one of its nodes reports 符合要求; it fails
