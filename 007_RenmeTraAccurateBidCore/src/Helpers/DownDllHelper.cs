@@ -260,8 +260,8 @@ namespace RenmeTra.AccurateBid.Core.Helpers
                 {
                     return false;
                 }
-                v1Num = v1Num.Replace(".", "").Replace("V", "");
-                v2Num = v2Num.Replace(".", "").Replace("V", "");
+                v1Num = v1Num.Replace("V", "");
+                v2Num = v2Num.Replace("V", "");
                 Version v1 = new Version(v1Num);
                 Version v2 = new Version(v2Num);
                 return v1 > v2;//v1大于v2返回true
