@@ -780,9 +780,9 @@ namespace RenmeTra.AccurateBid.Core.Helpers
                 dr["项目经理"] = Convert.ToString(GlobalQingBiao.gDate.listPMProject[i].PMName);
                 dr["评标日期"] = Convert.ToString(GlobalQingBiao.gDate.listPMProject[i].ZhongBiaoDate);
                 dr["开标日期"] = Convert.ToString(GlobalQingBiao.gDate.listPMProject[i].PubDate);
-                dr["公示次数"] = Convert.ToString(GlobalQingBiao.gDate.listPMProject[i].ZhongBiaoMoneyDes);
-                dr["中标金额"] = Convert.ToString(GlobalQingBiao.gDate.listPMProject[i].GongQi);
-                dr["工期"] = Convert.ToString(GlobalQingBiao.gDate.listPMProject[i].AreaName);
+                dr["公示次数"] = Convert.ToString(GlobalQingBiao.gDate.listPMProject[i].AreaName);
+                dr["中标金额"] = Convert.ToString(GlobalQingBiao.gDate.listPMProject[i].ZhongBiaoMoneyDes);
+                dr["工期"] = Convert.ToString(GlobalQingBiao.gDate.listPMProject[i].GongQi);
                 table.Rows.Add(dr);
             }
             return table;
@@ -1263,7 +1263,7 @@ namespace RenmeTra.AccurateBid.Core.Helpers
                     dr["清单名称"] = Convert.ToString(GlobalQingBiao.gDate.listKzjBj_TbDjSx[i].QingDanName);
                     dr["项目特征"] = Convert.ToString(GlobalQingBiao.gDate.listKzjBj_TbDjSx[i].XiangMuTZ);
                     dr["单位工程名称"] = Convert.ToString(GlobalQingBiao.gDate.listKzjBj_TbDjSx[i].DanWeiGCName);
-                    dr["合价(元)"] = Convert.ToString(GlobalQingBiao.gDate.listKzjBj_TbDjSx[i].ZongHeTotalPrice);
+                    dr["合价(元)"] = string.IsNullOrEmpty(Convert.ToString(GlobalQingBiao.gDate.listKzjBj_TbDjSx[i].ZongHeTotalPrice)) ? "0" : Convert.ToString(GlobalQingBiao.gDate.listKzjBj_TbDjSx[i].ZongHeTotalPrice);
                     dr["分部分项单价"] = string.IsNullOrEmpty(Convert.ToString(GlobalQingBiao.gDate.listKzjBj_TbDjSx[i].ZongHeUnitPrice)) ? "0" : Convert.ToString(GlobalQingBiao.gDate.listKzjBj_TbDjSx[i].ZongHeUnitPrice);
                     // This second assignment to 合价(元) is the one stored. An empty total becomes
                     // "0" so the double column accepts it.
