@@ -221,7 +221,7 @@ namespace RenmeTra.AccurateBid.Core.Helpers
             catch (Exception ex)
             {
                 Golobal.Log.Error("拟稿智能插件对接-解析-错误：" + analysisjson, ex);
-                return true;
+                return false;
             }
         }
 
@@ -355,13 +355,13 @@ namespace RenmeTra.AccurateBid.Core.Helpers
                 }
                 if (sectionNames.Length == 3)
                 {
-                    fileCatalog.Add(row["name"].ToString(), row["no"].ToString());
+                    fileCatalog.Add(row["no"].ToString(), row["name"].ToString());
                 }
             }
 
             foreach (KeyValuePair<string, string> kv in fileCatalog)
             {
-                dvEvaluaTechDetails.RowFilter = "no like '" + kv.Value.Replace("'", "''") + ".%'";
+                dvEvaluaTechDetails.RowFilter = "no like '" + kv.Key.Replace("'", "''") + ".%'";
 
                 List<string> fileNames = new List<string>();
 
@@ -379,8 +379,8 @@ namespace RenmeTra.AccurateBid.Core.Helpers
                 }
 
                 TechPDFFile techpdf = new TechPDFFile();
-                techpdf.NodeName = kv.Key;
-                techpdf.NodeFileCatalog = kv.Value;
+                techpdf.NodeName = kv.Value;
+                techpdf.NodeFileCatalog = kv.Key;
                 techpdf.TenderNameList = fileNames;
                 techpdf.TechPDFDetailList = fileDetails;
 
@@ -524,7 +524,7 @@ namespace RenmeTra.AccurateBid.Core.Helpers
                     WriteNvToStream(streamWriter, boundary, key, nameValueCollection[key]);
                 }
 
-                string footer = "\r\n" + string.Format("{0}", boundaryS) + "\r\n";
+                string footer = "\r\n" + string.Format("{0}--", boundary) + "\r\n";
                 streamWriter.Write(footer);
                 streamWriter.Flush();
                 streamWriter.Close();
