@@ -122,6 +122,10 @@ namespace RenmeTra.AccurateBid.Core.Helpers
                                 LstQDCsfQingDan = DatabTableToList<QD_TB_QingDan>(dtErrorType);
                                 GlobalQingBiao.gDate.listQDTBQingDan.AddRange(LstQDCsfQingDan);
                             }
+                            else
+                            {
+                                LstQDCsfQingDan = new List<QD_TB_QingDan>();
+                            }
                             // Replaces the accumulated list with only the BD001 rows whose unit
                             // price Dj is zero. Rows from both queries above pass through this
                             // filter.
@@ -372,15 +376,15 @@ namespace RenmeTra.AccurateBid.Core.Helpers
                 {
                     if (dt.Rows[i][0].ToString() == "BD001")
                     {
-                        GlobalQingBiao.gDate.listKzjBj_TbZj.Add(dt.Rows[i][1].ToString());
-                        if (!string.IsNullOrEmpty(GlobalQingBiao.gDate.listKzjBj_TbZj[0]))
-                            douZhongBiaoJia = Convert.ToDouble(GlobalQingBiao.gDate.listKzjBj_TbZj[0]);
+                        GlobalQingBiao.gDate.listKzjBj_TbZj.Insert(0, dt.Rows[i][1].ToString());
+                        if (!string.IsNullOrEmpty(dt.Rows[i][1].ToString()))
+                            douZhongBiaoJia = Convert.ToDouble(dt.Rows[i][1].ToString());
                     }
                     else
                     {
                         GlobalQingBiao.gDate.listKzjBj_TbZj.Add(dt.Rows[i][1].ToString());
-                        if (!string.IsNullOrEmpty(GlobalQingBiao.gDate.listKzjBj_TbZj[1]))
-                            doulastZongBiaoJia = Convert.ToDouble(GlobalQingBiao.gDate.listKzjBj_TbZj[1]);
+                        if (!string.IsNullOrEmpty(dt.Rows[i][1].ToString()))
+                            doulastZongBiaoJia = Convert.ToDouble(dt.Rows[i][1].ToString());
                     }
                 }
                 if (doulastZongBiaoJia != 0)
@@ -507,8 +511,8 @@ namespace RenmeTra.AccurateBid.Core.Helpers
         {
             try
             {
-                // This stays null when no measure-fee rule was ever found. Otherwise it may still
-                // hold rows from an earlier call.
+                // This stays null until GetQingBiaoDate has reached the measure-fee step, and is
+                // empty when no measure-fee rule was found there.
                 if (LstQDCsfQingDan != null)
                 {
                     //清单数据
