@@ -56,7 +56,7 @@ namespace RenmeTra.AccurateBid.Core.Services
                     // Tender filter offers every extension in this list except those named in the
                     // configured exclude filter, so a setting can hide an extension from the
                     // dialog.
-                    return "招标书密封文件" + TBContext.BasicDB.GetAllFileFilter(ExculdeFilter(new string[] { BasicDB.GGEXT, BasicDB.ZIPEXT, BasicDB.TBEXT, BasicDB.QDEXT }));
+                    return "招标书密封文件" + TBContext.BasicDB.GetAllFileFilter(ExculdeFilter(new string[] { BasicDB.GGEXT, BasicDB.ZBEXT, BasicDB.ZIPEXT, BasicDB.EBEXT }));
                 case ModuleEnum.CommonFileType.BSFile://投标文件
                     return "投标文件" + TBContext.BasicDB.GetAllFileFilter(ExculdeFilter(new string[] { BasicDB.JGEXT, BasicDB.TBEXT }));
                 case ModuleEnum.CommonFileType.AnBiaoFile://投标文件
@@ -80,9 +80,9 @@ namespace RenmeTra.AccurateBid.Core.Services
             {
                 case RenmeTra.Modules.Core.Enums.ModuleEnum.CommonFileType.ZBFile://招标书密封文件
                     {
-                        // Accepted tender extensions here differ from those offered by the dialog
-                        // filter, so a file typed in by hand can pass with an extension the filter
-                        // never listed.
+                        // Accepted tender extensions here match the dialog filter list before
+                        // exclusions, so a file typed in by hand can pass with an extension the
+                        // configured exclude filter hid.
                         if (extName.EndsWith(BasicDB.GGEXT) || extName.EndsWith(BasicDB.ZBEXT) || extName.EndsWith(BasicDB.ZIPEXT) || extName.EndsWith(BasicDB.EBEXT))
                             return RenmeTra.Modules.Core.Enums.ModuleEnum.CommonFileType.ZBFile;
                         else
