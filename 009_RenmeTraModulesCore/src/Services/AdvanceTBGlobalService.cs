@@ -183,8 +183,11 @@ namespace RenmeTra.Modules.Core.Services
                     //根据获取的地市，进行获取application及其他信息
                     List<string>? areaAndIsVipList = new List<string>();
 
-                    // Throws if the chosen region name is not in the list; the exception surfaces
-                    // in BindAuthenticationItem and shuts the app down.
+                    // Leaves the region unset if the chosen region name is not in the list.
+                    if (areaChooseEntity == null)
+                    {
+                        return;
+                    }
                     AuthenticationItem.Instance.Prefectureno =areaChooseEntity.No;
                     AuthenticationItem.Instance.ZQGuid = areaChooseEntity.Guid;
                     AuthenticationItem.Instance.XiaQuCode =areaChooseEntity.Code;
