@@ -122,14 +122,16 @@ namespace Tests.FileShow
         [Fact]
         public void CaBridgeAnswersLocalRequestAsJson()
         {
-            string set = "{\"body\":{\"qrinfo\":{\"qrcodetype\":\"SetOFDSignMode\",\"ext\":{\"signmode\":\"2\",\"pn\":\"p1\",\"certid\":\"c9\",\"appkey\":\"k\",\"appsecret\":\"s\"}}}}";
+            // A long Chinese value: the body's 1024th byte falls inside a character.
+            string pn = new string('印', 400);
+            string set = "{\"body\":{\"qrinfo\":{\"qrcodetype\":\"SetOFDSignMode\",\"ext\":{\"signmode\":\"2\",\"pn\":\"" + pn + "\",\"certid\":\"c9\",\"appkey\":\"k\",\"appsecret\":\"s\"}}}}";
             HttpWebResponse setResponse = Http.Send("POST", host.BaseUrl + "/", set);
             Assert.Equal("*", setResponse.Headers["Access-Control-Allow-Origin"]);
             Assert.Equal("1", (string)JObject.Parse(setResponse.Text())["body"]["qrinfo"]["ext"]["res"]);
 
             string get = "{\"body\":{\"qrinfo\":{\"qrcodetype\":\"GetOFDSignMode\",\"ext\":{}}}}";
             JObject answer = JObject.Parse(Http.Send("POST", host.BaseUrl + "/", get).Text());
-            Assert.Equal("2&p1&c9&k&s", (string)answer["body"]["qrinfo"]["ext"]["res"]);
+            Assert.Equal("2&" + pn + "&c9&k&s", (string)answer["body"]["qrinfo"]["ext"]["res"]);
         }
     }
 

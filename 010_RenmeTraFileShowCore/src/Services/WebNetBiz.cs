@@ -76,9 +76,12 @@ namespace RenmeTra.FileShow.Core.Services
                 int byteCount = 0;
                 byte[] body = new byte[1024];
                 StringBuilder sb = new StringBuilder();
+                System.Text.Decoder decoder = System.Text.Encoding.UTF8.GetDecoder();
+                char[] chars = new char[System.Text.Encoding.UTF8.GetMaxCharCount(1024)];
                 while ((byteCount = s.Read(body, 0, 1024)) > 0)
                 {
-                    sb.Append(System.Text.Encoding.UTF8.GetString(body, 0, byteCount));
+                    int charCount = decoder.GetChars(body, 0, byteCount, chars, 0);
+                    sb.Append(chars, 0, charCount);
                 }
                 s.Flush();
                 s.Close();
@@ -226,6 +229,10 @@ namespace RenmeTra.FileShow.Core.Services
                     break;
 
                 case "Encrypt":
+                    if (request.body.qrinfo.certobject == null)
+                    {
+                        request.body.qrinfo.certobject = new CertObject();
+                    }
                     request.body.qrinfo.certobject.decryptcert = iWebContext.Instance.Cabase.GetCertEncrypt();
                     for (int i = 0; i < request.body.qrinfo.decryptobjects.Count; i++)
                     {
@@ -405,11 +412,16 @@ namespace RenmeTra.FileShow.Core.Services
         public static T RuninSTAThread<T>(Func<T> func)
         {
             T result = default(T);
-            Thread thread1 = new Thread(new ThreadStart(() => { result = func(); }));
+            Exception error = null;
+            Thread thread1 = new Thread(new ThreadStart(() => { try { result = func(); } catch (Exception ex) { error = ex; } }));
             thread1.IsBackground = true;
             thread1.SetApartmentState(ApartmentState.STA);
             thread1.Start();
             thread1.Join();
+            if (error != null)
+            {
+                throw new Exception(error.Message, error);
+            }
             return result;
         }
         public static Response GenResponse(string str)
