@@ -71,6 +71,11 @@ namespace RenmeTra.Login.Service.Login
                 if (rtnMsg.IsGood)
                 {
                     TBFileCAQRResponse caResponse = JsonConvert.DeserializeObject<TBFileCAQRResponse>(rtnMsg.RtnContent);
+                    if (caResponse.custom == null)
+                    {
+                        System.Threading.Thread.Sleep(1000);
+                        continue;
+                    }
                     strQRInfoCode = caResponse.custom.qrcodeid;
                     string qrContent;
                     if (caResponse.custom.content == null)
