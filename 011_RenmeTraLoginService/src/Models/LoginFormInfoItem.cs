@@ -6,7 +6,7 @@ namespace RenmeTra.Login.Service.Models
     /// <summary>
     /// Login display state; each setter raises PropertyChanged so WPF bindings refresh.
     /// </summary>
-    public class LoginFormInfoItem
+    public class LoginFormInfoItem : INotifyPropertyChanged
     {
         private string loginImageSource;
         private Visibility loginButtonVisibility;
