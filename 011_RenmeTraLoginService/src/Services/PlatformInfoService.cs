@@ -124,7 +124,14 @@ namespace RenmeTra.Login.Service.Services
                     //更新日志本地
                     Thread thread = new Thread(() =>
                     {
-                                DoSavePrefecture(PrefectureInfo, prefectureJsonPath);
+                                try
+                                {
+                                    DoSavePrefecture(PrefectureInfo, prefectureJsonPath);
+                                }
+                                catch
+                                {
+
+                                }
                     });
                     thread.SetApartmentState(ApartmentState.STA);
                     thread.Start();
