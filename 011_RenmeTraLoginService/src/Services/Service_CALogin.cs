@@ -82,7 +82,7 @@ namespace RenmeTra.Login.Service.Services
 						if (!string.IsNullOrEmpty(obj["basic"].ToString()))
 						{
 							string basicData = obj["basic"].ToString();
-							ComFunction.DecodeBase64(basicData);
+							basicData = ComFunction.DecodeBase64(basicData);
 							var basicInfo = JsonConvert.DeserializeObject<Dictionary<string, object>>(basicData);
 							tbtool_User.UserGuid = basicInfo["userguid"].ToString();
 							tbtool_User.UserName = basicInfo["username"].ToString();
@@ -213,7 +213,7 @@ namespace RenmeTra.Login.Service.Services
 						if (!string.IsNullOrEmpty(obj["basic"].ToString()))
 						{
 							string basicData = obj["basic"].ToString();
-							ComFunction.DecodeBase64(basicData);
+							basicData = ComFunction.DecodeBase64(basicData);
 							var basicInfo = JsonConvert.DeserializeObject<Dictionary<string, object>>(basicData);
 							tbtool_User.UserGuid = basicInfo["userguid"].ToString();
 							tbtool_User.UserName = basicInfo["username"].ToString();
