@@ -94,8 +94,8 @@ namespace RenmeTra.Login.Service.Helper
                 // WMI gave nothing.
                 if (string.IsNullOrEmpty(strMAC))
                 {
-                    RegistryKey key_RML_MOD = Registry.ClassesRoot.OpenSubKey("CLSID", true);
-                    RegistryKey MACkey = key_RML_MOD.OpenSubKey("{BB6188B8-1C4E-4AF8-A9BA-518D4E4B10AD}", true);
+                    RegistryKey key_RML_MOD = Registry.ClassesRoot.OpenSubKey("CLSID", false);
+                    RegistryKey MACkey = key_RML_MOD.OpenSubKey("{BB6188B8-1C4E-4AF8-A9BA-518D4E4B10AD}", false);
                     // If the subkey is absent, the empty string is returned.
                     if (MACkey != null)
                     {

@@ -37,12 +37,12 @@ namespace RenmeTra.Bizlogic.Core.Common
 
             {
 
-                // Both keys are opened with write access, which can fail without rights.
+                // Both keys are opened read-only.
                 // OpenSubKey returns null for a missing key, and Software itself is used without a
                 // null check.
-                RegistryKey Software = Registry.ClassesRoot.OpenSubKey("CLSID", true);
+                RegistryKey Software = Registry.ClassesRoot.OpenSubKey("CLSID", false);
 
-                RegistryKey Skey = Software.OpenSubKey("{BB6188B8-1C4E-4AF8-A9BA-518D4E4B10AD}", true);
+                RegistryKey Skey = Software.OpenSubKey("{BB6188B8-1C4E-4AF8-A9BA-518D4E4B10AD}", false);
 
                 if (Skey != null)
 
