@@ -71,6 +71,7 @@ namespace RenmeTra.SmartFormatting.Core.Models
         protected virtual void OnPropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            RaisePropertyChanged(propertyName);
         }
 
     }
