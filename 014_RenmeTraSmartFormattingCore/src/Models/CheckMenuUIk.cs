@@ -7,7 +7,7 @@ namespace RenmeTra.SmartFormatting.Core.Models
     /// <summary>
     /// 常规排版UI显示类
     /// </summary>
-    public class CheckMenuUIk
+    public class CheckMenuUIk : INotifyPropertyChanged
     {
         private string catalogName;//目录名
         private List<CheckPoint> checkPoints;//用来呈现一排按钮的检测点
