@@ -120,7 +120,7 @@ namespace RenmeTra.SmartFormatting.Core.Models
             set
             {
                 optimizedstatusVisibility = value;
-                OnPropertyChanged(nameof(optimizedstatusVisibility));
+                OnPropertyChanged(nameof(OptimizedstatusVisibility));
             }
         }
         /// <summary>
