@@ -306,9 +306,9 @@ namespace RenmeTra.SmartFormatting.Core.Service
         public List<FormatResultModel> GetErrorInfo()
         {
             string conn = TemplateFilePath + @"Data" + @"\QBCheckResult.db";
-            // This read always passes the password, unlike the other reads, which check the
-            // encryption flag first.
-            DB db = new DB(conn, SqlValue, ProviderType.Sqlite);
+            // Like the other reads, this read passes the password only when the encryption flag
+            // asks for it.
+            DB db = new DB(conn, BasicDB.Instance.QBDllVersionCheckIsNeedEncrypt ? SqlValue : "", ProviderType.Sqlite);
             DataView dv = db.ExecuteDataView("select * from FormatErrorInfo", null);
             db.CloseConn();
             DataTable dt = dv.ToTable();
