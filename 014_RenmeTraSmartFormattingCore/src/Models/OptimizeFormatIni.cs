@@ -8,7 +8,7 @@ namespace RenmeTra.SmartFormatting.Core.Models
     public class OptimizeFormatIni
     {
         private string versionText;
-        private List<CheckPoint> checkList;
+        private List<CheckMenu1> checkList;
 
         /// <summary>
         /// Both values start null, and nothing here checks the version text or the list contents.
@@ -19,7 +19,7 @@ namespace RenmeTra.SmartFormatting.Core.Models
             set { versionText = value; }
         }
 
-        public List<CheckPoint> lstCheck
+        public List<CheckMenu1> lstCheck
         {
             get { return checkList; }
             set { checkList = value; }

@@ -577,9 +577,9 @@ namespace RenmeTra.SmartFormatting.Core.Service
                     }
                     else
                     {
-                        // Only the inner list is written out, in the same form as before. It is
-                        // not run through OptimizeJsonToAnBiaoFormat as the plain-list branch is.
-                        var NewAnBiaoformatJson = JSONHelper.JsonSerializer(OptimizeFormatIni.lstCheck);
+                        // The inner list is converted to the check format through
+                        // OptimizeJsonToAnBiaoFormat, as the plain-list branch is.
+                        var NewAnBiaoformatJson = JSONHelper.JsonSerializer(OptimizeJsonToAnBiaoFormat(OptimizeFormatIni.lstCheck));
                         File.WriteAllText(filepath, NewAnBiaoformatJson);
                     }
                 }
