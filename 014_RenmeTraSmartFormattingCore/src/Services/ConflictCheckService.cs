@@ -253,7 +253,7 @@ namespace RenmeTra.SmartFormatting.Core.Services
                     foreach (var site in anBiaoList.anbiaoformat.sites)
                     {
                         // 3. 删除目标节点
-                        site.nodes.RemoveAll(x => x.NodeCode == rightCode);
+                        site.nodes.RemoveAll(x => string.Equals(x.NodeCode?.Trim(), rightCode, StringComparison.OrdinalIgnoreCase));
                     }
                 }
 
