@@ -254,7 +254,7 @@ namespace RenmeTra.SmartFormatting.Core.Services
             using (StreamWriter writer = new StreamWriter(filePath, false, Encoding.UTF8))
             {
                 // 写入表头
-                writer.WriteLine("序号,检查项,要求,源文摘要,详情,文档,全部,源段落,源页码");
+                writer.WriteLine("序号,检查项,要求,源文摘要,详情,文档,源段落,源页码,全部");
 
 
                 int i = 0;
@@ -290,7 +290,7 @@ namespace RenmeTra.SmartFormatting.Core.Services
             using (StreamWriter writer = new StreamWriter(filePath, false, Encoding.UTF8))
             {
                 // 写入表头
-                writer.WriteLine("序号,检查项,要求,源文摘要,详情,文档,全部,源段落,源页码");
+                writer.WriteLine("序号,检查项,要求,源文摘要,详情,文档,源段落,源页码,全部");
                 int i = 0;
                 foreach (var model in list)
                 {
