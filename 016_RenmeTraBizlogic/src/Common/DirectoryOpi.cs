@@ -157,7 +157,7 @@ namespace RenmeTra.Bizlogic.Common
                     if (string.IsNullOrEmpty(skipExt) || Path.GetExtension(file).ToLower() != skipExt.ToLower())
                     {
                         string targetFile = Path.Combine(targetDir, Path.GetFileName(file));
-                        File.Copy(file, targetFile, true);
+                        File.Copy(file, targetFile, overwrite);
                     }
 
                 }
@@ -165,7 +165,7 @@ namespace RenmeTra.Bizlogic.Common
                 foreach (string subDir in Directory.GetDirectories(sourceDir))
                 {
                     string targetDubDir = Path.Combine(targetDir, Path.GetFileName(subDir));
-                    CopyExt(subDir, targetDubDir, skipExt, true);
+                    CopyExt(subDir, targetDubDir, skipExt, overwrite);
                 }
             }
             catch (System.Exception ex)
