@@ -134,11 +134,15 @@ namespace RenmeTra.Bizlogic.Common
                         document.NewPage();
                         PdfImportedPage page = pdfWriter.GetImportedPage(inputPdf, pageIndex);
                         int rotation = inputPdf.GetPageRotation(pageIndex);
-                        // For 90/270 pages, the matrix maps (x, y) to (y, h − x), turning the page
-                        // a quarter and shifting it up by h into the box.
-                        if (rotation == 90 || rotation == 270)
+                        // For 90 pages, the matrix maps (x, y) to (y, h − x), turning the page
+                        // a quarter and shifting it up by h into the box; 270 turns the other way.
+                        if (rotation == 90)
                         {
                             cb.AddTemplate(page, 0, -1.0F, 1.0F, 0, 0, inputPdf.GetPageSizeWithRotation(pageIndex).Height);
+                        }
+                        else if (rotation == 270)
+                        {
+                            cb.AddTemplate(page, 0, 1.0F, -1.0F, 0, inputPdf.GetPageSizeWithRotation(pageIndex).Width, 0);
                         }
                         else
                         {
@@ -211,9 +215,13 @@ namespace RenmeTra.Bizlogic.Common
                         document.NewPage();
                         PdfImportedPage page = pdfWriter.GetImportedPage(inputPdf, pageIndex);
                         int rotation = inputPdf.GetPageRotation(pageIndex);
-                        if (rotation == 90 || rotation == 270)
+                        if (rotation == 90)
                         {
                             cb.AddTemplate(page, 0, -1.0F, 1.0F, 0, 0, inputPdf.GetPageSizeWithRotation(pageIndex).Height);
+                        }
+                        else if (rotation == 270)
+                        {
+                            cb.AddTemplate(page, 0, 1.0F, -1.0F, 0, inputPdf.GetPageSizeWithRotation(pageIndex).Width, 0);
                         }
                         else
                         {
@@ -280,9 +288,13 @@ namespace RenmeTra.Bizlogic.Common
                     document.NewPage();
                     PdfImportedPage page = pdfWriter.GetImportedPage(inputPdf, Convert.ToInt32(startPage));
                     int rotation = inputPdf.GetPageRotation(Convert.ToInt32(startPage));
-                    if (rotation == 90 || rotation == 270)
+                    if (rotation == 90)
                     {
                         cb.AddTemplate(page, 0, -1.0F, 1.0F, 0, 0, inputPdf.GetPageSizeWithRotation(Convert.ToInt32(startPage)).Height);
+                    }
+                    else if (rotation == 270)
+                    {
+                        cb.AddTemplate(page, 0, 1.0F, -1.0F, 0, inputPdf.GetPageSizeWithRotation(Convert.ToInt32(startPage)).Width, 0);
                     }
                     else
                     {
@@ -301,13 +313,13 @@ namespace RenmeTra.Bizlogic.Common
             finally
             {
 
-                if (inputPdf != null)
-                {
-                    inputPdf.Close();
-                }
                 if (document != null)
                 {
                     document.Close();
+                }
+                if (inputPdf != null)
+                {
+                    inputPdf.Close();
                 }
                 if (outFileStream != null)
                 {
