@@ -390,7 +390,8 @@ namespace RenmeTra.Bizlogic.Common
         /// </summary>
         public static async Task<T> PostJsonAsync<T>(this UnifiedHttpClient client, string url, object data, Dictionary<string, string> headers = null)
         {
-            var response = await client.PostAsync(url, data, headers);
+            var payload = data == null || data is string ? data : JsonConvert.SerializeObject(data);
+            var response = await client.PostAsync(url, payload, headers);
             response.EnsureSuccessStatusCode();
             
             var json = await response.Content.ReadAsStringAsync();
