@@ -58,7 +58,7 @@ namespace RenmeTra.Bizlogic.Helper
             }
             else if (assemblyName.Contains("log4net"))
             {
-                assemblyPath = GetAssemblyExistsPath(Environments.SoftWareAreaPath, @"\");
+                assemblyPath = GetAssemblyExistsPath(Environments.SoftWareAreaPath, "");
             }
             else if (assemblyName.Contains("CefSharp"))
             {
@@ -157,7 +157,7 @@ namespace RenmeTra.Bizlogic.Helper
                     continue;
                 }
                 var ass = Assembly.LoadFile(dll);
-                var types = ass.GetTypes().Where((Type t) => typeof(IRegisterService).IsAssignableFrom(t) && !t.IsInterface);
+                var types = ass.GetTypes().Where((Type t) => typeof(IRegisterService).IsAssignableFrom(t) && !t.IsInterface && !t.IsAbstract);
                 foreach (var type in types)
                 {
                     var registerService = (IRegisterService)Activator.CreateInstance(type);
