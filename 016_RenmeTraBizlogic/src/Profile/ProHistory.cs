@@ -173,6 +173,7 @@ namespace RenmeTra.Bizlogic.Profile
                     if (item == filepath)
                     {
                         ini.RemoveEntry("OpenFoldHistory", filepath);
+                        sectionList = ini.GetEntryNames("OpenFoldHistory");
                         break;
                     }
                 }
