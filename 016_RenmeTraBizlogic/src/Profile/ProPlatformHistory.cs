@@ -63,18 +63,20 @@ namespace RenmeTra.Bizlogic.Profile
                 ini.SetValue("LoginPlatformHistory", PlatformName, "");
                 return;
             }
+            bool found = false;
             foreach (string keyname in keynames)
             {
                 if (keyname == PlatformName)
                 {
                     ini.RemoveEntry("LoginPlatformHistory", PlatformName);
+                    found = true;
                     break;
                 }
             }
             ini.SetValue("LoginPlatformHistory", PlatformName, "");
             // keynames was read before the insert, so the trim only starts once 9 keys existed
-            // beforehand. keynames[0] is the oldest entry, unless it was the re-inserted name.
-            if (keynames.Length > 8)
+            // beforehand. keynames[0] is the oldest entry; a re-inserted name does not grow the list.
+            if (!found && keynames.Length > 8)
             {
                 ini.RemoveEntry("LoginPlatformHistory", keynames[0]);
             }
@@ -131,18 +133,20 @@ namespace RenmeTra.Bizlogic.Profile
                 ini.SetValue("GolobalPlatformHistory", PlatformName, PlatformInfo.PlatformGuid);
                 return;
             }
+            bool found = false;
             foreach (string keyname in keynames)
             {
                 if (keyname == PlatformName)
                 {
                     ini.RemoveEntry("GolobalPlatformHistory", PlatformName);
+                    found = true;
                     break;
                 }
             }
             ini.SetValue("GolobalPlatformHistory", PlatformName, PlatformInfo.PlatformGuid);
             // Same trim rule as the other history lists, but with a threshold of 4 keys read
             // before the insert.
-            if (keynames.Length > 4)
+            if (!found && keynames.Length > 4)
             {
                 ini.RemoveEntry("GolobalPlatformHistory", keynames[0]);
             }
@@ -166,16 +170,18 @@ namespace RenmeTra.Bizlogic.Profile
                 ini.SetValue("GolobalPlatformHistory", PlatformName, PlatformInfo.platformguid);
                 return;
             }
+            bool found = false;
             foreach (string keyname in keynames)
             {
                 if (keyname == PlatformName)
                 {
                     ini.RemoveEntry("GolobalPlatformHistory", PlatformName);
+                    found = true;
                     break;
                 }
             }
             ini.SetValue("GolobalPlatformHistory", PlatformName, PlatformInfo.platformguid);
-            if (keynames.Length > 4)
+            if (!found && keynames.Length > 4)
             {
                 ini.RemoveEntry("GolobalPlatformHistory", keynames[0]);
             }
