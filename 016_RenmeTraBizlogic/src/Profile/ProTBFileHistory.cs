@@ -50,18 +50,20 @@ namespace RenmeTra.Bizlogic.Profile
                 ini.SetValue("OpenTBFileHistory", filepath, ""); ;
                 return;
             }
+            bool found = false;
             foreach (string keyname in keynames)
             {
                 if (keyname == filepath)
                 {
                     ini.RemoveEntry("OpenTBFileHistory", filepath);
+                    found = true;
                     break;
                 }
             }
             ini.SetValue("OpenTBFileHistory", filepath, "");
-            // The count is taken before the insert, so the trim applies once 9 keys existed;
-            // keynames[0] is the oldest.
-            if (keynames.Length > 8)
+            // The count is taken before the insert, so the trim applies once 9 keys existed
+            // and a new key was added; keynames[0] is the oldest.
+            if (!found && keynames.Length > 8)
             {
                 ini.RemoveEntry("OpenTBFileHistory", keynames[0]);
             }
