@@ -62,9 +62,10 @@ namespace RenmeTra.Bizlogic.Profile
                 }
             }
             ini.SetValue("OpenZBFileHistory", filepath, "");
-            // The count is taken before the insert, so the trim applies once 9 keys existed;
+            keynames = ini.GetEntryNames("OpenZBFileHistory");
+            // The count is taken after the insert, so the trim applies once more than 9 keys exist;
             // keynames[0] is the oldest.
-            if (keynames.Length > 8)
+            if (keynames.Length > 9)
             {
                 ini.RemoveEntry("OpenZBFileHistory", keynames[0]);
             }
