@@ -58,7 +58,7 @@ namespace RenmeTra.Bizlogic.Proxy
             StartInfo.CreateNoWindow = true;//这里进程将窗体关闭后进程不会自动关闭
             // The runas verb only applies with UseShellExecute true, so it has no effect here.
             StartInfo.Verb = "runas";
-            StartInfo.Arguments = interinfo.LogFilePath;
+            StartInfo.Arguments = "\"" + interinfo.LogFilePath + "\"";
             Process InfoExchangeProc = new Process();
             InfoExchangeProc.StartInfo = StartInfo;
             InfoExchangeProc.Start();
