@@ -39,9 +39,9 @@ namespace RenmeTra.Bizlogic.Proxy
                     strAppName = "DetectionTool2 for " + bd + ";" + pdfType;
                 }
 
-                // The key is opened writable under HKLM, which may need elevated rights; a failure
+                // The key is opened read-only under HKLM; a failure
                 // lands in the catch and empties the path.
-                RegistryKey key = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths\\" + strAppName, true);
+                RegistryKey key = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths\\" + strAppName, false);
                 if (key != null)
                 {
                     object path = key.GetValue("App Path");
