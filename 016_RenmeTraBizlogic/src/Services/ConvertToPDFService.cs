@@ -17,8 +17,8 @@ namespace RenmeTra.Bizlogic.Services
         {
             string strResult = "";
             string tag = System.IO.Path.GetExtension(filePath);
-            // The extension check is case-sensitive, so ".PDF" takes the conversion branch.
-            if (tag.Equals(".pdf"))
+            // The extension check ignores case, so ".PDF" is handled as a PDF.
+            if (tag.Equals(".pdf", StringComparison.OrdinalIgnoreCase))
             {
                 // A password or a read-only flag blocks import; any exception while checking is
                 // treated as a damaged file.
