@@ -4905,6 +4905,8 @@ public class BasicDB: IBasicDB
       return "";
     if ( dvAreaSouse.Count > 1 )
       dvAreaSouse.RowFilter = "AreaCode='" + AreaCode + "' and AreaName='" + m_instance.SoftWareArea + "'";
+    if ( dvAreaSouse.Count == 0 )
+      dvAreaSouse.RowFilter = "AreaCode='" + AreaCode + "'";
     return dvAreaSouse[ 0 ][ "PlatFormGuid" ].ToString();
   }
 
