@@ -109,9 +109,9 @@ namespace RenmeTra.Bizlogic.@global
 
         public DataView ExecuteDataView(string FilePath,string sql)
         {
-            // This opens an arbitrary file with an empty password. The provider is still taken
-            // from this instance's ProjectFile, not from FilePath, so ProjectFile must be set.
-            DB db = new DB(FilePath, "", DB_ProviderType);
+            // This opens an arbitrary file with an empty password. The provider is taken from
+            // FilePath's extension, the same way DB_ProviderType reads it from ProjectFile.
+            DB db = new DB(FilePath, "", FilePath.ToLower().EndsWith(".accdb") ? ProviderType.Access : ProviderType.Sqlite);
             try
             {
                 return db.ExecuteDataView(sql, null);
