@@ -604,9 +604,9 @@ namespace RenmeTra.Bizlogic.@global
             FilesBase64Decoder tmpFileDecoder = new FilesBase64Decoder(TmpPath + "\\" + _ZBDecodeFile, TmpPath + "\\" + _ZBZipFile);
             tmpFileDecoder.Decode();
 
-            // m_Version is set only when InitFormFile saw a Version element; if it is null,
-            // ToString throws before any check.
-            if (!string.IsNullOrEmpty(this.m_Version.ToString()))
+            // m_Version is set only when InitFormFile saw a Version element; if it is null or
+            // empty, the old-version branch is taken.
+            if (!string.IsNullOrEmpty(this.m_Version))
             {
                 // A leading "v" is stripped before parsing, so "V3.1" compares as 3.1; from 3.0
                 // on, bd.xml is a zip that unpacks into the BD folder.
