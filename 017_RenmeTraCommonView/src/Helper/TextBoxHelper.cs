@@ -231,6 +231,7 @@ namespace RenmeTra.CommonView.Helper
                     }
 
                     Grid.SetColumn(placeholderTextBox, Grid.GetColumn(passwordBox));
+                    Grid.SetRow(placeholderTextBox, Grid.GetRow(passwordBox));
 
                     placeholderTextBox.Visibility = Visibility.Visible;
                     passwordBox.Visibility = Visibility.Collapsed;
