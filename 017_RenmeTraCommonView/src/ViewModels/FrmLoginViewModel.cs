@@ -72,6 +72,7 @@ namespace RenmeTra.CommonView.ViewModels
 
         private DispatcherTimer _timer;
         private DispatcherTimer _refreshtimer;
+        private bool _isDialogClosed;
 
         /// <summary>
         /// Seconds left before another code may be requested. GetVCCode resets it to 60 and each
@@ -427,6 +428,7 @@ namespace RenmeTra.CommonView.ViewModels
             {
                 QrCodeImage = _scanLoginService.GetQRImage();
             });
+            if (_isDialogClosed) return;
             //初始化定时器，用于查询扫码状态
             _timer = new DispatcherTimer();
             _timer.Interval = TimeSpan.FromSeconds(1);
@@ -540,7 +542,9 @@ namespace RenmeTra.CommonView.ViewModels
         }
         public void OnDialogClosed()
         {
-
+            _isDialogClosed = true;
+            if (_timer != null) _timer.Stop();
+            if (_refreshtimer != null) _refreshtimer.Stop();
         }
         /// <param name="parameters"></param>
         public void OnDialogOpened(IDialogParameters parameters)
