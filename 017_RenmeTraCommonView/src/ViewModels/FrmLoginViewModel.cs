@@ -201,7 +201,7 @@ namespace RenmeTra.CommonView.ViewModels
         public event PropertyChangedEventHandler PropertyChanged;
         protected virtual void OnPropertyChanged(string propertyName)
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            RaisePropertyChanged(propertyName);
         }
 
         private bool _isPhoneTextBlockVisible = false;

@@ -32,7 +32,7 @@ namespace RenmeTra.CommonView.ViewModels
         }
         protected virtual void OnPropertyChanged(string propertyName)
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            RaisePropertyChanged(propertyName);
         }
     }
 }
