@@ -24,9 +24,7 @@ namespace RenmeTra.Skin.Services
 
         public string[] OpenFileDialogMultiple(string filter, DialogSettings settings = null)
         {
-            // Multiselect is set here, but a non-null settings object overwrites it with
-            // settings.MultiSelect. Passing settings with MultiSelect false therefore turns
-            // multi-select off again.
+            // Multiselect is set here and stays on whatever settings.MultiSelect holds.
             OpenFileDialogEx openFileDialog = new OpenFileDialogEx(filter) { Multiselect = true };
             SetDialogSettings(openFileDialog, settings);
             if (openFileDialog.ShowDialog(settings?.OwnerWindow) == true)
@@ -50,8 +48,8 @@ namespace RenmeTra.Skin.Services
 
         public string[] OpenDirectoryDialogMultiple(DialogSettings settings = null)
         {
-            // As with the file picker, settings.MultiSelect overrides the Multiselect set in this
-            // initializer whenever settings is given.
+            // As with the file picker, the Multiselect set in this initializer stays on whatever
+            // settings.MultiSelect holds.
             CommonOpenFileDialog dialog = new CommonOpenFileDialog() { Multiselect = true, IsFolderPicker = true };
             SetDialogSettings(dialog, settings);
             if (dialog.ShowDialog(settings?.OwnerWindow) == CommonFileDialogResult.Ok)
@@ -65,13 +63,13 @@ namespace RenmeTra.Skin.Services
 
         /// <summary>
         /// With null settings the dialog keeps its defaults. Otherwise every field is copied, even
-        /// when null or false.
+        /// when null or false, except that MultiSelect can only turn multi-select on.
         /// </summary>
         private void SetDialogSettings(OpenFileDialogEx openFileDialog, DialogSettings settings)
         {
             if (settings == null) return;
             openFileDialog.Title = settings.Title;
-            openFileDialog.Multiselect = settings.MultiSelect;
+            openFileDialog.Multiselect = openFileDialog.Multiselect || settings.MultiSelect;
             openFileDialog.InitialDirectory = settings.InitialDirectory;
         }
 
@@ -79,7 +77,7 @@ namespace RenmeTra.Skin.Services
         {
             if (settings == null) return;
             openFileDialog.Title = settings.Title;
-            openFileDialog.Multiselect = settings.MultiSelect;
+            openFileDialog.Multiselect = openFileDialog.Multiselect || settings.MultiSelect;
             openFileDialog.InitialDirectory = settings.InitialDirectory;
         }
     }
