@@ -249,7 +249,7 @@ namespace RenmeTra.Bizlogic.Common
         }
 
         /// <summary>
-        /// 拆分原始PDF成指定的 PDF小文件集合，下一次拆分紧接着上一次(id:141975)
+        /// 拆分原始PDF成指定的 PDF小文件集合，下一次拆分紧接着上一次
         /// </summary>
         /// <param name="startPage">拆分成小文档每份的开始页数</param>
         /// <param name="endPage">拆分成小文档每份的结束页数</param>
