@@ -77,7 +77,7 @@ namespace RenmeTra.FileShow.Core.Services
                 byte[] body = new byte[1024];
                 StringBuilder sb = new StringBuilder();
                 System.Text.Decoder decoder = System.Text.Encoding.UTF8.GetDecoder();
-                char[] chars = new char[System.Text.Encoding.UTF8.GetMaxCharCount(1024)];
+                char[] chars = new char[System.Text.Encoding.UTF8.GetMaxCharCount(body.Length)];
                 while ((byteCount = s.Read(body, 0, 1024)) > 0)
                 {
                     int charCount = decoder.GetChars(body, 0, byteCount, chars, 0);
