@@ -22,7 +22,6 @@ using System.Web.UI.HtmlControls;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
-using System.Windows.Threading;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using CefSharp;
@@ -799,17 +798,9 @@ namespace RenmeTra.FileShow.Ctl.ViewModels
                 {
                     return m_PDFShowHelper.SignByPos(strNewFileName, signData, signInfoList, isSmartSign, needPageRange);
                 });
-                // This polls instead of awaiting. evalScript marshals to the dispatcher, so a
-                // caller on the UI thread keeps processing dispatcher work while it waits.
-                while (!t1.IsCompleted)
-                {
-                    if (Application.Current.Dispatcher.CheckAccess())
-                    {
-                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(() => { }));
-                    }
-                    System.Threading.Thread.Sleep(200);
-                }
-                string result = t1.Result;
+                // evalScript marshals to the dispatcher, so a caller on the UI thread keeps
+                // processing dispatcher work while it waits.
+                string result = RenmeTra.Bizlogic.Common.ComFunction.AwaitByPushFrame(t1);
                 // A non-empty result is an error message and is returned as it is. On success the
                 // method returns "True".
                 if (!string.IsNullOrEmpty(result))
@@ -824,14 +815,7 @@ namespace RenmeTra.FileShow.Ctl.ViewModels
                     {
                         return onSignDown(strNewFileName);
                     });
-                    while (!t1.IsCompleted)
-                    {
-                        if (Application.Current.Dispatcher.CheckAccess())
-                        {
-                            Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(() => { }));
-                        }
-                        System.Threading.Thread.Sleep(200);
-                    }
+                    RenmeTra.Bizlogic.Common.ComFunction.AwaitByPushFrame(t1);
                 }
                 //刷新预览
                 ShowFile(strNewFileName, null);
