@@ -110,8 +110,8 @@ namespace RenmeTra.Bizlogic.@global
         public DataView ExecuteDataView(string FilePath,string sql)
         {
             // This opens an arbitrary file with an empty password. The provider is taken from
-            // FilePath's extension, the same way DB_ProviderType reads it from ProjectFile.
-            DB db = new DB(FilePath, "", FilePath.ToLower().EndsWith(".accdb") ? ProviderType.Access : ProviderType.Sqlite);
+            // FilePath's extension by DB_ProviderType, as it is for ProjectFile.
+            DB db = new DB(FilePath, "", new ProjectDB(FilePath).DB_ProviderType);
             try
             {
                 return db.ExecuteDataView(sql, null);
