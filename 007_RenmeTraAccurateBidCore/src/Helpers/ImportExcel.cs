@@ -1263,10 +1263,8 @@ namespace RenmeTra.AccurateBid.Core.Helpers
                     dr["清单名称"] = Convert.ToString(GlobalQingBiao.gDate.listKzjBj_TbDjSx[i].QingDanName);
                     dr["项目特征"] = Convert.ToString(GlobalQingBiao.gDate.listKzjBj_TbDjSx[i].XiangMuTZ);
                     dr["单位工程名称"] = Convert.ToString(GlobalQingBiao.gDate.listKzjBj_TbDjSx[i].DanWeiGCName);
-                    dr["合价(元)"] = string.IsNullOrEmpty(Convert.ToString(GlobalQingBiao.gDate.listKzjBj_TbDjSx[i].ZongHeTotalPrice)) ? "0" : Convert.ToString(GlobalQingBiao.gDate.listKzjBj_TbDjSx[i].ZongHeTotalPrice);
                     dr["分部分项单价"] = string.IsNullOrEmpty(Convert.ToString(GlobalQingBiao.gDate.listKzjBj_TbDjSx[i].ZongHeUnitPrice)) ? "0" : Convert.ToString(GlobalQingBiao.gDate.listKzjBj_TbDjSx[i].ZongHeUnitPrice);
-                    // This second assignment to 合价(元) is the one stored. An empty total becomes
-                    // "0" so the double column accepts it.
+                    // An empty total becomes "0" so the double column accepts it.
                     dr["合价(元)"] = string.IsNullOrEmpty(Convert.ToString(GlobalQingBiao.gDate.listKzjBj_TbDjSx[i].ZongHeTotalPrice)) ? "0" : Convert.ToString(GlobalQingBiao.gDate.listKzjBj_TbDjSx[i].ZongHeTotalPrice);
                     dr["调整系数"] = Convert.ToString(GlobalQingBiao.gDate.listKzjBj_TbDjSx[i].ShowUnitPercent);
                     excelTable.Rows.Add(dr);
