@@ -113,6 +113,20 @@ namespace Tests.FileShow
             Assert.Equal(HttpStatusCode.NotFound, missing.StatusCode);
             missing.Close();
 
+            // A file of the application folder outside the viewer's folders is not served.
+            string setting = Guid.NewGuid().ToString("N") + ".config";
+            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, setting), "<appSettings/>");
+            try
+            {
+                HttpWebResponse hidden = Http.Send("GET", host.BaseUrl + "/" + setting);
+                Assert.Equal(HttpStatusCode.NotFound, hidden.StatusCode);
+                hidden.Close();
+            }
+            finally
+            {
+                File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, setting));
+            }
+
             HttpWebResponse viewer = Http.Send("GET", host.BaseUrl + "/generic/web/viewer.html");
             Assert.Equal(HttpStatusCode.OK, viewer.StatusCode);
             Assert.StartsWith("text/html", viewer.ContentType);
@@ -126,12 +140,25 @@ namespace Tests.FileShow
             string pn = new string('印', 400);
             string set = "{\"body\":{\"qrinfo\":{\"qrcodetype\":\"SetOFDSignMode\",\"ext\":{\"signmode\":\"2\",\"pn\":\"" + pn + "\",\"certid\":\"c9\",\"appkey\":\"k\",\"appsecret\":\"s\"}}}}";
             HttpWebResponse setResponse = Http.Send("POST", host.BaseUrl + "/", set);
-            Assert.Equal("*", setResponse.Headers["Access-Control-Allow-Origin"]);
+            // Only the viewer page, served here, may read the answers from a browser.
+            Assert.Equal(host.BaseUrl, setResponse.Headers["Access-Control-Allow-Origin"]);
             Assert.Equal("1", (string)JObject.Parse(setResponse.Text())["body"]["qrinfo"]["ext"]["res"]);
 
             string get = "{\"body\":{\"qrinfo\":{\"qrcodetype\":\"GetOFDSignMode\",\"ext\":{}}}}";
             JObject answer = JObject.Parse(Http.Send("POST", host.BaseUrl + "/", get).Text());
             Assert.Equal("2&" + pn + "&c9&k&s", (string)answer["body"]["qrinfo"]["ext"]["res"]);
+
+            // With an H5 page configured, that page is the viewer: its address is offered and its origin may read.
+            BasicDB.Instance.ViewHtmlURL = "http://127.0.0.1:8090/h5/viewer.html";
+            try
+            {
+                Assert.Equal(BasicDB.Instance.ViewHtmlURL, new PDFShowHelper().GetH5Address());
+                Assert.Equal("http://127.0.0.1:8090", Http.Send("POST", host.BaseUrl + "/", get).Headers["Access-Control-Allow-Origin"]);
+            }
+            finally
+            {
+                BasicDB.Instance.ViewHtmlURL = null;
+            }
         }
     }
 

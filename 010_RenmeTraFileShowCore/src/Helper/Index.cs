@@ -4,6 +4,7 @@ using Nancy;
 using Nancy.Extensions;
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using SteamSign = System.IO.Stream;
 
@@ -25,6 +26,10 @@ namespace RenmeTra.FileShow.Core.Helper
             Get("/{filename*}", parameters =>
             {
                 var uri = Uri.UnescapeDataString(Request.Path);
+                // Only the folders the viewer's files sit in (those CSToolOutImpl reads); the rest of the application folder is not served.
+                string fullPath = Path.GetFullPath(Path.Combine(Environments.ROOT_PATH, uri.Substring(1)));
+                if (!new[] { "WorkSpace", "FileTemp", "Temp", "SignTemp" }.Any(d => fullPath.StartsWith(Path.GetFullPath(Path.Combine(Environments.ROOT_PATH, d)) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase)))
+                    return HttpStatusCode.NotFound;
                 return Response.AsFile(uri.Substring(1));
             });
             CSToolOutImpl outer = new CSToolOutImpl(BasicDB.Instance.AppKey, BasicDB.Instance.AppSecret);

@@ -282,11 +282,11 @@ namespace RenmeTra.FileShow.Core.Helper
         public virtual string GetH5Address()
         {
             //获得H5的地址
-            string strHtmlURL = string.Empty;
+            string strHtmlURL = BasicDB.Instance.ViewHtmlURL;
             if (String.IsNullOrEmpty(BasicDB.Instance.ViewHtmlURL))
             {
-                // A configured ViewHtmlURL gives "", meaning H5 access is not offered. The
-                // viewer's own page is used only when it is unset.
+                // A configured ViewHtmlURL is the H5 page, as the pane opens it. The viewer's own
+                // page is used when it is unset.
                 strHtmlURL = string.Format("{0}/generic/web/viewer.html", FileShowContext.PDFBaseUrl);
             }
             return strHtmlURL;

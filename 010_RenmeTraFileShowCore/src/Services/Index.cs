@@ -31,6 +31,10 @@ namespace RenmeTra.FileShow.Core.Services
             Get<Response>("/{filename*}", parameters =>
             {
                 string visualPath = Uri.UnescapeDataString(this.Request.Path);
+                // Only the folders the viewer's files sit in (those CSToolOutImpl reads); the rest of the application folder is not served.
+                string fullPath = Path.GetFullPath(Path.Combine(Environments.ROOT_PATH, visualPath.Substring(1)));
+                if (!new[] { "WorkSpace", "FileTemp", "Temp", "SignTemp" }.Any(d => fullPath.StartsWith(Path.GetFullPath(Path.Combine(Environments.ROOT_PATH, d)) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase)))
+                    return Nancy.HttpStatusCode.NotFound;
                 return this.Response.AsFile(visualPath.Substring(1));
             });
             #endregion

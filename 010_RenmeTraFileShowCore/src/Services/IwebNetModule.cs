@@ -64,7 +64,7 @@ namespace RenmeTra.FileShow.Core.Services
                 return new Response()
                 {
                     Headers = {
-                    { "Access-Control-Allow-Origin","*" },
+                    { "Access-Control-Allow-Origin", WebNetBiz.ViewerOrigin },
                     { "Access-Control-Allow-Methods","POST, GET, OPTIONS" },
                     { "Access-Control-Max-Age","3600" },
                     { "Access-Control-Allow-Headers","Origin, X-Requested-With, Content-Type, Accept, Authorization, FOO" },

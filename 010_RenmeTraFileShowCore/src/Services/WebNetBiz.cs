@@ -424,10 +424,15 @@ namespace RenmeTra.FileShow.Core.Services
             }
             return result;
         }
+        /// <summary>The origin of the viewer page (PDFShowHelper.GetH5Address), the one page that calls this service from the browser.</summary>
+        public static string ViewerOrigin
+        {
+            get { return new Uri(new PDFShowHelper().GetH5Address()).GetLeftPart(UriPartial.Authority); }
+        }
         public static Response GenResponse(string str)
         {
             //搜索CORS，Chrome、Firefox、Opera、Safari、IE10进行说明
-            Response response = new Response() { Headers = { { "Access-Control-Allow-Origin", "*" } }, ContentType = "application/json", StatusCode = HttpStatusCode.OK, Contents = stream =>
+            Response response = new Response() { Headers = { { "Access-Control-Allow-Origin", ViewerOrigin } }, ContentType = "application/json", StatusCode = HttpStatusCode.OK, Contents = stream =>
                     {
                         using (
                             var writer = new StreamWriter(stream))

@@ -39,7 +39,7 @@ namespace Nancy.Conventions
                 if (allowedExtensions != null && allowedExtensions.Length > 0 &&
                     !allowedExtensions.Any(e => file.EndsWith(e.StartsWith(".") ? e : "." + e, StringComparison.OrdinalIgnoreCase)))
                     return null;
-                var response = new GenericFileResponse(file, rootPath);
+                var response = new GenericFileResponse(path.Substring(prefix.Length), Path.Combine(rootPath, folder));
                 return response.StatusCode == HttpStatusCode.NotFound ? null : response;
             };
         }
