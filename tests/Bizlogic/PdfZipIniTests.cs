@@ -73,11 +73,14 @@ namespace Tests.Bizlogic
             File.WriteAllText(Path.Combine(dir, "src", "a.txt"), "甲");
             File.WriteAllText(Path.Combine(dir, "src", "sub", "b.txt"), "乙");
             string zip = Path.Combine(dir, "out.zip");
+            // An older, longer archive of the same name is replaced, not written over in place.
+            File.WriteAllBytes(zip, new byte[100000]);
 
             Assert.Equal("", ZipFile.Instance.MakeZipFile(Path.Combine(dir, "src") + Path.DirectorySeparatorChar, new[] { Path.Combine(dir, "src", "a.txt"), Path.Combine(dir, "src", "sub") }, zip, 6, "pw-1"));
             ZipFile.Instance.UnZipFile(zip, Path.Combine(dir, "ok"), "pw-1");
             Assert.Equal("甲", File.ReadAllText(Path.Combine(dir, "ok", "a.txt")));
             Assert.Equal("乙", File.ReadAllText(Path.Combine(dir, "ok", "sub", "b.txt")));
+            Assert.True(new FileInfo(zip).Length < 100000);
 
             // A wrong password extracts nothing (the WinRAR fallback is not installed here).
             Assert.ThrowsAny<Exception>(() => ZipFile.Instance.UnZipFile(zip, Path.Combine(dir, "bad"), "wrong"));

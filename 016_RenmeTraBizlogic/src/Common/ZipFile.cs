@@ -88,8 +88,8 @@ namespace RenmeTra.Bizlogic.Common
                     }
                     DirectoryOpi.GetListFiles(file, ref files);
                 }
-                // OpenOrCreate opens an existing file in place rather than replacing it.
-                using (fls = File.Open(Zipedfiledname, FileMode.OpenOrCreate))
+                // Create replaces an existing file, so no bytes of an older, longer archive stay behind.
+                using (fls = File.Open(Zipedfiledname, FileMode.Create))
                 {
                     using (zipStream = new ZipOutputStream(fls))
                     {
@@ -340,7 +340,7 @@ namespace RenmeTra.Bizlogic.Common
             catch (Exception ex)
             {
                 // Any failure empties and recreates unzipPath before WinRAR extracts the whole
-                // archive again. When that happens the allowFiles filter is not applied.
+                // archive again; files outside the allowFiles filter are then removed.
                 if (fls != null)
                 {
                     fls.Close();
@@ -357,6 +357,13 @@ namespace RenmeTra.Bizlogic.Common
                 DirectoryOpi.TruncateDirPath(unzipPath, false);
                 DirectoryOpi.Exists(unzipPath, true);
                 UnRar(unzipPath, zipFile, password);
+                foreach (string extracted in Directory.GetFiles(unzipPath, "*", SearchOption.AllDirectories))
+                {
+                    if (types.Count > 0 && !types.Contains(Path.GetExtension(extracted).TrimStart('.')))
+                    {
+                        File.Delete(extracted);
+                    }
+                }
             }
             finally
             {
