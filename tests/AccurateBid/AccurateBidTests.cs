@@ -23,6 +23,7 @@ using RenmeTra.AccurateBid.Core.Models;
 using RenmeTra.Bizlogic.Core.Entities;
 using RenmeTra.Bizlogic.global;
 using RenmeTra.Modules.Core.Enums;
+using RenmeTra.Modules.Core.Events;
 using RenmeTra.Skin.Contracts;
 using Xunit;
 
@@ -208,6 +209,16 @@ namespace Tests.AccurateBid
                 Assert.Equal("土壤类别：三类", detail.GetRow(1).GetCell(6).StringCellValue);
                 Assert.NotNull(book.GetSheet("投标信息检查"));
             }
+
+            // A detail sheet that fails (the new mode without its error list) is reported, and no workbook is written.
+            var shown = new List<string>();
+            f.Container.Resolve<IEventAggregator>().GetEvent<MessageSentEvent>().Subscribe(shown.Add);
+            GlobalQingBiao.gPro.IsNewQb = true;
+            string failed = Path.Combine(f.Dir, "校审结果-2.xlsx");
+            f.Container.Resolve<IImportExcel>().ImportAll(failed, list, 1, new CheckParamModel());
+            GlobalQingBiao.gPro.IsNewQb = false;
+            Assert.False(File.Exists(failed));
+            Assert.Equal(new[] { "生成Excel异常，请联系管理员" }, shown);
         }
 
         [Theory]

@@ -250,8 +250,8 @@ namespace RenmeTra.AccurateBid.Core.Helpers
         /// </summary>
         public void GetQBJGExcel()
         {
-            // Any failure is only logged. Sheets added before the failure stay in the DataSet, the
-            // rest of the list is skipped, and ImportAll goes on to write a partial workbook.
+            // Any failure is logged and passed on, so ImportAll reports it and writes no partial
+            // workbook.
             try
             {
                 DataTable QBJG = new DataTable();
@@ -315,6 +315,7 @@ namespace RenmeTra.AccurateBid.Core.Helpers
             catch (Exception ex)
             {
                 Log.Error("生成Excel报错，请联系管理员", ex);
+                throw;
             }
 
 
@@ -359,7 +360,7 @@ namespace RenmeTra.AccurateBid.Core.Helpers
             table.Columns.Add("正确值", typeof(string));
 
             // In the new mode the dictionary must contain this table's key. A missing key throws
-            // and, through GetQBJGExcel, stops the remaining detail sheets.
+            // and, through GetQBJGExcel, stops the export.
             if (GlobalQingBiao.gPro.IsNewQb)
             {
                 for (int i = 0; i < GlobalQingBiao.gDate.DicQDDataErrors["Alvorio_QB_QingDan_Diff"].Count; i++)
@@ -683,7 +684,7 @@ namespace RenmeTra.AccurateBid.Core.Helpers
                     dr["归定费率(%)"] = CleanHtmlEscapes(Convert.ToString(GlobalQingBiao.gDate.listQuFeiCheck[i].FeiYongPrice));
                     // For DQInfo "220000" the stored value is parsed as decimal and scaled by 100,
                     // so "0.035" is shown as "3.500". An empty or non-numeric value throws and
-                    // ends the fee sheet and every sheet after it in GetQBJGExcel.
+                    // ends the export through GetQBJGExcel.
                     dr["合价（元）"] = CheckBSResult.CheckParam.DQInfo == "220000" ?
                         CleanHtmlEscapes(Convert.ToString(decimal.Parse(GlobalQingBiao.gDate.listQuFeiCheck[i].FeiLv) * 100)) :
                         CleanHtmlEscapes(Convert.ToString(GlobalQingBiao.gDate.listQuFeiCheck[i].FeiLv));
