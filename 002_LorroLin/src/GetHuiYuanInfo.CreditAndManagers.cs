@@ -32,11 +32,6 @@ namespace LorroLin
 (CASE WHEN ZXYXG_COUNT>= ZXYINFOGUID_COUNT THEN'已整治' ELSE'待整治' END) RATE_CN
 FROM TB_SCXM_QYZXY WHERE QYGUID=@qyguid AND DANWEIGUID=@danweiguid", new { qyguid = strCurrDWGuid, danweiguid = strCurrDWGuid.Split('★')[0] });
 
-            // The earlier rows were read into dvZxy just before this delete; that view is the only
-            // source for carrying old values onto rows that were already chosen, so the read must
-            // stay ahead of the delete.
-            db.ExecuteNonQuery(@"DELETE FROM TB_SCXM_QYZXY WHERE QYGUID=@qyguid AND DANWEIGUID=@danweiguid", new { qyguid = strCurrDWGuid, danweiguid = strCurrDWGuid.Split('★')[0] });
-
             // The WHERE 1=2 query returns no rows; it only gives an empty table with the column
             // layout that new rows are built on.
             DataTable tbGet = db.ExecuteDataView(@"select QYGUID,DWGUID,DANWEIGUID,ZHZZBMGUID,LXS,ZXYDJCODE,ZXYINFOGUID_COUNT,ZXYXG_COUNT,ZXYXGJZSJ,RATE,RATE_CN,LXR,LXRPHONE,JSGCLB,JSGCLB_CN,SJDWMC,SJDWSYS,SGDWDM,SGDWMC,SGDWSYS,SGDWCH,SGDWCH_CN,JLDWDM,JLDWMC,JLDWSYS,JLDWZZ,JLDWCH,JLDWCH_CN,SGDWBAH,SGDWBAH_CN,SGSGXKZBAH,SGSGXKZBAH_CN,PD,PD_CN,CREATEUSER,CREATETIME,CX,UPDATEUSER,UPDATETIME,BZ,ISDELETE,GXSJ,[SELECT],PJ_ISCOINCIDE,SJDWDM from TB_SCXM_QYZXY WHERE 1=2", null).Table;
@@ -131,15 +126,20 @@ FROM TB_SCXM_QYZXY WHERE QYGUID=@qyguid AND DANWEIGUID=@danweiguid", new { qygui
                 }
             }
 
-            // All levels go into TB_SCXM_QYXY in a single batch, while the earlier delete cleared
-            // TB_SCXM_QYZXY.
-            db.InsertBatch("TB_SCXM_QYXY", tbGet);
+            // The earlier rows were read into dvZxy before this delete; that view is the only
+            // source for carrying old values onto rows that were already chosen, so the read must
+            // stay ahead of the delete. The delete waits until every row is built, so an entry
+            // that cannot be read leaves the old rows in place.
+            db.ExecuteNonQuery(@"DELETE FROM TB_SCXM_QYZXY WHERE QYGUID=@qyguid AND DANWEIGUID=@danweiguid", new { qyguid = strCurrDWGuid, danweiguid = strCurrDWGuid.Split('★')[0] });
+
+            // All levels go back into TB_SCXM_QYZXY, the table read and cleared above, in a single batch.
+            db.InsertBatch("TB_SCXM_QYZXY", tbGet);
 
             int sMyCreateDataType = base.TBContext.ProjectFileInfo.ExecuteToInt(@"select MYCREATEDATATYPE from tb_saveproject where danweiguid=@danweidata", new { danweidata = strCurrDWGuid.Split('★')[0] });
-            // This runs only when MYCREATEDATATYPE is 1 for the saved project.
+            // This runs only when MYCREATEDATATYPE is 1 for the saved project, and only on this enterprise's rows.
             if (sMyCreateDataType == 1)
             {
-                base.TBContext.ProjectFileInfo.ExecuteNonQuery(@"update tb_scxm_qyxy set xmjsgcgwmc=xmjsgcgwmc,quguid='222',quguid_cn='222',quname='222',xqguid_cn='1',xqmc='2',xqyz='3'", null);
+                base.TBContext.ProjectFileInfo.ExecuteNonQuery(@"update tb_scxm_qyxy set xmjsgcgwmc=xmjsgcgwmc,quguid='222',quguid_cn='222',quname='222',xqguid_cn='1',xqmc='2',xqyz='3' where QYGUID=@qyguid", new { qyguid = strCurrDWGuid });
             }
         }
         /// <summary>
@@ -161,18 +161,6 @@ FROM TB_SCXM_QYZXY WHERE QYGUID=@qyguid AND DANWEIGUID=@danweiguid", new { qygui
             // old values.
             DataView dvGet = db.ExecuteDataView(@"SELECT DANWEIGUID,DANWEIQYGUID,QYMC,DWGUID,BH,BHZXQ,DBR,DJGCSX,ZXZKNR,ZXSJ,QYLX_CN from TB_SCXM_QYPM WHERE DANWEIQYGUID=@qyguid AND DWGUID=@danweiguid",new { qyguid=strCurrDWGuid,danweiguid=strCurrDWGuid.Split('★')[0]});
 
-            //清空原企业信用数据
-            if (string.IsNullOrEmpty(myType))
-            {
-                // With no myType, every row for this enterprise is cleared. With a myType, only
-                // rows of that type are removed and rows of other types are kept.
-                db.ExecuteNonQuery(@"DELETE FROM TB_SCXM_QYPM WHERE DANWEIQYGUID=@qyguid AND DWGUID=@danweiguid", new { qyguid = strCurrDWGuid, danweiguid = strCurrDWGuid.Split('★')[0] });
-            }
-            else
-            {
-                db.ExecuteNonQuery(@"DELETE FROM TB_SCXM_QYPM WHERE DANWEIQYGUID=@qyguid AND DWGUID=@danweiguid and MYTYPE=@mytype", new { qyguid = strCurrDWGuid, danweiguid = strCurrDWGuid.Split('★')[0], mytype = myType });
-
-            }
             // The WHERE 1=2 query returns no rows; it only gives an empty table with the
             // TB_SCXM_QYPM column layout.
             DataTable tb = db.ExecuteDataView(@"select DANWEIGUID,DANWEIQYGUID,QYMC,DWGUID,BH,BHZXQ,DBR,DJGCSX,ZXZKNR,ZXSJ,QYLX_CN,PMFL,PMFL_CN,SF_CN,XZQHGUID,QYLXFLGUID,QYLXFLGUID_CN,SFCJQ,SFCJHP,BHZXQDATE,ZXZKNRDATE,ZXZKNRBZ,ZXSJBZ,MYSTATE,LXDZ,ZYJYFW,JYQX,ZCZB,ZCZB_CN,PDLXR,PDLXR_PHONE,PDLXR_SFZJHM,MYCREATEUSERID,MYCREATETIME,MYMODIFYUSERID,MYMODIFYTIME,MYTYPE,LXS,ZXYDJCODE,QYGUID,ZHZZBMGUID,[SELECT],PJ_ISCOINCIDE,SJDWDM,SJDWMC from TB_SCXM_QYPM where 1=2", null).Table;
@@ -257,8 +245,20 @@ FROM TB_SCXM_QYZXY WHERE QYGUID=@qyguid AND DANWEIGUID=@danweiguid", new { qygui
 
             }
 
-            // Every level is written in one batch after the whole document has been processed, so
-            // an exception partway through leaves the deleted rows unreplaced.
+            // The old rows are cleared only now that every level is built, so an exception partway
+            // through leaves them in place.
+            //清空原企业信用数据
+            if (string.IsNullOrEmpty(myType))
+            {
+                // With no myType, every row for this enterprise is cleared. With a myType, only
+                // rows of that type are removed and rows of other types are kept.
+                db.ExecuteNonQuery(@"DELETE FROM TB_SCXM_QYPM WHERE DANWEIQYGUID=@qyguid AND DWGUID=@danweiguid", new { qyguid = strCurrDWGuid, danweiguid = strCurrDWGuid.Split('★')[0] });
+            }
+            else
+            {
+                db.ExecuteNonQuery(@"DELETE FROM TB_SCXM_QYPM WHERE DANWEIQYGUID=@qyguid AND DWGUID=@danweiguid and MYTYPE=@mytype", new { qyguid = strCurrDWGuid, danweiguid = strCurrDWGuid.Split('★')[0], mytype = myType });
+
+            }
             db.InsertBatch("TB_SCXM_QYPM", tb);
         }
     }

@@ -31,9 +31,6 @@ namespace LorroLin
             // Old rows are read before the delete below, because it is the only copy of values the
             // user saved. GetDBValue copies them back onto rows that stay selected.
             DataView dvOld = db.ExecuteDataView("select HYDWXXB_GUID,HYDWXXB_NAME,XINYONGJIBIE,XINYONGBAOGAOJIGOU,XINYONGBAOGAORIQI,XINYONGZHUANGKUANGLEIXING,BAOGAOYINHEBIERIQI from G_SYS_QY_YY_CWXXB_CWBB where CHAIXIE_GUID = ?", new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split(new char[] { '★' })[0]));//查询库中的记录
-            // The filter gets the full guid and the part before the first '★'. For "A★B" that is
-            // "A★B" and "A". A guid without '★' yields the same string twice.
-            db.ExecuteNonQuery("DELETE from G_SYS_QY_YY_CWXXB_CWBB  where CHAIXIE_GUID = ?", new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split(new char[] { '★' })[0]));
             // "where 1=0" returns no rows, only the table's columns. The new rows are built on
             // that schema.
             DataTable dtM = db.ExecuteDataView("SELECT * from G_SYS_QY_YY_CWXXB_CWBB where 1=0").Table;
@@ -112,8 +109,11 @@ namespace LorroLin
                 }
 
             }
-            // All rows are written in one batch after the loop. An exception in the loop leaves
-            // the table with the old rows deleted and nothing new inserted.
+            // The old rows are deleted only after the loop, so an exception in it leaves them in
+            // place. All rows are then written in one batch.
+            // The filter gets the full guid and the part before the first '★'. For "A★B" that is
+            // "A★B" and "A". A guid without '★' yields the same string twice.
+            db.ExecuteNonQuery("DELETE from G_SYS_QY_YY_CWXXB_CWBB  where CHAIXIE_GUID = ?", new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split(new char[] { '★' })[0]));
             db.InsertBatch("G_SYS_QY_YY_CWXXB_CWBB", dtM);
         }
 
@@ -134,7 +134,6 @@ namespace LorroLin
             // Only rows that were active are read back, so unselected rows never give values to
             // new rows.
             DataView dvOld = db.ExecuteDataView("select HYDWXXB_GUID,HYDWXXB_NAME,XINYONGJIBIE,XINYONGBAOGAOJIGOU,XINYONGBAOGAORIQI,XINYONGZHUANGKUANGLEIXING,BAOGAOYINHEBIEXINGSHI,ACTIVE from G_SYS_QY_YY_XYXXB_XYBB where CHAIXIE_GUID = ? and ACTIVE = '1'", new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split(new char[] { '★' })[0]));//查询库中的记录
-            db.ExecuteNonQuery("DELETE from G_SYS_QY_YY_XYXXB_XYBB  where CHAIXIE_GUID = ?", new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split(new char[] { '★' })[0]));
             DataTable dtM = db.ExecuteDataView("SELECT * from G_SYS_QY_YY_XYXXB_XYBB where 1=0").Table;
 
 
@@ -212,8 +211,8 @@ namespace LorroLin
                 }
 
             }
-            // The old rows were already deleted above, so an error before this line leaves this
-            // unit with none.
+            // The old rows are deleted only here, so an error before this line leaves them in place.
+            db.ExecuteNonQuery("DELETE from G_SYS_QY_YY_XYXXB_XYBB  where CHAIXIE_GUID = ?", new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split(new char[] { '★' })[0]));
             db.InsertBatch("G_SYS_QY_YY_XYXXB_XYBB", dtM);
         }
 
@@ -236,7 +235,6 @@ namespace LorroLin
             ArrayList alIsChoose = this.GetIsChooseGuidlst("G_SYS_QY_YY_SSXXB_SSXYBB", "SEARCHGUID", "V_DWNAME", new KeyHolder<string>(strCurrDWGuid), db);//当前页面 已选择的记录
 
             DataView dvOld = db.ExecuteDataView("select HYDWXXB_GUID,HYDWXXB_NAME,ANJIANMINGCHEN,ANJIANBIANHAO,ANJIANBAOGAORIQI,ACTIVE,PINGGUYIJIA from G_SYS_QY_YY_SSXXB_SSXYBB where CHAIXIE_GUID = ?", new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split(new char[] { '★' })[0]));//查询库中的记录
-            db.ExecuteNonQuery("DELETE from G_SYS_QY_YY_SSXXB_SSXYBB  where CHAIXIE_GUID = ?", new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split(new char[] { '★' })[0]));
 
 
             foreach (XmlNode xn in xnChuQuanRen.ChildNodes)
@@ -296,7 +294,8 @@ namespace LorroLin
                 }
 
             }
-            // One batch insert per call, after all three levels are built.
+            // The old rows are deleted, and one batch inserted, only after all three levels are built.
+            db.ExecuteNonQuery("DELETE from G_SYS_QY_YY_SSXXB_SSXYBB  where CHAIXIE_GUID = ?", new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split(new char[] { '★' })[0]));
             db.InsertBatch("G_SYS_QY_YY_SSXXB_SSXYBB", dtM);//入库
 
         }

@@ -21,14 +21,10 @@ namespace LorroLin
                 return;
             }
 
-            // Read before the delete below so that earlier choices survive the rebuild.
+            // Read before the delete so that earlier choices survive the rebuild.
             ArrayList IsChooseGuidlst = GetIsChooseGuidlst("KeHu_ZJSXX", "ZunShouZheGuiDingGuid", "HuiYuanDanWeiGuid", new { guid = strCurrDWGuid }, db);
             var dt = db.ExecuteDataView(@" select * from KuHu where Rtrim(MingCheng)+'★'+weiyibianma  = @guid ", new { guid = strCurrDWGuid, DWGuid = (strCurrDWGuid.Split('★')[0]) });
             var dtis = db.ExecuteDataView(@"select * from KeHu_ZJSXX Where ShangJiaYuanTableName = 'QYXXK' ", null).Table;
-            // Only rows with the named source table or with no source table are removed, so rows
-            // from other sources stay in place.
-            db.ExecuteNonQuery(@"delete from KeHu_ZJSXX where HuiYuanDanWeiGuid=@guid and (ShangJiaYuanTableName = '企业信息库' or ShangJiaYuanTableName is null) ", new { guid = strCurrDWGuid, DWGuid = (strCurrDWGuid.Split('★')[0]) });
-
             foreach (System.Xml.XmlNode node in target.ChildNodes)
             {
                 DataRow dr = dtis.NewRow();
@@ -95,7 +91,10 @@ namespace LorroLin
                 }
             }
 
-            // Nothing is written to the database until every node has been read.
+            // Nothing is deleted or written until every node has been read.
+            // Only rows with the named source table or with no source table are removed, so rows
+            // from other sources stay in place.
+            db.ExecuteNonQuery(@"delete from KeHu_ZJSXX where HuiYuanDanWeiGuid=@guid and (ShangJiaYuanTableName = 'QYXXK' or ShangJiaYuanTableName is null) ", new { guid = strCurrDWGuid, DWGuid = (strCurrDWGuid.Split('★')[0]) });
             db.InsertBatch("KeHu_ZJSXX", dtis);
         }
         protected virtual void AppendPerformanceRecords(System.Xml.XmlDocument xdoc, string strCurrDWGuid, string strCurrDWName, string MyType, Alvorio.Data.DB db, bool IsBlockChain = false)
@@ -119,16 +118,7 @@ namespace LorroLin
             // rows that are about to be recreated.
             ArrayList IsChooseGuidlst = GetIsChooseGuidlst("KeHu_YeJi_XinXi", "ZunShouZheGuiDingGuid", "HuiYuanDanWeiGuid" + strDB, new { guid = strCurrDWGuid, MyType = MyType }, db);
 
-            //先删除会员单位的数据
-            db.ExecuteDataView(@"delete from KeHu_YeJi_XinXi where HuiYuanDanWeiGuid=@guid and (ShangJiaYuanTableName = 'QYXXK' or ShangJiaYuanTableName is null) and (YeJiFenLeiType='default' or YeJiFenLeiType = '' or YeJiFenLeiType='2' or YeJiFenLeiType is null or YeJiFenLeiType = 'YeJiFenLei_0000000052')" + strDB, new { guid = strCurrDWGuid });
             var dt = db.ExecuteDataView(@" select * from KuHu where Rtrim(MingCheng)+'★'+weiyibianma  = @guid " + strDB, new { guid = strCurrDWGuid, DWGuid = (strCurrDWGuid.Split('★')[0]) });
-            // Link rows are removed before their parent performance rows, because the subquery
-            // that finds them reads the parent rows. Only rows of the current performance type are
-            // cleared, matched by member guid, by the land transfer id, or by the part of the guid
-            // before the first ★.
-            db.ExecuteNonQuery(@"
-delete From KeHu_YeJiXinXi_JiaoJie where YeJiXinXiGuid in ( select Guid from KeHu_YeJi_XinXi Where (DIYuanHuoTuDiChuRangId=@guid or HuiYuanDanWeiGuid=@guid or ZunShouZheGuiDingGuid=@DWGuid ) and YeJiFenLeiType=@MyType);
-delete From KeHu_YeJi_XinXi Where (DIYuanHuoTuDiChuRangId=@guid or HuiYuanDanWeiGuid=@guid or ZunShouZheGuiDingGuid=@DWGuid ) and YeJiFenLeiType=@MyType" + strDB, new { guid = strCurrDWGuid, DWGuid = (strCurrDWGuid.Split('★')[0]), MyType = MyType });
 
             foreach (System.Xml.XmlNode node in target.ChildNodes)
             {
@@ -251,8 +241,17 @@ delete From KeHu_YeJi_XinXi Where (DIYuanHuoTuDiChuRangId=@guid or HuiYuanDanWei
                 }
             }
 
-            // Every row is inserted in one batch at the end. An attribute missing from any node
-            // fails the method before this line, after the deletes above have already run.
+            // The deletes run only once every row is built, so an attribute missing from any node
+            // fails the method before them and the old rows stay. Every row is then inserted in one batch.
+            //先删除会员单位的数据
+            db.ExecuteDataView(@"delete from KeHu_YeJi_XinXi where HuiYuanDanWeiGuid=@guid and (ShangJiaYuanTableName = 'QYXXK' or ShangJiaYuanTableName is null) and (YeJiFenLeiType='default' or YeJiFenLeiType = '' or YeJiFenLeiType='2' or YeJiFenLeiType is null or YeJiFenLeiType = 'YeJiFenLei_0000000052')" + strDB, new { guid = strCurrDWGuid });
+            // Link rows are removed before their parent performance rows, because the subquery
+            // that finds them reads the parent rows. Only rows of the current performance type are
+            // cleared, matched by member guid, by the land transfer id, or by the part of the guid
+            // before the first ★.
+            db.ExecuteNonQuery(@"
+delete From KeHu_YeJiXinXi_JiaoJie where YeJiXinXiGuid in ( select Guid from KeHu_YeJi_XinXi Where (DIYuanHuoTuDiChuRangId=@guid or HuiYuanDanWeiGuid=@guid or ZunShouZheGuiDingGuid=@DWGuid ) and YeJiFenLeiType=@MyType);
+delete From KeHu_YeJi_XinXi Where (DIYuanHuoTuDiChuRangId=@guid or HuiYuanDanWeiGuid=@guid or ZunShouZheGuiDingGuid=@DWGuid ) and YeJiFenLeiType=@MyType" + strDB, new { guid = strCurrDWGuid, DWGuid = (strCurrDWGuid.Split('★')[0]), MyType = MyType });
             db.InsertBatch("KeHu_YeJi_XinXi", dtis);
         }
     }

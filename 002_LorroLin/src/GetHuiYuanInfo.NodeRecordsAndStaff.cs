@@ -34,12 +34,6 @@ namespace LorroLin
             // table for the new rows.
             DataTable dtTemp = db.ExecuteDataView("SELECT * FROM B_TBHJSDWRY where 1=0", null).Table;
 
-            // Old rows are removed before the new ones are built, so a repeated import replaces
-            // the unit's rows instead of adding to them. The second key is the text before the
-            // first ★; for a key with no ★ it is the whole key.
-            db.ExecuteNonQuery(LookupStrings.StringResources.qZdWvqGMnV(36706)
-                , new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split('★')[0]));
-
             // Each child of Result/Object becomes one main row, followed by its LIST sub rows and
             // their detail rows, in that order.
             foreach (XmlNode item in xNode.ChildNodes)
@@ -125,8 +119,13 @@ namespace LorroLin
                 }
             }
 
-            // All rows go in with one batch insert at the end. If the reply has no children, the
-            // delete above still runs and nothing is inserted.
+            // Old rows are removed once the new ones are built, so a repeated import replaces
+            // the unit's rows instead of adding to them, and a node that cannot be read leaves them
+            // in place. The second key is the text before the first ★; for a key with no ★ it is
+            // the whole key. All rows then go in with one batch insert. If the reply has no
+            // children, the delete still runs and nothing is inserted.
+            db.ExecuteNonQuery(LookupStrings.StringResources.qZdWvqGMnV(36706)
+                , new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split('★')[0]));
             db.InsertBatch("B_TBHJSDWRY", dtTemp);
         }
 
@@ -154,19 +153,6 @@ namespace LorroLin
             // reselected people can get them back.
             DataView dataViewTemp = db.ExecuteDataView(LookupStrings.StringResources.qZdWvqGMnV(37396)
                 , new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split('★')[0]));
-
-            // With no type given, every row of the unit is deleted. With a type, only the rows of
-            // that type are deleted, so other types stay.
-            if (string.IsNullOrEmpty(myType))
-            {
-                db.ExecuteNonQuery(LookupStrings.StringResources.qZdWvqGMnV(37634)
-               , new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split('★')[0]));
-            }
-            else
-            {
-                db.ExecuteNonQuery(LookupStrings.StringResources.qZdWvqGMnV(37802)
-             , new GuidTypeKey<string, string, string>(strCurrDWGuid, strCurrDWGuid.Split('★')[0], myType));
-            }
 
             foreach (XmlNode item in xNode.ChildNodes)
             {
@@ -242,8 +228,22 @@ namespace LorroLin
                 }
             }
 
-            // One batch insert at the end writes every row of this import to the same table that
-            // was cleared above.
+            // The old rows are deleted only now that every row is built, so a node that cannot be
+            // read leaves them in place.
+            // With no type given, every row of the unit is deleted. With a type, only the rows of
+            // that type are deleted, so other types stay.
+            if (string.IsNullOrEmpty(myType))
+            {
+                db.ExecuteNonQuery(LookupStrings.StringResources.qZdWvqGMnV(37634)
+               , new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split('★')[0]));
+            }
+            else
+            {
+                db.ExecuteNonQuery(LookupStrings.StringResources.qZdWvqGMnV(37802)
+             , new GuidTypeKey<string, string, string>(strCurrDWGuid, strCurrDWGuid.Split('★')[0], myType));
+            }
+            // One batch insert writes every row of this import to the same table that was just
+            // cleared.
             db.InsertBatch(tableName, dtTemp);
         }
     }

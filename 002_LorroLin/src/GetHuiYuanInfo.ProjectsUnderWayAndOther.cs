@@ -31,7 +31,7 @@ namespace LorroLin
                 return;
             }
 
-            // The selections and stored values must be read before the delete on line 41; read
+            // The selections and stored values must be read before the delete; read
             // afterwards, they would be gone and every rebuilt row would come back unchosen.
             ArrayList arrayList =
                 GetIsChooseGuidlst(DBGroupHelper.DatabaseGroup["ZH"], "Tel_Sel", "TelDef_Cols", new { qyGuid = strCurrDWGuid }, db);
@@ -40,10 +40,6 @@ namespace LorroLin
             // "A". A guid without '★' is used whole.
             DataView dataViewQyZaiJianXMInfo = db.ExecuteDataView("Tel_GetQyZaiJianXMInfo", new { qyGuid = strCurrDWGuid,shiguid = strCurrDWGuid.Split('★')[0]});
             DataTable dtQyZaiJianXMInfo = db.ExecuteDataView("Tel_GetQyZaiJianXMInfoDef_List", null).Table;
-            // From here on the old records are gone. An exception while building rows, such as a
-            // missing attribute, leaves them deleted with nothing inserted, because the insert
-            // only runs after the loop.
-            db.ExecuteNonQuery("Tel_Del_QyZaiJianXMInfo", new { qyGuid =strCurrDWGuid,shiguid = strCurrDWGuid.Split('★')[0] });
             foreach (XmlNode node in xmlNode.ChildNodes)
             {
                  // Each list child gives one parent row (IfSave 0), one attribute row (IfSave 1)
@@ -122,7 +118,10 @@ namespace LorroLin
                     }
                 }
             }
-            // All rows built from the XML are written in this single call.
+            // The old records go only once every row is built, so an exception while building rows,
+            // such as a missing attribute, leaves them in place. All rows built from the XML are
+            // then written in this single call.
+            db.ExecuteNonQuery("Tel_Del_QyZaiJianXMInfo", new { qyGuid =strCurrDWGuid,shiguid = strCurrDWGuid.Split('★')[0] });
             db.InsertBatch(DBGroupHelper.DatabaseGroup["ZH"], dtQyZaiJianXMInfo);
         }
 
@@ -144,17 +143,12 @@ namespace LorroLin
             }
 
             DataTable dtQyQiTaInfo = db.ExecuteDataView("Tel_GetQyQiTaInfo", null).Table;
-            // The selections and stored values are read before the delete on line 131 for the same
-            // reason as in the method above.
+            // The selections and stored values are read before the delete for the same reason as
+            // in the method above.
             ArrayList arrayList =
                 GetIsChooseGuidlst(DBGroupHelper.DatabaseGroup["ZH"], "Tel_SelQyQiTaInfo", "Tel_GetQyQiTaInfoDef_Cols",
                     new { qyGuid = strCurrDWGuid }, db);
             DataView dataViewQyQiTaInfo = db.ExecuteDataView("Tel_GetQyQiQiTaInfoDef", new { qyGuid = strCurrDWGuid,shiguid = strCurrDWGuid.Split('★')[0] });
-            db.ExecuteNonQuery("Tel_DelQyQiQiTaInfo", new
-            {
-                qyGuid = strCurrDWGuid,
-                shiguid = strCurrDWGuid.Split('★')[0]
-            });
             foreach (XmlNode node in xmlNode.ChildNodes)
             {
                 DataRow newRow = dtQyQiTaInfo.NewRow();
@@ -210,8 +204,12 @@ namespace LorroLin
                     }
                 }
             }
-            // An exception before this point leaves the member's records deleted with nothing
-            // inserted.
+            // The records are deleted only here, so an exception before this point leaves them in place.
+            db.ExecuteNonQuery("Tel_DelQyQiQiTaInfo", new
+            {
+                qyGuid = strCurrDWGuid,
+                shiguid = strCurrDWGuid.Split('★')[0]
+            });
             db.InsertBatch(DBGroupHelper.DatabaseGroup["ZH"], dtQyQiTaInfo);
         }
     }

@@ -30,7 +30,7 @@ namespace LorroLin
             // to InsertBatch in one call.
             DataTable newDatatable = db.ExecuteDataView(DBLib._Insert专家来自于(), null).Table;
 
-            // The rows chosen before are looked up before the delete below. Otherwise the
+            // The rows chosen before are looked up before the delete. Otherwise the
             // selection would be lost.
             ArrayList isChooseGuidlst = GetIsChooseGuidlst("T_JZW_ZJLZ", "ZJLZGUID", "BUILDENTGUID", new KeyHolder<string>(strCurrDWGuid), db);
 
@@ -38,7 +38,6 @@ namespace LorroLin
             // copies from. The second key is the part of the company guid before the first '★', or
             // the whole guid if there is none.
             DataView zjlzdv = db.ExecuteDataView(DBLib._Update专家来自于(), new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split('★')[0]));
-            db.ExecuteNonQuery(DBLib._Delete专家来自于(), new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split('★')[0]));
             foreach (XmlNode QydtNode in QydtTable.ChildNodes)
             {
                 DataRow dr = newDatatable.NewRow();
@@ -104,8 +103,9 @@ namespace LorroLin
                     }
                 }
             }
-            // All rows go in as one batch after the loop, so an exception on any node leaves the
-            // company with the old rows deleted and nothing inserted.
+            // The old rows are deleted and all rows go in as one batch after the loop, so an
+            // exception on any node leaves the company's old rows in place.
+            db.ExecuteNonQuery(DBLib._Delete专家来自于(), new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split('★')[0]));
             db.InsertBatch("T_JZW_ZJLZ", newDatatable);
         }
 
@@ -123,7 +123,6 @@ namespace LorroLin
 
             // This is read before the delete, for the same reason as above.
             DataView BUILDENTQTZMdv = db.ExecuteDataView(DBLib._Update企业持其他证明的家数(), new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split('★')[0]));
-            db.ExecuteNonQuery(DBLib._Delete企业持其他证明的家数(), new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split('★')[0]));
             foreach (XmlNode QtzmNode in QtzmTable.ChildNodes)
             {
                 DataRow dr = newDatatable.NewRow();
@@ -176,6 +175,7 @@ namespace LorroLin
                     }
                 }
             }
+            db.ExecuteNonQuery(DBLib._Delete企业持其他证明的家数(), new GuidPairFilter<string, string>(strCurrDWGuid, strCurrDWGuid.Split('★')[0]));
             db.InsertBatch("T_JZW_BUILDENTQTZM", newDatatable);
         }
 

@@ -41,17 +41,7 @@ namespace Tests.LorroLin
             Directory.CreateDirectory(dir);
             int port = FreePort.Next();
             server = new PlatformServer.Server(port, new PlatformServer.ServerOptions { LifetimeSeconds = 120 }).Start();
-            string memberFile = Path.Combine(dir, "members.json");
-            File.WriteAllText(memberFile, new JObject
-            {
-                ["members"] = new JArray(new JObject
-                {
-                    ["loginid"] = "QY001",
-                    ["danweitype"] = "1|施工单位;2|监理单位",
-                    ["infos"] = new JObject { ["1"] = MemberXml },
-                }),
-            }.ToString());
-            server.State.Bag["memberfile"] = memberFile;
+            server.State.Bag["memberfile"] = Path.Combine(dir, "members.json");
 
             // The tool's settings (base database, Frame_Config, values encoded with their own name).
             string serviceUrl = server.BaseUrl + "member/jtbWebService.asmx";
@@ -76,6 +66,8 @@ namespace Tests.LorroLin
 
             project = Path.Combine(dir, "Project.db3");
             var db = new DB(project, "", ProviderType.Sqlite);
+            const string kehu = "HuiYuanDanWeiGuid,HuiYuanDanWeiMingCheng,ShangJiaYuanTableName,ShangJiaYuanTableBH,ZunShouZheGuiDingGuid,ZiYongDiMianJiGuDingZiChan,XinZengTuDiMianJiGuDingZiChan,SfWeiShiWuDanWeiCanBaiJiaoFuYangLao,IsChoose,XiangZiSheBeiShangJiaYuanTableName,XiangZiSheBeiShangJiaYuanTableBH";
+            string Text(string names) => string.Join(", ", names.Split(',').Select(n => n + " TEXT"));
             const string cols = "SEARCHGUID TEXT, CHAIXIE_GUID TEXT, V_DWNAME TEXT, XINYONGJIBIE TEXT, XINYONGBAOGAOJIGOU TEXT, BAOGAOYINHEBIERIQI TEXT, XINYONGZHUANGKUANGLEIXING TEXT, XINYONGBAOGAORIQI TEXT, HYDWXXB_GUID TEXT, HYDWXXB_NAME TEXT, ERRORNO INTEGER, ACTIVE INTEGER, V_YEAR TEXT, V_MON TEXT";
             foreach (string sql in new[]
             {
@@ -89,6 +81,11 @@ namespace Tests.LorroLin
                 "create table G_SYS_QY_YY_CWXXB_CWBB(" + cols + ")",
                 "create table G_SYS_QY_YY_XYXXB_XYBB(" + cols + ", BAOGAOYINHEBIEXINGSHI TEXT)",
                 "create table G_SYS_QY_YY_SSXXB_SSXYBB(" + cols + ", ANJIANMINGCHEN TEXT, ANJIANBIANHAO TEXT, ANJIANBAOGAORIQI TEXT, PINGGUYIJIA TEXT)",
+                "create table KuHu(MingCheng TEXT, weiyibianma TEXT)",
+                "create table KeHu_ZJSXX(" + Text(kehu + ",NiBaoGaoNianFenJingBi,ZongZiChanZhiBiao,QuanBuJingZiChanZhiBiao,YingYeShouRuZhiBiao,JingLiRunZhiBiao,QuanBuJingZiChanShouYiLv,PaiBuLajiShuiLiangQingKuang") + ")",
+                "create table TB_SCXM_QYZXY(" + Text("QYGUID,DWGUID,DANWEIGUID,ZHZZBMGUID,LXS,ZXYDJCODE,ZXYINFOGUID_COUNT,ZXYXG_COUNT,ZXYXGJZSJ,RATE,RATE_CN,LXR,LXRPHONE,JSGCLB,JSGCLB_CN,SJDWMC,SJDWSYS,SGDWDM,SGDWMC,SGDWSYS,SGDWCH,SGDWCH_CN,JLDWDM,JLDWMC,JLDWSYS,JLDWZZ,JLDWCH,JLDWCH_CN,SGDWBAH,SGDWBAH_CN,SGSGXKZBAH,SGSGXKZBAH_CN,PD,PD_CN,CREATEUSER,CREATETIME,CX,UPDATEUSER,UPDATETIME,BZ,ISDELETE,GXSJ,[SELECT],PJ_ISCOINCIDE,SJDWDM") + ")",
+                "create table TB_SCXM_QYXY(" + Text("QYGUID,DWGUID,xmjsgcgwmc,quguid,quguid_cn,quname,xqguid_cn,xqmc,xqyz") + ")",
+                "create table tb_saveproject(danweiguid TEXT, MYCREATEDATATYPE INTEGER)",
             })
             {
                 db.ExecuteNonQuery(sql);
@@ -104,11 +101,24 @@ namespace Tests.LorroLin
             + "<susongXx XINYONGJIBIE=\"A\" XINYONGBAOGAOJIGOU=\"法院\"><case><anjianmingchen>合同纠纷</anjianmingchen></case></susongXx>"
             + "</dzzzinfo></info>";
 
-        [Fact]
-        public void Ok_lists_the_unit_types_and_imports_the_member_data_into_the_project()
+        /// <summary>
+        /// Serves memberXml as the member data of unit type 1, opens the dialog on the project, confirms the
+        /// first unit type and waits for the import's message. Returns the unit types the dialog listed.
+        /// </summary>
+        List<string> Import(string memberXml, out int exit)
         {
+            File.WriteAllText((string)server.State.Bag["memberfile"], new JObject
+            {
+                ["members"] = new JArray(new JObject
+                {
+                    ["loginid"] = "QY001",
+                    ["danweitype"] = "1|施工单位;2|监理单位",
+                    ["infos"] = new JObject { ["1"] = memberXml },
+                }),
+            }.ToString());
+            messages.Clear();
             List<string> tiles = null;
-            int exit = RunOnSta(() =>
+            exit = RunOnSta(() =>
             {
                 var timer = Drive(form =>
                 {
@@ -123,6 +133,13 @@ namespace Tests.LorroLin
                 timer.Dispose();
                 return code;
             });
+            return tiles;
+        }
+
+        [Fact]
+        public void Ok_lists_the_unit_types_and_imports_the_member_data_into_the_project()
+        {
+            List<string> tiles = Import(MemberXml, out int exit);
 
             Assert.Equal(0, exit);
             Assert.Equal(new[] { "施工单位", "监理单位" }, tiles);
@@ -138,6 +155,44 @@ namespace Tests.LorroLin
                     .Cast<DataRowView>().Select(r => Convert.ToInt64(r[0])).ToArray());
                 Assert.Equal("XY-1", db.ExecuteToString("select BAOGAOYINHEBIEXINGSHI from G_SYS_QY_YY_XYXXB_XYBB where CHAIXIE_GUID=@key", new { key }));
                 Assert.Equal("合同纠纷", db.ExecuteToString("select BAOGAOYINHEBIERIQI from G_SYS_QY_YY_SSXXB_SSXYBB where CHAIXIE_GUID=@key", new { key }));
+            }
+            finally
+            {
+                db.CloseConn();
+            }
+        }
+
+        [Fact]
+        public void A_reimport_replaces_the_companys_rows_and_a_failed_one_keeps_them()
+        {
+            string key = Company + "★1";
+            string root = "<Root><Item><AAB004>" + Company + "</AAB004><AAB001>QY001</AAB001></Item></Root>";
+            var db = new DB(project, "", ProviderType.Sqlite);
+            try
+            {
+                // The financial section lacks its XINYONGJIBIE: the import fails and the earlier report stays.
+                db.ExecuteNonQuery("insert into G_SYS_QY_YY_CWXXB_CWBB(CHAIXIE_GUID, HYDWXXB_NAME) values(@key, '旧报告')", new { key });
+                Import("<info>" + root + "<dzzzinfo><caiWuXx XINYONGBAOGAOJIGOU=\"评级中心\"><report/></caiWuXx></dzzzinfo></info>", out _);
+                Assert.Equal(new[] { "单位信息下载失败！" }, messages);
+                Assert.Equal("旧报告", db.ExecuteToString("select group_concat(HYDWXXB_NAME) from G_SYS_QY_YY_CWXXB_CWBB where CHAIXIE_GUID=@key", new { key }));
+
+                // The indicator table (QYXXK) imported twice: the second import replaces the first. (The
+                // performance part read from the same table next needs tables this project lacks, so each
+                // import then reports a failure; the indicator rows are written before it.)
+                string indicators = "<DataSet>" + root + "<NewTable TableName=\"QYXXK\" ShangJiaYuanTableName=\"QYXXK\" ShangJiaYuanTableBH=\"1\"><Row><QYGUID>Q1</QYGUID><NBXXK_NIANDU>2024</NBXXK_NIANDU></Row></NewTable></DataSet>";
+                Import(indicators, out _);
+                Import(indicators, out _);
+                Assert.Equal("2024", db.ExecuteToString("select group_concat(NiBaoGaoNianFenJingBi) from KeHu_ZJSXX where HuiYuanDanWeiGuid=@key", new { key }));
+
+                // Serious-credit rows go back into the table they were cleared from; data type 1 of the saved
+                // project marks only this company's credit rows.
+                db.ExecuteNonQuery("insert into TB_SCXM_QYZXY(QYGUID, DANWEIGUID, LXS) values(@key, @name, '旧')", new { key, name = Company });
+                db.ExecuteNonQuery("insert into TB_SCXM_QYXY(QYGUID, quname) values('别家★1', '杭州')");
+                db.ExecuteNonQuery("insert into tb_saveproject(danweiguid, MYCREATEDATATYPE) values(@name, 1)", new { name = Company });
+                Import("<查询结果>" + root + "<企业和项目重信用信息 LXS=\"2\" ZXYDJCODE=\"B\"><企业><DWGUID>D1</DWGUID><PJGCLB>房建</PJGCLB></企业></企业和项目重信用信息></查询结果>", out _);
+                Assert.Equal(new[] { "单位信息获取完成！" }, messages);
+                Assert.Equal("2", db.ExecuteToString("select group_concat(LXS) from TB_SCXM_QYZXY where QYGUID=@key", new { key }));
+                Assert.Equal("杭州", db.ExecuteToString("select quname from TB_SCXM_QYXY"));
             }
             finally
             {
